@@ -1,0 +1,19 @@
+using MiniGame.Core;
+
+namespace Assets.Script.Game.Windows.CheckPoint
+{
+    public class MapsuccessWndController : BaseWindowController
+    {
+        /// <summary>
+        /// Window id that WindowsManager uses for this controller.
+        /// </summary>
+        public override int type { get { return 10028; } }
+
+        public override void Init()
+        {
+            base.Init();
+            _view = new MapsuccessWndView();
+            _view.Init();
+        }
+    }
+}

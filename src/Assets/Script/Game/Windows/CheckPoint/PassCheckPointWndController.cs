@@ -1,0 +1,29 @@
+using MiniGame.Core;
+
+namespace Assets.Script.Game.Windows.CheckPoint
+{
+	/// <summary>
+	/// Controller for the level-complete window, type 10035.
+	/// </summary>
+	public class PassCheckPointWndController:BaseWindowController
+	{
+		public PassCheckPointWndController()
+		{
+		}
+
+		public override int type
+		{
+			get
+			{
+				return 10035;
+			}
+		}
+
+		public override void Init()
+		{
+			_view = new PassCheckPointWndView();
+			_view.Init();
+			base.Init();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using MiniGame;
+using MiniGame.Core;
+using MiniGame.DataBase;
+
+namespace Assets.Script.Game.Windows.Libao
+{
+    public class LBFree0WindowController : BaseWindowController
+    {
+        public override int type
+        {
+            get { return 10031; }
+        }
+
+        public override void Init()
+        {
+            base.Init();
+            _view = new LBFree0WindowView();
+            _view.Init();
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using MiniGame;
+using MiniGame.Core;
+using MiniGame.DataBase;
+using MiniGame.FrameWork;
+using MiniGame.Scenes;
+using MiniGame.VO;
+using MiniGame.Windows;
+using SDK.Reference;
+
+namespace Assets.Script.Game.Windows.Libao
+{
+    public class LBFree0WindowView : LBBaseWindowView
+    {
+        public override string viewName
+        {
+            get { return "LBfree0"; }
+        }
+
+        public override void Init()
+        {
+            lbType = 9;
+            ItemStrings = new[] { "item1", "item2" };
+            base.Init();
+        }
+
+        protected override void CheckScode()
+        {
+            var text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
+            Texts[NameStrings[1]].text = text;
+            _goGameObjects[NameStrings[4]].SetActive(true);
+        }
+
+        protected override void OnBuyClick(GameObject go)
+        {
+            if (!RewardList.Any())
+            {
+                return;
+            }
+
+            for (int i = 0, imax = RewardList.Count; i < imax; i++)
+            {
+                if (RewardList[i] == null || !RewardList[i].Any())
+                {
+                    continue;
+                }
+
+                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (tmp.subtype != (int)GoodsEnum.FORBIDDENBOOK && tmp.subtype != (int)GoodsEnum.KEEPDRAWING)
+                {
+                    DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
+                }
+                else
+                {
+                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.Coin : DBUserEnum.Cash, RewardList[i][1]);
+                }
+            }
+
+            ComUtils.Tips(panel, RewardDictionary.Aggregate(string.Empty, (current, reward) => current + (reward.Key + "x" + reward.Value + " ")));
+            OnCloseClick(null);
+        }
+
+        protected override void OnCloseClick(GameObject go)
+        {
+            SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
+            PlayPosition(false);
+            FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim());
+        }
+
+        private IEnumerator WaitPanelAnim()
+        {
+            yield return new WaitForSeconds(0.3f);
+
+            WindowsManager.Instance.HideWindow(10031);
+
+            if (WndType == 10019 || WndType == 10022 || WndType == 10021)
+            {
+                WindowsManager.Instance.ShowWindow(WndType, 0);
+            }
+            else
+            {
+                ChecLiBao();
+            }
+            WndType = -1;
+        }
+
+        protected void ChecLiBao()
+        {
+            if (ResultManager.Instance.model != ModeType.ENDLESS)
+            {
+                return;
+            }
+            switch (CheckPointManager.Instance.Level)
+            {
+                case 1:
+                    if (GiftManager.Instance.IsDropGiftA())
+                    {
+                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                    }
+                    else
+                    {
+                        ShowView();
+                    }
+                    break;
+
+                default:
+                    if (GiftManager.Instance.IsDropGift())
+                    {
+                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                    }
+                    else
+                    {
+                        ShowView();
+                    }
+                    break;
+            }
+        }
+
+        private void ShowView()
+        {
+            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : (int)WindowType.HOME_WND);
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using MiniGame;
+using MiniGame.Core;
+using MiniGame.DataBase;
+using MiniGame.FrameWork;
+using MiniGame.Scenes;
+using MiniGame.VO;
+using MiniGame.Windows;
+using SDK.Reference;
+
+namespace Assets.Script.Game.Windows.Libao
+{
+    public class LBFree1WindowView : LBBaseWindowView
+    {
+        public override string viewName
+        {
+            get { return "LBfree1"; }
+        }
+
+        public override void Init()
+        {
+            lbType = 10;
+            ItemStrings = new[] { "item1", "item2" };
+            base.Init();
+        }
+
+        protected override void CheckScode()
+        {
+            var text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
+            Texts[NameStrings[1]].text = text;
+            _goGameObjects[NameStrings[4]].SetActive(true);
+        }
+
+        protected override void OnBuyClick(GameObject go)
+        {
+            if (!RewardList.Any())
+            {
+                return;
+            }
+
+            for (int i = 0, imax = RewardList.Count; i < imax; i++)
+            {
+                if (RewardList[i] == null || !RewardList[i].Any())
+                {
+                    continue;
+                }
+
+                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (tmp.subtype != (int)GoodsEnum.FORBIDDENBOOK && tmp.subtype != (int)GoodsEnum.KEEPDRAWING)
+                {
+                    DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
+                }
+                else
+                {
+                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.Coin : DBUserEnum.Cash, RewardList[i][1]);
+                }
+            }
+
+            ComUtils.Tips(panel, RewardDictionary.Aggregate(string.Empty, (current, reward) => current + (reward.Key + "x" + reward.Value + " ")));
+            OnCloseClick(null);
+        }
+
+        protected override void OnCloseClick(GameObject go)
+        {
+            SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
+            PlayPosition(false);
+            FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim());
+        }
+
+        private IEnumerator WaitPanelAnim()
+        {
+            yield return new WaitForSeconds(0.3f);
+
+            WindowsManager.Instance.HideWindow(10032);
+
+            ChecLiBao();
+
+            WndType = -1;
+        }
+
+        protected void ChecLiBao()
+        {
+            if (ResultManager.Instance.model != ModeType.ENDLESS)
+            {
+                return;
+            }
+            var checkPoint = CheckPointManager.Instance.Level;
+            switch (checkPoint)
+            {
+                case 1:
+                    if (GiftManager.Instance.IsDropGiftA())
+                    {
+                        WindowsManager.Instance.ShowWindow(10021, WndType);
+                    }
+                    else
+                    {
+                        ShowView();
+                    }
+                    break;
+
+                default:
+                    if (GiftManager.Instance.IsDropGift())
+                    {
+                        switch (checkPoint)
+                        {
+                            case 2:
+                                WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_WND_GGJP, WndType);
+                                break;
+
+                            case 3:
+                                WindowsManager.Instance.ShowWindow(10019, WndType);
+                                break;
+
+                            default:
+                                if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.PANDA) == null)
+                                {
+                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 6 + WndType);
+                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.STAR) == null)
+                                {
+                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 7 + WndType);
+                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.BEAR) == null)
+                                {
+                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 8 + WndType);
+                                }
+                                else
+                                {
+                                    WindowsManager.Instance.ShowWindow(10019, WndType);
+                                }
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        ShowView();
+                    }
+                    break;
+            }
+        }
+
+        private void ShowView()
+        {
+            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : (int)WindowType.HOME_WND);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using MiniGame;
+using MiniGame.Core;
+
+namespace Assets.Script.Game.Windows.Libao
+{
+    public class LBJinBiWindowView : LBBaseWindowView
+    {
+        public override string viewName
+        {
+            get { return "LBjinbi"; }
+        }
+
+        public override void Init()
+        {
+            lbType = 12;
+            base.Init();
+        }
+    }
+}

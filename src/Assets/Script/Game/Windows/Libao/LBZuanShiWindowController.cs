@@ -1,0 +1,23 @@
+using MiniGame.Core;
+
+namespace Assets.Script.Game.Windows.Libao
+{
+    public class LBZuanShiWindowController : BaseWindowController
+    {
+        public override int type
+        {
+            get
+            {
+                return (int)WindowsEnum.ZUANSHI;
+            }
+        }
+
+        public override void Init()
+        {
+            // The view is created before base.Init.
+            _view = new LBZuanShiWindowView();
+            _view.Init();
+            base.Init();
+        }
+    }
+}

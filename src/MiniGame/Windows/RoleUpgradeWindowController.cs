@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using MiniGame.Core;
+using MiniGame.DataBase;
+using MiniGame.FrameWork;
+using MiniGame.Proxy;
+using MiniGame.Scenes;
+
+namespace MiniGame.Windows
+{
+    public class RoleUpgradeWindowController : BaseWindowController
+    {
+        public override int type
+        {
+            get { return 10002; }
+        }
+
+        public override void Init()
+        {
+            base.Init();
+            _view = new RoleUpgradWindowView();
+            _view.Init();
+        }
+
+        protected override void RegisterProxy()
+        {
+            proxyList = new List<IProxy> {LoginProxy.Instance};
+        }
+
+        protected override void RefreshData(ushort proxyId)
+        {
+            switch (proxyId)
+            {
+                case 10000:
+                    var basicWindow = _view as RoleUpgradWindowView;
+                    if (basicWindow == null) return;
+                    basicWindow.RefreshData();
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using MiniGame.Core;
+using MiniGame.FrameWork;
+using MiniGame.Proxy;
+
+namespace MiniGame.Windows
+{
+    public class StageShopWindowController : BaseWindowController
+    {
+        public override int type
+        {
+            get { return 10008; }
+        }
+
+        public override void Init()
+        {
+            base.Init();
+            _view = new StageShopWindowView();
+            _view.Init();
+        }
+
+        protected override void RegisterProxy()
+        {
+            proxyList = new List<IProxy> {LoginProxy.Instance};
+        }
+
+        protected override void RefreshData(ushort proxyId)
+        {
+            switch (proxyId)
+            {
+                case 10000:
+                    var proLogin = _view as StageShopWindowView;
+                    if (proLogin == null)
+                    {
+                        return;
+                    }
+                    proLogin.RefreshData();
+                    break;
+            }
+        }
+    }
+}

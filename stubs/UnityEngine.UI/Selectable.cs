@@ -1,0 +1,112 @@
+// Stand-in for UGUI's UnityEngine.UI.Selectable, Button, Toggle and Slider, written for MiniGame from its
+// windows: they switch interactable and transition, set Toggle.isOn (which fires onValueChanged when it
+// changes, as HomeWindowView's page toggles need) and Slider.value. A touch (UnityStubs.Touch) clicks a
+// Button (onClick) or switches a Toggle when the component is active and interactable.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition
+        {
+            None
+        }
+
+        private bool _interactable = true;
+
+        public bool interactable
+        {
+            get { return _interactable; }
+            set { _interactable = value; }
+        }
+
+        // How the look follows the state; there is no look here, so it is only kept.
+        public Transition transition { get; set; }
+
+        public virtual bool IsInteractable()
+        {
+            return _interactable;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return _onClick; }
+            set { _onClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            _onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        private bool _isOn;
+        private ToggleEvent _onValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get { return _onValueChanged; }
+            set { _onValueChanged = value; }
+        }
+
+        // A change (not a write of the same value) calls onValueChanged with the new value.
+        public bool isOn
+        {
+            get { return _isOn; }
+            set
+            {
+                if (_isOn == value)
+                {
+                    return;
+                }
+                _isOn = value;
+                if (_onValueChanged != null)
+                {
+                    _onValueChanged.Invoke(_isOn);
+                }
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            isOn = !isOn;
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        private float _value;
+
+        // From 0 to 1 (the slider's default range).
+        public float value
+        {
+            get { return _value; }
+            set { _value = Mathf.Clamp01(value); }
+        }
+    }
+}

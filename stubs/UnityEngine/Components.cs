@@ -1,0 +1,164 @@
+// Stand-in for the Unity engine's rendering and animation components that the game drives: Renderer,
+// SpriteRenderer, Animator and ParticleSystem. Nothing is drawn; each keeps the state the game sets so
+// that it can be read back. Written for this project.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Draws its object with a material.</summary>
+    public class Renderer : Component
+    {
+        private Material m_Material;
+        private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        /// <summary>The object's own material (a blank one is made the first time it is asked for).</summary>
+        public Material material
+        {
+            get
+            {
+                if ((object)m_Material == null)
+                {
+                    m_Material = new Material();
+                    m_Material.name = name + " (Instance)";
+                }
+                return m_Material;
+            }
+            set { m_Material = value; }
+        }
+    }
+
+    /// <summary>Shows a sprite in the world.</summary>
+    public sealed class SpriteRenderer : Renderer
+    {
+        private Sprite m_Sprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+    }
+
+    /// <summary>Plays the animations of a controller; keeps its speed, controller and parameters.</summary>
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        private readonly HashSet<string> m_Triggers = new HashSet<string>();
+        private float m_Speed = 1f;
+        private RuntimeAnimatorController m_Controller;
+
+        public float speed
+        {
+            get { return m_Speed; }
+            set { m_Speed = value; }
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; }
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            m_Parameters[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            object v;
+            return m_Parameters.TryGetValue(name, out v) && v is bool && (bool)v;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            m_Parameters[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            object v;
+            return m_Parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            m_Parameters[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            object v;
+            return m_Parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
+        }
+
+        /// <summary>Sets the trigger; it stays set until the controller uses it or ResetTrigger.</summary>
+        public void SetTrigger(string name)
+        {
+            m_Triggers.Add(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            m_Triggers.Remove(name);
+        }
+    }
+
+    /// <summary>A particle effect; keeps whether it is playing, paused or stopped.</summary>
+    public sealed class ParticleSystem : Component
+    {
+        private bool m_Playing;
+        private bool m_Paused;
+        private bool m_HasParticles;
+
+        public bool isPlaying
+        {
+            get { return m_Playing; }
+        }
+
+        public bool isPaused
+        {
+            get { return m_Paused; }
+        }
+
+        public bool isStopped
+        {
+            get { return !m_Playing && !m_Paused; }
+        }
+
+        public void Play()
+        {
+            m_Playing = true;
+            m_Paused = false;
+            m_HasParticles = true;
+        }
+
+        /// <summary>Freezes the particles where they are.</summary>
+        public void Pause()
+        {
+            if (m_Playing)
+            {
+                m_Playing = false;
+                m_Paused = true;
+            }
+        }
+
+        /// <summary>Stops emitting; the particles already out stay until Clear.</summary>
+        public void Stop()
+        {
+            m_Playing = false;
+            m_Paused = false;
+        }
+
+        public void Clear()
+        {
+            m_HasParticles = false;
+        }
+    }
+}

@@ -2,6 +2,7 @@ using MiniGame.Core;
 using MiniGame.DataBase;
 using MiniGame.FrameWork;
 using MiniGame.Proxy;
+using MiniGame.Windows;
 using SDK.Pay;
 using SDK.Reference;
 using SDK.UMeng;
@@ -67,7 +68,7 @@ namespace MiniGame
 
             AnalysisManager.Instance.Init();
 
-            WindowsManager.Instance.ShowWindow(WndID.LoadWndID);
+            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW);
             ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
         }
 
@@ -82,7 +83,7 @@ namespace MiniGame
 
                 if (GiftManager.Instance.ShowExit())
                 {
-                    WindowsManager.Instance.ShowWindow(WndID.ExitWndID);
+                    WindowsManager.Instance.ShowWindow(WindowsType.EXIT_WINDOW);
                 }
             }
         }

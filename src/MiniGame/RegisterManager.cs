@@ -53,44 +53,44 @@ namespace MiniGame
         private void RegisterWindow()
         {
             // GameMain.Start opens LoadWndID first, so it must be registered.
-            WindowsManager.Instance.RegisterWindow(WndID.LoadWndID, new LoadWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.HomeWindowID, new HomeWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.RoleUpgradeWindowID, new RoleUpgradeWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.GameStartWindowID, new GameStartWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.GameStopWindowID, new GameStopWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.ResurgenceWindowID, new ResurgenceWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.VipWindowID, new VipWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.StageShopWindowID, new StageShopWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.DiamondShopWindowID, new DiamondShopWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.UnLimitWindowID, new UnLimitWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LimitWindowID, new LimitWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.PassRewardWindowID, new PassRewardWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LotteryRearWindowID, new LotteryRearWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.GameIntroID, new GameIntroController());
-            WindowsManager.Instance.RegisterWindow(WndID.DaliySignWindowID, new DaliySignWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.NoviceGuideWindowID, new NoviceGuideController());
-            WindowsManager.Instance.RegisterWindow(WndID.TaskWindowID, new TaskWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.StartGameWndID, new StartGameWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.EnergyWndID, new EnergyWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LOADDING_WINDOW, new LoadWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.HOME_WINDOW, new HomeWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.ROLE_UPGRADE_WINDOW, new RoleUpgradeWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.GAME_START_WINDOW, new GameStartWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.GAME_STOP_WINDOW, new GameStopWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.RESURGENCE_WINDOW, new ResurgenceWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.VIP_WINDOW, new VipWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.STAGE_SHOP_WINDOW, new StageShopWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.DIAMOND_SHOP_WINDOW, new DiamondShopWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.UNLIMIT_WINDOW, new UnLimitWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LIMIT_WINDOW, new LimitWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.PASSREWARD_WINDOW, new PassRewardWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LOTTERY_REAR_WINDOW, new LotteryRearWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.GAME_INTRO_WINDOW, new GameIntroController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.DAILY_SIGN_WINDOW, new DaliySignWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.NOVICE_GUIDE, new NoviceGuideController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.TASK_WINDOW, new TaskWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.START_GAME_WINDOW, new StartGameWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.ENERGY_WINDOW, new EnergyWndController());
             // GameMain shows this window on Escape when GiftManager.ShowExit returns true.
-            WindowsManager.Instance.RegisterWindow(WndID.ExitWndID, new ExitWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBJSWndID, new LBJSWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBGGHHWndID, new LBGGHHWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBGGJPWndID, new LBGGJPWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBXSWndID, new LBXSWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LoadingWindowID, new LoadingController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBRoleWndID, new LBRoleWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.UpgradePayWndID,new UpgradePayWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.MapsuccessWndID, new MapsuccessWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.MapfailWndID, new MapfailWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.MaptargetWndID, new MaptargetWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.CountDownWindowID, new CountDownWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBFree0WndID, new LBFree0WindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBFree1WndID, new LBFree1WindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBJinBiWndID, new LBJinBiWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.LBZuanShiWndID, new LBZuanShiWindowController());
-            WindowsManager.Instance.RegisterWindow(WndID.PassCheckPointWndID, new PassCheckPointWndController());
-            WindowsManager.Instance.RegisterWindow(WndID.ActivityWindowID, new ActivityController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.EXIT_WINDOW, new ExitWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_JS_WINDOW, new LBJSWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_GGHH_WINDOW, new LBGGHHWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_GGJP_WINDOW, new LBGGJPWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_XS_WINDOW, new LBXSWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.PAY_LOAD_WINDOW, new LoadingController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_ROLE_WINDOW, new LBRoleWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.UPGRADE_PAY_WINDOW,new UpgradePayWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.CHECKPOINT_MAP_SUCCESS, new MapsuccessWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.CHECKPOINT_MAP_FAIL, new MapfailWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.CHECKPOINT_MAP_TARGET, new MaptargetWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.COUNT_DOWN_WINDOW, new CountDownWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_FREE0_WINDOW, new LBFree0WindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_FREE1_WINDOW, new LBFree1WindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_JINBI_WINDOW, new LBJinBiWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.LB_ZUANSHI_WINDOW, new LBZuanShiWindowController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.PASS_CHECKPOINT_WINDOW, new PassCheckPointWndController());
+            WindowsManager.Instance.RegisterWindow(WindowsType.ACTIVITY_WINDOW, new ActivityController());
         }
     }
 }

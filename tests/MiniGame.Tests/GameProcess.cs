@@ -66,6 +66,56 @@ namespace MiniGame.Tests
             return screens;
         }
 
+        /// <summary>
+        /// The shown objects of a screen whose path ends with suffix, each as its path and what
+        /// follows its name (a Text's "content", [sprite], [on]/[off], [slider value]).
+        /// </summary>
+        public static List<KeyValuePair<string, string>> Find(string screen, string suffix)
+        {
+            var found = new List<KeyValuePair<string, string>>();
+            var path = new List<string>();
+            foreach (var line in screen.Split('\n'))
+            {
+                var trimmed = line.TrimEnd('\r');
+                if (trimmed.Trim().Length == 0)
+                {
+                    continue;
+                }
+                int depth = (trimmed.Length - trimmed.TrimStart(' ').Length) / 2;
+                string rest = trimmed.Trim();
+                int cut = rest.IndexOf(" \"", StringComparison.Ordinal);
+                int bracket = rest.IndexOf(" [", StringComparison.Ordinal);
+                if (cut < 0 || (bracket >= 0 && bracket < cut)) cut = bracket;
+                string name = cut < 0 ? rest : rest.Substring(0, cut);
+                string shown = cut < 0 ? string.Empty : rest.Substring(cut + 1);
+                while (path.Count > depth) path.RemoveAt(path.Count - 1);
+                path.Add(name);
+                string full = string.Join("/", path);
+                if (full == suffix || full.EndsWith("/" + suffix, StringComparison.Ordinal))
+                {
+                    found.Add(new KeyValuePair<string, string>(full, shown));
+                }
+            }
+            return found;
+        }
+
+        /// <summary>The text of the one shown Text whose path ends with suffix.</summary>
+        public static string Text(string screen, string suffix)
+        {
+            var found = Find(screen, suffix);
+            if (found.Count != 1)
+            {
+                throw new InvalidOperationException(found.Count + " objects shown at " + suffix + " in:\n" + screen);
+            }
+            string shown = found[0].Value;
+            return shown.StartsWith("\"") ? shown.Substring(1, shown.IndexOf('"', 1) - 1) : null;
+        }
+
+        public static bool Shows(string screen, string suffix)
+        {
+            return Find(screen, suffix).Count > 0;
+        }
+
         public string SavePath(string name)
         {
             return Path.Combine(DataDir, name);

@@ -1,10 +1,7 @@
 using LitJson;
 using MiniGame.Core;
 using MiniGame.DataBase;
-using MiniGame.Resource.VO;
 using MiniGame.Scenes;
-using MiniGame.Services.Interfaces;
-using MiniGame.Utils;
 using MiniGame.VO;
 using System.Collections.Generic;
 using UnityEngine;

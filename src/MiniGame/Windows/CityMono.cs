@@ -1,4 +1,3 @@
-using MiniGame.Resource.VO;
 using MiniGame.VO;
 using System.Collections.Generic;
 using UnityEngine;

@@ -12,7 +12,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return (int)WindowTypeEnum.GameStartWindow; }
+            get { return WindowsType.GAME_START_WINDOW; }
         }
 
         public override void Init()
@@ -36,7 +36,7 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case LoginProxy.OPCodeId:
+                case ProxyID.LOGIN:
                     var gameStartWindowView = _view as GameStartWindowView;
                     // Skipped when the view is missing or is not a GameStartWindowView.
                     if (gameStartWindowView == null)

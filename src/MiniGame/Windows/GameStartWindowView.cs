@@ -1037,7 +1037,7 @@ namespace MiniGame.Windows
                 {
                     // Price is deducted here, not at click time, so a failed request costs
                     // nothing.
-                    DBUserManager.Instance.AddData(GoodsVos[_skillIndex].selltype == 1 ? DBUserEnum.cash : DBUserEnum.coins, -GoodsVos[_skillIndex].price);
+                    DBUserManager.Instance.AddData(GoodsVos[_skillIndex].selltype == 1 ? DBUserEnum.CASH : DBUserEnum.COINS, -GoodsVos[_skillIndex].price);
                     EventTriggerListener.Get(OnGameObjects[_goName]).onClick = null;
                     SetUseGoodsData(ItemStrings[_skillIndex], GoodsVos[_skillIndex].icon, 0);
                     ComUtils.SetScoreTask(13, 1, false);
@@ -1166,8 +1166,7 @@ namespace MiniGame.Windows
             }
             // Unlike the slot buy, this offer is charged at once, without waiting for the
             // confirmation.
-            DBUserManager.Instance.AddData(GoodsVos[3].selltype == 1 ? DBUserEnum.cash : DBUserEnum.coins, -GoodsVos[3].price);
-            FightDelegate.Instance.RunPUSkill(GoodsVos[3].goodsid);
+            DBUserManager.Instance.AddData(GoodsVos[3].selltype == 1 ? DBUserEnum.CASH : DBUserEnum.COINS, -GoodsVos[3].price);
             ComUtils.SetScoreTask(13, 1, false);
             ComUtils.SetTargetTask(16, 1, false);
             _skill1BuyTime = 0;

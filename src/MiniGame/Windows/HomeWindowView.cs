@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Assets.Script.Cache;
 using Assets.Script.DataBase.Common;
 using Assets.Script.DataBase.VO;
-using Assets.Script.Game.Common;
 using Assets.Script.Game.Config;
 using Assets.Script.Game.VO.Energy;
 using DG.Tweening;
@@ -15,7 +13,6 @@ using MiniGame.DataBase;
 using MiniGame.FrameWork;
 using MiniGame.Scenes;
 using MiniGame.VO;
-using SDK.Design.Common;
 using SDK.Pay;
 using SDK.Reference;
 using SDK.UMeng;
@@ -1229,7 +1226,7 @@ namespace MiniGame.Windows
                     }
                     if (goodsVo.subtype == 5 || goodsVo.subtype == 9)
                     {
-                        DBUserManager.Instance.AddData(goodsVo.subtype == 5 ? DBUserEnum.Gold : DBUserEnum.Cash, rewards[i][1]);
+                        DBUserManager.Instance.AddData(goodsVo.subtype == 5 ? DBUserEnum.COINS : DBUserEnum.CASH, rewards[i][1]);
                     }
                     else
                     {
@@ -1275,7 +1272,7 @@ namespace MiniGame.Windows
                 FrameRefreshManager.Instance.StartCoroutine(WaitShop(false));
                 return;
             }
-            DBUserManager.Instance.AddData(_energyVo.type == 1 ? DBUserEnum.Cash : DBUserEnum.Gold, -_energyVo.price);
+            DBUserManager.Instance.AddData(_energyVo.type == 1 ? DBUserEnum.CASH : DBUserEnum.COINS, -_energyVo.price);
             _energys[0] = (int.Parse(_energys[0]) + _energyVo.num).ToString();
             _energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             // The third stamina field counts stamina purchases.
@@ -1333,7 +1330,6 @@ namespace MiniGame.Windows
             SetInfoData();
             SetRoleData();
             SetStar();
-            ComUtils.SetTargetTask(1, 1);
         }
 
         private void OnDailySignClick(GameObject go)
@@ -1499,7 +1495,7 @@ namespace MiniGame.Windows
                 FrameRefreshManager.Instance.StartCoroutine(WaitShop(true));
                 return;
             }
-            DBUserManager.Instance.AddData(_roleInfoVo.type == 1 ? DBUserEnum.Cash : DBUserEnum.Gold, -_roleInfoVo.price);
+            DBUserManager.Instance.AddData(_roleInfoVo.type == 1 ? DBUserEnum.CASH : DBUserEnum.COINS, -_roleInfoVo.price);
             BuyRole();
         }
 

@@ -12,7 +12,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return (int)WindowsEnum.LIMIT; }
+            get { return WindowsType.LIMIT_WINDOW; }
         }
 
         public override void Init()

@@ -232,7 +232,7 @@ namespace MiniGame.Windows
 
         private void OnClickHandler(GameObject go)
         {
-            WindowsManager.Instance.HideWindow(WindowName.LimitWindow);
+            WindowsManager.Instance.HideWindow(WindowsType.LIMIT_WINDOW);
         }
 
         private IEnumerator DelayTime()

@@ -11,7 +11,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return WindowName.Loading;
+                return WindowsType.PAY_LOAD_WINDOW;
             }
         }
 

@@ -1,8 +1,5 @@
-using Assets.Script.Game.Windows.AwardsReminder;
-using Assets.Script.Game.Windows.Shops;
 using MiniGame.Core;
 using MiniGame.FrameWork;
-using MiniGame.TouchInputDispatch;
 
 namespace MiniGame.Windows
 {
@@ -17,7 +14,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return (int)BasicWindowType.WT_LotteryRearWindow;
+                return WindowsType.LOTTERY_REAR_WINDOW;
             }
         }
         public override void Init()

@@ -550,13 +550,13 @@ namespace MiniGame.Windows
             // Waits 0.3 s for the panel to slide out before switching windows.
             yield return new WaitForSeconds(0.3f);
 
-            WindowsManager.Instance.HideWindow((int)WindowsEnum.LOTTERYREAR_WINDOW);
+            WindowsManager.Instance.HideWindow(WindowsType.LOTTERY_REAR_WINDOW);
 
             if (isBuyEnergy)
             {
                 // When there is not enough energy, the buy-energy window opens and the round data
                 // is not reset.
-                WindowsManager.Instance.ShowWindow((int)WindowsEnum.BUYENERGY_WINDOW, (int)WindowsEnum.LOTTERYREAR_WINDOW);
+                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, WindowsType.LOTTERY_REAR_WINDOW);
             }
             else
             {
@@ -570,16 +570,16 @@ namespace MiniGame.Windows
                 if (isStart)
                 {
                     //进入游戏场景
-                    WindowsManager.Instance.ShowWindow((int)WindowsEnum.GAMEPLAY_WINDOW);
+                    WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
                     //初始化
                     FightDelegate.Instance.RunReStart();
                 }
                 else
                 {
                     //显示主场景
-                    ScenesManager.Instance.ShowScene((int)ScenesEnum.MAIN_SENCE);
+                    ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
                     //显示主菜单
-                    WindowsManager.Instance.ShowWindow((int)WindowsEnum.MAIN_WINDOW, 0);
+                    WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, 0);
                 }
             }
 

@@ -11,7 +11,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return (int)WindowsEnum.PASSREWAR_WINDOW;
+                return WindowsType.PASSREWARD_WINDOW;
             }
         }
         public override void Init()

@@ -119,13 +119,7 @@ namespace MiniGame.Windows
         }
         public override void Show()
         {
-            // The open animation plays even when the reward state is left untouched for the
-            // authentication case.
             PlayPosition(true);
-            if (_wndType == (int)(WindowTypeEnum.AuthenticationWindow))
-            {
-                return;
-            }
             // Reset every time the window opens so one free flip and one VIP flip are allowed
             // again.
             Bools["First"] = false;
@@ -318,13 +312,13 @@ namespace MiniGame.Windows
                 TextDictionary[NamStrings[3]][NamStrings[3]].text = "x" + passRewardVo.GooldsNum;
                 // Cash and CashKey go into user balances, and every other item goes into the goods
                 // inventory.
-                if (goodVo.subtype != (int)GameItemSubtypeEnum.Cash && goodVo.subtype != (int)GameItemSubtypeEnum.CashKey)
+                if (goodVo.subtype != GoodsEnum.Diamond && goodVo.subtype != GoodsEnum.Coin)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(goodVo.goodsid, passRewardVo.GooldsNum);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(goodVo.subtype == (int)GameItemSubtypeEnum.Cash ? DBUserEnum.Cash : DBUserEnum.CashKey, passRewardVo.GooldsNum);
+                    DBUserManager.Instance.AddData(goodVo.subtype == GoodsEnum.Diamond ? DBUserEnum.CASH : DBUserEnum.COINS, passRewardVo.GooldsNum);
                 }
             }
         }
@@ -376,14 +370,14 @@ namespace MiniGame.Windows
             yield return new WaitForSeconds(0.2f);
             PlayPosition(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow(!isCash?(int)WindowTypeEnum.CoinShopWindow:(int)WindowTypeEnum.CashShopWindow,(int)WindowTypeEnum.PassRewardWindow);
+            WindowsManager.Instance.ShowWindow(!isCash?WindowsType.LB_JINBI_WINDOW:WindowsType.LB_ZUANSHI_WINDOW,WindowsType.PASSREWARD_WINDOW);
         }
         private IEnumerator WaitHide()
         {
             // Matches the 0.3s close tween so the window hides only once it has shrunk.
             yield return new WaitForSeconds(0.3f);
             Hide();
-          WindowsManager.Instance.ShowWindow((int)WindowTypeEnum.UpLevelWindow);
+          WindowsManager.Instance.ShowWindow(WindowsType.ROLE_UPGRADE_WINDOW);
         }
         #endregion
 
@@ -455,9 +449,9 @@ namespace MiniGame.Windows
                 return;
                 
             }
-            // The CostCoin price is subtracted from DBUserEnum.Cash, and any other price type is
-            // subtracted from CashKey.
-            DBUserManager.Instance.AddData(passRewardVo.PriceType == (int)PayTypeEum.CostCoin ? DBUserEnum.Cash : DBUserEnum.CashKey, -(int)passRewardVo.Price);
+            // The CostCoin price is subtracted from coins, and any other price type from
+            // diamonds.
+            DBUserManager.Instance.AddData(passRewardVo.PriceType == (int)PayTypeEum.CostCoin ? DBUserEnum.COINS : DBUserEnum.CASH, -(int)passRewardVo.Price);
             var str = string.Empty;
             foreach (var passRewardVo1 in _passRewardVos.Values)
             {
@@ -468,13 +462,13 @@ namespace MiniGame.Windows
                     // and leaves the pending map and button unchanged.
                     return;
                 }
-                if (goodsVo.subtype != (int)GameItemSubtypeEnum.Cash && goodsVo.subtype != (int)GameItemSubtypeEnum.CashKey)
+                if (goodsVo.subtype != GoodsEnum.Diamond && goodsVo.subtype != GoodsEnum.Coin)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(goodsVo.goodsid, passRewardVo1.GooldsNum);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(goodsVo.subtype == (int)GameItemSubtypeEnum.Cash ? DBUserEnum.Cash : DBUserEnum.CashKey, passRewardVo1.GooldsNum);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Diamond ? DBUserEnum.CASH : DBUserEnum.COINS, passRewardVo1.GooldsNum);
                 }
                 // Builds a single tip listing each granted item as name x count.
                 str += goodsVo.goodsname + "x" + passRewardVo1.GooldsNum + "  ";

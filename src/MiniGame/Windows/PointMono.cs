@@ -186,7 +186,7 @@ namespace MiniGame.Windows
         private void OnClickHandler(GameObject go)
         {
             CheckPointManager.Instance.SetData(_mPointVo);
-            WindowsManager.Instance.ShowWindow(WindowName.CheckPointWindow);
+            WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_TARGET);
         }
     }
 }

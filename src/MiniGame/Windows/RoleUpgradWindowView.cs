@@ -436,9 +436,9 @@ namespace MiniGame.Windows
                 return;
             }
 
-            decimal price = (_roleInfoVo.type == 1) ? _singleInts[0] : _singleInts[1];
+            decimal price = (_roleInfoVo.xianjin == 1) ? _singleInts[0] : _singleInts[1];
             _cost = price;
-            DBUserManager.Instance.AddData((_roleInfoVo.type == 1) ? DBUserEnum.Cash : DBUserEnum.Coins, -(int) price);
+            DBUserManager.Instance.AddData((_roleInfoVo.xianjin == 1) ? DBUserEnum.CASH : DBUserEnum.COINS, -(int) price);
             Upgrade(_roleLevelVo.level, _roleLevelVo.life);
         }
 
@@ -474,7 +474,7 @@ namespace MiniGame.Windows
             }
             _cost = price;
 
-            DBUserManager.Instance.AddData((_roleInfoVo.type == 1) ? DBUserEnum.Cash : DBUserEnum.Coins, -price);
+            DBUserManager.Instance.AddData((_roleInfoVo.xianjin == 1) ? DBUserEnum.CASH : DBUserEnum.COINS, -price);
             FrameRefreshManager.Instance.StartCoroutine(WaitUpgrade());
         }
 

@@ -32,7 +32,7 @@ namespace MiniGame.Windows {
         private readonly Dictionary<string, VO.GoodsVO> GoodsVos = new Dictionary<string, VO.GoodsVO>();
         private readonly Dictionary<string, GridLayoutGroup> GridLayoutGroups = new Dictionary<string, GridLayoutGroup>();
         public override int layer {
-            get { return (int) WindowLayer.Window; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName {
@@ -299,7 +299,7 @@ namespace MiniGame.Windows {
             yield return new WaitForSeconds(0.2f);
             PlayPosition(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow(!isCash ? (int)WindowConfigEnum.StageCashWindow : (int) WindowConfigEnum.StageExchangwWindow, (int)WindowConfigEnum.StageShopWindow);
+            WindowsManager.Instance.ShowWindow(!isCash ? WindowsType.LB_JINBI_WINDOW : WindowsType.LB_ZUANSHI_WINDOW, WindowsType.STAGE_SHOP_WINDOW);
 
         }
 
@@ -319,7 +319,7 @@ namespace MiniGame.Windows {
         private void OnCloseClick(GameObject go) {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPosition(false);
-            FrameRefreshManager.Instance.StartCoroutine(HideStop((int)WindowConfigEnum.StageBriefWindow));
+            FrameRefreshManager.Instance.StartCoroutine(HideStop(WindowsType.HOME_WINDOW));
         }
         /// <summary>
         /// 商店点击
@@ -328,7 +328,7 @@ namespace MiniGame.Windows {
         private void OnShopClick(GameObject go) {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPosition(false);
-            FrameRefreshManager.Instance.StartCoroutine(HideStop((int)WindowConfigEnum.StageShopWindow2));
+            FrameRefreshManager.Instance.StartCoroutine(HideStop(WindowsType.DIAMOND_SHOP_WINDOW));
         }
         /// <summary>
         /// 提示

@@ -8,7 +8,6 @@ using DG.Tweening;
 using MiniGame.Core;
 using MiniGame.DataBase;
 using MiniGame.FrameWork;
-using SDK.Function;
 using SDK.Pay;
 using SDK.Reference;
 using SDK.UMeng;

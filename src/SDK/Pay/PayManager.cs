@@ -21,10 +21,10 @@ namespace SDK.Pay
         public void Add(GameObject obj)
         {
             if (_inited)return;
-            _pay = obj.GetComponent<SCodePay>();
+            _pay = obj.GetComponent<MMPay>();
             if (_pay == null)
             {
-                _pay = obj.AddComponent<SCodePay>();
+                _pay = obj.AddComponent<MMPay>();
             }
             if (_pay == null)
             {

@@ -9,13 +9,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using TableTool;
 using UnityEngine;
 using UnityEngine.UI;
-using DataBase = MiniGame.DataBase;
 
 namespace Assets.Script.Game.Windows.CheckPoint
 {
+    using DataBase = MiniGame.DataBase;
     /// <summary>
     /// Level-failed popup: slides in from below, shows the player's score against the three-star
     /// target, and offers Home or Retry.
@@ -175,7 +174,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
                 {
                     ComUtils.IsHideAllButton(true);
                 }
-                ScenesManager.Instance.ShowScene(SceneId.Home);
+                ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
                 WindowsManager.Instance.HideWindow(10004);
                 WindowsManager.Instance.ShowWindow(10000, 0);
                 WindowsManager.Instance.ShowWindow(10024);

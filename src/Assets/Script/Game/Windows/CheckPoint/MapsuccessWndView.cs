@@ -1,9 +1,6 @@
-using Assets.Script.Game.Controller;
-using Assets.Script.Game.VO.TimeTask;
 using DG.Tweening;
 using MiniGame;
 using MiniGame.Core;
-using MiniGame.Core.Manager;
 using MiniGame.DataBase;
 using MiniGame.VO;
 using MiniGame.Windows;
@@ -16,7 +13,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MiniGame.FrameWork;
 using MiniGame.Scenes;
-using MiniGame.Wnds;
 using SDK.Reference;
 using Assets.Script.Game.VO.Task;
 
@@ -271,7 +267,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
                     if (_dropItemVos[i].type == 1 || _dropItemVos[i].type == 3)
                     {
                         //捡到钻石跟戒指
-                        DBUserManager.Instance.AddData((_dropItemVos[i].type == 1 ? DBUserEnum.COINS : DBUserEnum.DIAMOND), _dropItemVos[i].num);
+                        DBUserManager.Instance.AddData((_dropItemVos[i].type == 1 ? DBUserEnum.COINS : DBUserEnum.CASH), _dropItemVos[i].num);
                     }
                     else
                     {
@@ -494,7 +490,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             PlayPanelAnim(false);
             // Waits the 0.3 s the Container tween needs to slide out before the window is hidden.
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow((int)WindowName.MapsuccessWnd);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
             // Result data is reset only after the window is hidden, so the panel never redraws
             // with cleared values.
             ResultManager.Instance.ReStart();
@@ -504,17 +500,17 @@ namespace Assets.Script.Game.Windows.CheckPoint
                 {
                     ComUtils.IsHideAllButton(true);
                 }
-                ScenesManager.Instance.ShowScene((int)SceneName.Homepage);
-                WindowsManager.Instance.HideWindow((int)WindowName.BattleWnd);
-                WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 0);
-                WindowsManager.Instance.ShowWindow((int)WindowName.RightButtonWnd);
+                ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
+                WindowsManager.Instance.HideWindow(WindowsType.GAME_START_WINDOW);
+                WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 0);
+                WindowsManager.Instance.ShowWindow(WindowsType.LIMIT_WINDOW);
             }
             else
             {
                 // Replay clears revive and skill-use state so the new run starts fresh.
                 ComUtils.IsResurgence = false;
                 ComUtils.UseSkillCount = 0;
-                WindowsManager.Instance.ShowWindow((int)WindowName.BattleWnd);
+                WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
                 FightDelegate.Instance.RunReStart();
             }
         }
@@ -527,10 +523,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow((int)WindowName.MapsuccessWnd);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
             ComUtils.IsResurgence = false;
             ComUtils.UseSkillCount = 0;
-            WindowsManager.Instance.ShowWindow((int)WindowName.BattleWnd);
+            WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
             FightDelegate.Instance.RunStartNew();
         }
         /// <summary>
@@ -541,14 +537,14 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow((int)WindowName.MapsuccessWnd);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
             ResultManager.Instance.ReStart();
             if (ComUtils.IsHideAllButton != null)
             {
                 ComUtils.IsHideAllButton(false);
             }
-            ScenesManager.Instance.ShowScene((int)SceneName.Homepage);
-            WindowsManager.Instance.HideWindow((int)WindowName.BattleWnd);
+            ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
+            WindowsManager.Instance.HideWindow(WindowsType.GAME_START_WINDOW);
             if (GiftManager.Instance.IsDropGift())
             {
                 // Level 2 offers the first role not owned, checked in order 2, 3, 5; if all are
@@ -560,15 +556,15 @@ namespace Assets.Script.Game.Windows.CheckPoint
                         ComUtils.IsPushRoleBuy = true;
                         if (DBRoleManager.Instance.GetDBRoleVOById(2) == null)
                         {
-                            WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 2);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 2);
                         }
                         else if (DBRoleManager.Instance.GetDBRoleVOById(3) == null)
                         {
-                            WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 3);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 3);
                         }
                         else if (DBRoleManager.Instance.GetDBRoleVOById(5) == null)
                         {
-                            WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 5);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 5);
                         }
                         break;
                     case 3:
@@ -578,7 +574,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
                             ComUtils.IsPushRoleUpgrade = roleVo.level < 5;
                             ComUtils.IsPushVip = roleVo.level >= 5;
                         }
-                        WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 0);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 0);
                         break;
                     default:
                         // Any other level ends here without opening the homepage window.
@@ -587,7 +583,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             }
             else
             {
-                WindowsManager.Instance.ShowWindow((int)WindowName.HomepageWnd, 0);
+                WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 0);
             }
         }
         #endregion
@@ -639,7 +635,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
-                WindowsManager.Instance.ShowWindow((int)WindowName.EnergytipsWnd, (int)WindowName.MapsuccessWnd);
+                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, WindowsType.CHECKPOINT_MAP_SUCCESS);
             }
             else
             {
@@ -650,6 +646,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
                     //从最大满体力开始就刷新恢复时间
                     energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
                 }
+                energys[0] = (int.Parse(energys[0]) - 1).ToString();
+                DBUserManager.Instance.UpdateData(DBUserEnum.Energy, string.Join(",", energys));
                 FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim(false));
             }
         }
@@ -671,7 +669,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
-                WindowsManager.Instance.ShowWindow((int)WindowName.EnergytipsWnd);
+                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW);
                 return;
             }
             // Same rule as in OnStartClick: leaving a full tank resets the recovery clock before

@@ -1,5 +1,3 @@
-using Assets.Script.Game.Controller;
-using Assets.Script.Game.VO.TimeTask;
 using MiniGame;
 using MiniGame.Core;
 using MiniGame.DataBase;

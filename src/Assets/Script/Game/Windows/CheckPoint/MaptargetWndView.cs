@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using MiniGame.Windows;
-using MiniGame.Common;
 using MiniGame.DataBase;
 using MiniGame.Scenes;
 namespace Assets.Script.Game.Windows.CheckPoint

@@ -7,7 +7,6 @@ using SDK.Reference;
 using SDK.UMeng;
 using UnityEngine;
 
-using MiniGame.Common;
 using MiniGame.Scenes;
 
 namespace Assets.Script.Game.Windows.CheckPoint

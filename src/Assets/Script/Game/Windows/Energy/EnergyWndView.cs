@@ -15,7 +15,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using MiniGame.Windows;
-using MiniGame.Common;
 using MiniGame.Scenes;
 namespace Assets.Script.Game.Windows.Energy
 {
@@ -202,7 +201,7 @@ namespace Assets.Script.Game.Windows.Energy
 				return;
 			}
 			//Pay the price
-			DBUserManager.Instance.AddData (_energyVo.type == 1 ? DBUserEnum.Cash : DBUserEnum.Coins, -_energyVo.price);
+			DBUserManager.Instance.AddData (_energyVo.type == 1 ? DBUserEnum.CASH : DBUserEnum.COINS, -_energyVo.price);
 			//Update number of energy
 			_energys[0] = (int.Parse(_energys[0]) + _energyVo.num).ToString();
 			// The timestamp is refreshed so the next SetInfoData treats these purchases as

@@ -105,7 +105,7 @@ namespace Assets.Script.Game.Windows.Exit
             PlayAnim(false);
             // Matches the 0.3 s tween duration so the window hides only after it has slid out.
             yield return new WaitForSeconds(.3f);
-            WindowsManager.Instance.HideWindow((Int32)BasicWindowType.WT_ExitGame);
+            WindowsManager.Instance.HideWindow(WindowsType.EXIT_WINDOW);
         }
 
         void OnGoOnGameClick(GameObject go)

@@ -17,7 +17,7 @@ namespace Assets.Script.Game.Windows.Game
         /// </summary>
         public override int type
         {
-            get { return (int) WindowTypeEnum.GameIntroWindow; }
+            get { return WindowsType.GAME_INTRO_WINDOW; }
         }
 
         public override void Init()

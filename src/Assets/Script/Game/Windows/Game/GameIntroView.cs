@@ -118,7 +118,7 @@ namespace Assets.Script.Game.Windows.Game
             // Matches the 0.3s slide so the window hides only after it has left the screen.
             yield return new WaitForSeconds(0.3f);
             Hide();
-            WindowsManager.Instance.ShowWindow((int)WindowTypeEnum.MainWindow);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         #endregion

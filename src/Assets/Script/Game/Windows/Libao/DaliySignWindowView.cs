@@ -331,7 +331,7 @@ namespace Assets.Script.Game.Windows.Libao {
                 string[] sign = _dbUserVo.DailySignRewards.Split(',');
                 DateTime dateTime = DateTime.Parse(sign[0]);
                 // Continuing streak adds 1; a gap of more than a day restarts at 1.
-                int temp = int.Parse(sign[1])+1;
+                int temp = Math.Min(int.Parse(sign[1])+1, 7);
                 // Guards against a second claim on the same day even when the handler was left
                 // attached.
                 if (DateTime.Now.Date<=dateTime.Date) {
@@ -343,8 +343,7 @@ namespace Assets.Script.Game.Windows.Libao {
             if (_dailySignVos==null||!_dailySignVos.Any()) {
                 return;
             }
-            // value is 1-based; past the streak's seventh day this index goes beyond seven and
-            // relies on the config length.
+            // value is 1-based and at most 7: a longer streak keeps claiming the seventh slot.
             DailySignVo dailySignVo=_dailySignVos[value-1];
             if (dailySignVo==null) {
                 return;
@@ -356,7 +355,7 @@ namespace Assets.Script.Game.Windows.Libao {
             }
             // Subtype 5 is credited as coins and 9 as diamonds; other goods go to the inventory.
             if (goodsVO.subtype == 5 || goodsVO.subtype == 9) {
-                DBUserManager.Instance.AddData(goodsVO.subtype != 5 ? DBUserEnum.DiamondNum : DBUserEnum.CoinNum,
+                DBUserManager.Instance.AddData(goodsVO.subtype != 5 ? DBUserEnum.CASH : DBUserEnum.COINS,
                     rewards[1]);
             } else {
                 DBGoodsManager.Instance.AddOrUpdate(goodsVO.goodsid,rewards[1]);

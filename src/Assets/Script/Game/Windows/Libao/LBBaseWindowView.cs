@@ -211,16 +211,16 @@ namespace Assets.Script.Game.Windows.Libao
             yield return new WaitForSeconds(0.3f);
             Hide();
 
-            if (WndType == (int)WindowType.STRONG_WND)
+            if (WndType == WindowsType.GAME_START_WINDOW)
             {
                 WindowsManager.Instance.ShowWindow(WndType, -10);
             } else if (WndType == 0)
             {
-                WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_WND, WndType);
+                WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_SUCCESS, WndType);
             }
             else
             {
-                WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : (int)WindowType.HOME_WND);
+                WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : WindowsType.HOME_WINDOW);
             }
             WndType = -1;
         }
@@ -231,7 +231,7 @@ namespace Assets.Script.Game.Windows.Libao
 
             if (_liBaoVo.type == (int)LiBaoEnum.CASH || _liBaoVo.type == (int)LiBaoEnum.COINS)
             {
-                DBUserManager.Instance.AddData(_liBaoVo.type == (int)LiBaoEnum.CASH ? DBUserEnum.Cash : DBUserEnum.Coin, int.Parse(_liBaoVo.reward));
+                DBUserManager.Instance.AddData(_liBaoVo.type == (int)LiBaoEnum.CASH ? DBUserEnum.CASH : DBUserEnum.COINS, int.Parse(_liBaoVo.reward));
                 ComUtils.Tips(panel, (_liBaoVo.type == (int)LiBaoEnum.CASH ? "获得钻石 x" : "获得金币 x") + _liBaoVo.reward);
 
                 if (ComUtils.FlushHomeWndData != null)
@@ -260,7 +260,7 @@ namespace Assets.Script.Game.Windows.Libao
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.Coin : DBUserEnum.Cash, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 
@@ -298,7 +298,7 @@ namespace Assets.Script.Game.Windows.Libao
 
             if (_liBaoVo.costtype == (int)CostEnum.RMB)
             {
-                WindowsManager.Instance.ShowWindow((int)WindowType.WAITING_WND);
+                WindowsManager.Instance.ShowWindow(WindowsType.PAY_LOAD_WINDOW);
                 PayManager.Instance.Pay(_liBaoVo.pid);
                 return;
             }
@@ -315,7 +315,7 @@ namespace Assets.Script.Game.Windows.Libao
                 return;
             }
 
-            DBUserManager.Instance.AddData(_liBaoVo.costtype == (int)CostEnum.CASH ? DBUserEnum.Cash : DBUserEnum.Coin, -(int)_liBaoVo.price);
+            DBUserManager.Instance.AddData(_liBaoVo.costtype == (int)CostEnum.CASH ? DBUserEnum.CASH : DBUserEnum.COINS, -(int)_liBaoVo.price);
 
             BuyLiBao();
         }

@@ -55,7 +55,7 @@ namespace Assets.Script.Game.Windows.Libao
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.Coin : DBUserEnum.Cash, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 
@@ -121,7 +121,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         private void ShowView()
         {
-            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : (int)WindowType.HOME_WND);
+            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : WindowsType.HOME_WINDOW);
         }
     }
 }

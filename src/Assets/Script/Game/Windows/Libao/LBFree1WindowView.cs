@@ -55,7 +55,7 @@ namespace Assets.Script.Game.Windows.Libao
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.Coin : DBUserEnum.Cash, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 
@@ -107,7 +107,7 @@ namespace Assets.Script.Game.Windows.Libao
                         switch (checkPoint)
                         {
                             case 2:
-                                WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_WND_GGJP, WndType);
+                                WindowsManager.Instance.ShowWindow(WindowsType.LB_GGJP_WINDOW, WndType);
                                 break;
 
                             case 3:
@@ -115,15 +115,15 @@ namespace Assets.Script.Game.Windows.Libao
                                 break;
 
                             default:
-                                if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.PANDA) == null)
+                                if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.艾尔瓦) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 6 + WndType);
-                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.STAR) == null)
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 6 + WndType);
+                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.赫恩妮特) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 7 + WndType);
-                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)CharacterType.BEAR) == null)
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 7 + WndType);
+                                } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.玛佛亚) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow((int)WindowType.LIBAO_ROLE_WND, 8 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 8 + WndType);
                                 }
                                 else
                                 {
@@ -142,7 +142,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         private void ShowView()
         {
-            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : (int)WindowType.HOME_WND);
+            WindowsManager.Instance.ShowWindow(WndType != -1 ? WndType : WindowsType.HOME_WINDOW);
         }
     }
 }

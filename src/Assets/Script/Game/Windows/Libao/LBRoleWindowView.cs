@@ -59,7 +59,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         public override int layer
         {
-            get { return (int)LayerEnum.Top; }
+            get { return WindowsLayer.WindowLayer_4; }
         }
 
         protected override bool ismodel
@@ -245,13 +245,13 @@ namespace Assets.Script.Game.Windows.Libao
 
             switch (_liBaoVo.type)
             {
-                case (int)LiBaoTypeEnum.艾尔瓦:
+                case (int)LiBaoEnum.艾尔瓦:
                     _roleInfoVo = RoleInfoConfig.Instance.GetByIdRoleInfo((int)RoleEnum.艾尔瓦);
                     break;
-                case (int)LiBaoTypeEnum.赫恩妮特:
+                case (int)LiBaoEnum.赫恩妮特:
                     _roleInfoVo = RoleInfoConfig.Instance.GetByIdRoleInfo((int)RoleEnum.赫恩妮特);
                     break;
-                case (int)LiBaoTypeEnum.玛佛亚:
+                case (int)LiBaoEnum.玛佛亚:
                     _roleInfoVo = RoleInfoConfig.Instance.GetByIdRoleInfo((int)RoleEnum.玛佛亚);
                     break;
                 // Pack types other than the three characters leave _roleInfoVo unchanged and skip
@@ -367,9 +367,9 @@ namespace Assets.Script.Game.Windows.Libao
 
                     // Gold and diamonds go to user totals; every other goods type goes to the item
                     // inventory.
-                    if (goodsVo.subtype == (int)GoodsType.金币 || goodsVo.subtype == (int)GoodsType.钻石)
+                    if (goodsVo.subtype == GoodsEnum.Coin || goodsVo.subtype == GoodsEnum.Diamond)
                     {
-                        MiniGame.DataBase.DBUserManager.Instance.AddData(goodsVo.subtype == (int)GoodsType.金币 ? MiniGame.DataBase.DBUserEnum.Gold : MiniGame.DataBase.DBUserEnum.Diamond, jiang[i][1]);
+                        MiniGame.DataBase.DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Coin ? MiniGame.DataBase.DBUserEnum.COINS : MiniGame.DataBase.DBUserEnum.CASH, jiang[i][1]);
                     }
                     else
                     {
@@ -410,7 +410,7 @@ namespace Assets.Script.Game.Windows.Libao
             {
                 return;
             }
-            WindowsManager.Instance.ShowWindow((int)WindowsEnum.WAIT);
+            WindowsManager.Instance.ShowWindow(WindowsType.PAY_LOAD_WINDOW);
             PayManager.Instance.Pay(_roleInfoVo.pid);
             // The window closes right after the payment request; the result arrives later through
             // PayNotice.
@@ -431,7 +431,7 @@ namespace Assets.Script.Game.Windows.Libao
             PlayPanelAnim(false);
             // Waits for the 0.3-second slide-out before hiding.
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow((int)WindowsEnum.ROLE);
+            WindowsManager.Instance.HideWindow(WindowsType.LB_ROLE_WINDOW);
             if (_wndType == -1)
             {
                 if (ComUtils.IsPushRoleBuy)
@@ -444,7 +444,7 @@ namespace Assets.Script.Game.Windows.Libao
                         var role = RoleInfoConfig.Instance.GetByIdRoleInfo(++roleId);
                         if (role == null)
                         {
-                            WindowsManager.Instance.ShowWindow((int)WindowsEnum.ACTIVEMULT, _roleInfoVo.id);
+                            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, _roleInfoVo.id);
                             break;
                         }
 
@@ -454,13 +454,13 @@ namespace Assets.Script.Game.Windows.Libao
                             continue;
                         }
 
-                        WindowsManager.Instance.ShowWindow((int)WindowsEnum.ACTIVEMULT, role.id);
+                        WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, role.id);
                         break;
                     }
                 }
                 else
                 {
-                    WindowsManager.Instance.ShowWindow((int)WindowsEnum.ACTIVEMULT);
+                    WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
                 }
             }
             else

@@ -14,7 +14,7 @@ namespace Assets.Script.Game.Windows.Libao
         public override void Init()
         {
             // lbType and ItemStrings must be set before base.Init, which reads them.
-            lbType = (int)LiBaoTypeEnum.新手礼包;
+            lbType = (int)LiBaoEnum.XINSHOW;
             ItemStrings = new string[] { "item1", "item2", "item3" };
             base.Init();
             // The title is set after base.Init, once panel exists.

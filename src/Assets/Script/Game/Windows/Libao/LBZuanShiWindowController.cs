@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Libao
 {
@@ -8,7 +9,7 @@ namespace Assets.Script.Game.Windows.Libao
         {
             get
             {
-                return (int)WindowsEnum.ZUANSHI;
+                return WindowsType.LB_ZUANSHI_WINDOW;
             }
         }
 

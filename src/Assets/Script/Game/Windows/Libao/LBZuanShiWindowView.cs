@@ -17,7 +17,7 @@ namespace Assets.Script.Game.Windows.Libao
         public override void Init()
         {
             // Must be set before base.Init reads it.
-            lbType = (int)LiBaoTypeEnum.钻石礼包;
+            lbType = (int)LiBaoEnum.CASH;
             base.Init();
         }
 

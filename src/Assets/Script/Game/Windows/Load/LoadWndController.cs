@@ -1,5 +1,6 @@
 using MiniGame;
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Load
 {
@@ -7,7 +8,7 @@ namespace Assets.Script.Game.Windows.Load
     {
         public override int type
         {
-            get { return WindowName.LoadWnd; }
+            get { return WindowsType.LOADDING_WINDOW; }
         }
 
         /// <summary>

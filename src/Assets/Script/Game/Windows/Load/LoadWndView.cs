@@ -84,31 +84,28 @@ namespace Assets.Script.Game.Windows.Load
             }
             else
             {
-                WindowsManager.Instance.HideWindow(WindowName.LoadWnd);
+                WindowsManager.Instance.HideWindow(WindowsType.LOADDING_WINDOW);
 
                 // _type names the window to open after loading; every path except FightWindow
                 // opens the shop.
                 switch (_type)
                 {
-                    case WindowName.FightWindow:
+                    case WindowsType.GAME_START_WINDOW:
                         FightDelegate.Instance.RunGameStart();
-                        WindowsManager.Instance.ShowWindow(WindowName.FightWindow);
-                        break;
-                    case WindowName.GameOverWindow:
-                        WindowsManager.Instance.ShowWindow(WindowName.ShopWnd, _type);
+                        WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
                         break;
                     default:
                         if (ComUtils.IsPushRoleBuy)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowName.ShopWnd, _type);
+                            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, _type);
                         }
                         else
                         {
-                            WindowsManager.Instance.ShowWindow(WindowName.ShopWnd, WindowName.ShopWnd);
+                            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, WindowsType.HOME_WINDOW);
 
                             if (_type == 10002)
                             {
-                                WindowsManager.Instance.HideWindow(WindowName.ShopWnd);
+                                WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
                                 WindowsManager.Instance.ShowWindow(10002);
                             }
                         }

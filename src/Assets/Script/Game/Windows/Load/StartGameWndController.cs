@@ -1,5 +1,6 @@
 using MiniGame;
 using MiniGame.Core;
+using MiniGame.Windows;
 using MiniGame.FrameWork;
 
 namespace Assets.Script.Game.Windows.Load
@@ -18,7 +19,7 @@ namespace Assets.Script.Game.Windows.Load
 
         public override int type
         {
-            get { return WindowName.StartGameWnd; }
+            get { return WindowsType.START_GAME_WINDOW; }
         }
     }
 }

@@ -167,10 +167,10 @@ namespace Assets.Script.Game.Windows.Load
 
             GoGameObjects[TransformNameStrings[5]].SetActive(false);
             //关闭欢迎界面
-            WindowsManager.Instance.HideWindow(WindowName.StartGameWnd);
+            WindowsManager.Instance.HideWindow(WindowsType.START_GAME_WINDOW);
 
             //显示游戏界面
-            WindowsManager.Instance.ShowWindow(WindowName.FightWindow);
+            WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
             //开始战斗
             FightDelegate.Instance.RunGameStart();
 

@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 
 namespace Assets.Script.Game.Windows.Task
@@ -11,7 +12,7 @@ namespace Assets.Script.Game.Windows.Task
 	{
 	 	public override int type
         {
-            get { return (int)WindowConfigEnum.TaskWindow; }
+            get { return WindowsType.TASK_WINDOW; }
         }
         
         public override void Init()

@@ -755,10 +755,14 @@ namespace Assets.Script.Game.Windows.Task
                     var goodsVo = GoodsConfig.Instance.GetGoodsVOById(rewards[1]);
                     if (goodsVo != null) {
                         result += goodsVo.goodsname + "  x" + rewards[2];
-                        if (goodsVo.subtype == GoodsEnum.Coin || goodsVo.subtype == GoodsEnum.Stamina) {
-                            // Coins and stamina go to the user record. COIN + 1 selects the entry
-                            // that follows COIN in DBUserEnum. Other goods go to the goods store.
-                            DBUserManager.Instance.AddData(DBUserEnum.COIN + (goodsVo.subtype == GoodsEnum.Coin ? 0 : 1), rewards[2]);
+                        if (goodsVo.subtype == GoodsEnum.Coin) {
+                            // Coins go to the user record, stamina to the count of its
+                            // "count,lastTime,buys" string. Other goods go to the goods store.
+                            DBUserManager.Instance.AddData(DBUserEnum.COINS, rewards[2]);
+                        } else if (goodsVo.subtype == GoodsEnum.Stamina) {
+                            var energys = DBUserManager.Instance.dbUserVO.energy.Split(',');
+                            energys[0] = (int.Parse(energys[0]) + rewards[2]).ToString();
+                            DBUserManager.Instance.UpdateData(DBUserEnum.Energy, string.Join(",", energys));
                         } else {
                             DBGoodsManager.Instance.AddOrUpdate(rewards[1], rewards[2]);
                         }

@@ -1,0 +1,132 @@
+using System;
+using System.Globalization;
+using System.IO;
+using MiniGame.DataBase;
+using ProtoBuf;
+using Xunit;
+
+namespace MiniGame.Tests
+{
+    /// <summary>Start, the home screen and its menu, the back button and the phone's messages (jobs 1-3, 5-7, 30).</summary>
+    public class StartAndHomeTests
+    {
+        private static T Read<T>(GameProcess game, string save)
+        {
+            using (var stream = File.OpenRead(game.SavePath(save)))
+            {
+                return Serializer.Deserialize<T>(stream);
+            }
+        }
+
+        private static void Write<T>(GameProcess game, string save, T value)
+        {
+            using (var stream = File.Create(game.SavePath(save)))
+            {
+                Serializer.Serialize(stream, value);
+            }
+        }
+
+        [Fact]
+        public void AFirstStartCreatesThePlayerAndASecondReadsItBack()
+        {
+            using (var game = new GameProcess())
+            {
+                string output = game.Run("wait 3", "screen");
+                string home = GameProcess.Screens(output)[0];
+                Assert.Equal("5000", GameProcess.Text(home, "HomeWindow/TopContainer/Container1/Gold/Value"));
+                Assert.Equal("100", GameProcess.Text(home, "HomeWindow/TopContainer/Container1/Diamond/Value"));
+                Assert.True(File.Exists(game.SavePath("DBRole.txt")));
+                Assert.True(File.Exists(game.SavePath("DBGoods.txt")));
+
+                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                Assert.Equal(5000, user.coins);
+                user.coins = 1234;
+                Write(game, "DBUser.txt", user);
+
+                home = GameProcess.Screens(game.Run("wait 3", "screen"))[0];
+                Assert.Equal("1234", GameProcess.Text(home, "Gold/Value"));
+                Assert.Equal(1234, Read<DBUserVO>(game, "DBUser.txt").coins);
+            }
+        }
+
+        [Fact]
+        public void UpAndNextChangeTheRoleShownWithWrapAround()
+        {
+            using (var game = new GameProcess())
+            {
+                var screens = GameProcess.Screens(game.Run("wait 3", "screen",
+                    "click Container2/Next", "screen", "click Container2/Up", "screen", "click Container2/Up", "screen"));
+                string first = GameProcess.Text(screens[0], "Container2/Infor");
+                string next = GameProcess.Text(screens[1], "Container2/Infor");
+                Assert.NotEqual(first, next);
+                Assert.Equal(first, GameProcess.Text(screens[2], "Container2/Infor"));
+                Assert.Contains("[on]", GameProcess.Find(screens[3], "Page/Page5")[0].Value);
+            }
+        }
+
+        [Fact]
+        public void EscapeOpensTheExitDialogWhichResumesOrEndsTheGame()
+        {
+            using (var game = new GameProcess())
+            {
+                var screens = GameProcess.Screens(game.Run("wait 3", "key Escape", "screen", "click Fail/GoOnGame", "wait 1", "screen"));
+                Assert.True(GameProcess.Shows(screens[0], "Fail/ExitGame"));
+                Assert.False(GameProcess.Shows(screens[1], "Fail/ExitGame"));
+
+                string output = game.Run("wait 3", "key Escape", "click Fail/ExitGame", "wait 1", "screen");
+                Assert.Empty(GameProcess.Screens(output));
+                Assert.Equal(0, game.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void StaminaRestoresAfterTheConfiguredMinutesOfPlayAndOnResume()
+        {
+            using (var game = new GameProcess())
+            {
+                game.Run("wait 3");
+                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                user.energy = "3," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0";
+                Write(game, "DBUser.txt", user);
+
+                var screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
+                Assert.Equal("3", GameProcess.Text(screens[0], "tili/Value"));
+                Assert.Matches(@"^\d\d:\d\d$", GameProcess.Text(screens[0], "tili/Time"));
+                Assert.Equal("4", GameProcess.Text(screens[1], "tili/Value"));
+                Assert.StartsWith("4,", Read<DBUserVO>(game, "DBUser.txt").energy);
+
+                user = Read<DBUserVO>(game, "DBUser.txt");
+                user.energy = "2," + DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture) + ",0";
+                Write(game, "DBUser.txt", user);
+                screens = GameProcess.Screens(game.Run("wait 3", "screen"));
+                Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
+            }
+        }
+
+        [Fact]
+        public void TheMenuShowsTheAboutTextAndTheSoundSwitch()
+        {
+            using (var game = new GameProcess())
+            {
+                var screens = GameProcess.Screens(game.Run("wait 3", "click Container1/Menu", "click Menu1/shezhi", "wait 1", "screen",
+                    "click youxixiangqing/close", "wait 1", "click Menu1/shengyin", "screen"));
+                Assert.Contains("stand-in", GameProcess.Text(screens[0], "youxixiangqing/Panel/Intro"));
+                Assert.False(GameProcess.Shows(screens[1], "youxixiangqing/Panel"));
+                string prefs = File.ReadAllText(game.SavePath("PlayerPrefs.txt"));
+                Assert.Contains("SOUND_BG", prefs);
+            }
+        }
+
+        [Fact]
+        public void PhoneMessagesSetTheBuyLabelAndReachAnalytics()
+        {
+            using (var game = new GameProcess())
+            {
+                string output = game.Run("wait 3", "message GameMain SetBuyText 1", "pause", "resume", "wait 1");
+                Assert.Contains("LIBAO_BUY_LAB\t1", File.ReadAllText(game.SavePath("PlayerPrefs.txt")));
+                Assert.Contains("[UMeng] OnPause", output);
+                Assert.Contains("[UMeng] OnResume", output);
+            }
+        }
+    }
+}

@@ -109,11 +109,14 @@ namespace MiniGame.Tests
             using (var game = new GameProcess())
             {
                 var screens = GameProcess.Screens(game.Run("wait 3", "click Container1/Menu", "click Menu1/shezhi", "wait 1", "screen",
-                    "click youxixiangqing/close", "wait 1", "click Menu1/shengyin", "screen"));
+                    "click youxixiangqing/close", "wait 1", "click Menu1/shengyin", "screen", "click Menu1/shezhi", "wait 1", "screen"));
                 Assert.Contains("stand-in", GameProcess.Text(screens[0], "youxixiangqing/Panel/Intro"));
                 Assert.False(GameProcess.Shows(screens[1], "youxixiangqing/Panel"));
-                string prefs = File.ReadAllText(game.SavePath("PlayerPrefs.txt"));
-                Assert.Contains("SOUND_BG", prefs);
+                // Shown again: one window (its Init ran once), shown by its Show.
+                Assert.Single(GameProcess.Find(screens[2], "youxixiangqing/Panel/Intro"));
+                Assert.True(GameProcess.Shows(screens[1], "Menu1/shengyin/off"));
+                Assert.False(GameProcess.Shows(screens[1], "Menu1/shengyin/on"));
+                Assert.Contains("SOUND_BG\t0", File.ReadAllText(game.SavePath("PlayerPrefs.txt")));
             }
         }
 

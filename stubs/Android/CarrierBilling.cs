@@ -28,7 +28,9 @@ namespace UnityStubs
                 case "order":
                     string paycode = args != null && args.Length > 0 && args[0] != null ? args[0].ToString() : string.Empty;
                     Debug.Log("[Billing] order " + paycode);
-                    Host.Later(() => Answer(paycode));
+                    // A touch reaches the game between frames, so the first Later is the frame the
+                    // touch belongs to; the answer comes on the frame after it, as on the phone.
+                    Host.Later(() => Host.Later(() => Answer(paycode)));
                     break;
                 default:
                     Debug.Log("[Billing] " + methodName + " ignored");

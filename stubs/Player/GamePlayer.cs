@@ -119,12 +119,20 @@ namespace MiniGamePlayer
             Host.Frame();
         }
 
-        /// <summary>A touch on the full-screen fight input panel, moving 100 px (or not at all).</summary>
+        /// <summary>
+        /// A touch on the full-screen fight input panel, moving 100 px (or not at all). The input panels
+        /// carry a screen-sized BoxCollider2D; the one drawn last (the guide's over the fight's) takes it.
+        /// </summary>
         private void Swipe(string direction)
         {
-            GameObject panel = FindUnderCanvas("FightWindow");
+            GameObject panel = null;
+            foreach (var collider in Canvas.GetComponentsInChildren<BoxCollider2D>())
+            {
+                panel = collider.gameObject;
+            }
             if (panel == null)
             {
+                _output.WriteLine("nothing shown at FightWindow");
                 return;
             }
             Vector2 move = Vector2.zero;
@@ -149,6 +157,12 @@ namespace MiniGamePlayer
             if (parts.Length < 2)
             {
                 _output.WriteLine("message <object> <method> [arg]");
+                return;
+            }
+            // A payment's answer comes from the carrier billing stand-in only, never from a command.
+            if (parts[1] == "PayComplete" || parts[1] == "PayFailed")
+            {
+                _output.WriteLine("the carrier answers payments itself");
                 return;
             }
             GameObject receiver = GameObject.Find(parts[0]);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's rendering and animation components that the game drives: Renderer,
 // SpriteRenderer, Animator and ParticleSystem. Nothing is drawn; each keeps the state the game sets so
-// that it can be read back. Written for this project.
+// that it can be read back, and the Animator times its default state's clip to send the clip's events.
+// Written for this project.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -45,13 +46,70 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Plays the animations of a controller; keeps its speed, controller and parameters.</summary>
+    /// <summary>
+    /// Plays the animations of a controller; keeps its speed, controller and parameters. While its
+    /// object is active and it is enabled, the controller's default state plays its clip: the state's
+    /// time runs at speed each frame, and each event of the clip is sent to the object (SendMessage)
+    /// once the time reaches it; becoming active again plays the state from its start.
+    /// </summary>
     public class Animator : Behaviour
     {
+        private static readonly List<Animator> s_Animators = new List<Animator>();
+
         private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private readonly HashSet<string> m_Triggers = new HashSet<string>();
         private float m_Speed = 1f;
         private RuntimeAnimatorController m_Controller;
+        private bool m_Playing;
+        private float m_StateTime;
+        private int m_NextEvent;
+
+        static Animator()
+        {
+            UnityStubs.Host.Tick += AdvanceAll;
+        }
+
+        internal override void OnAttached()
+        {
+            s_Animators.Add(this);
+        }
+
+        internal override void OnRemoved()
+        {
+            s_Animators.Remove(this);
+        }
+
+        private static void AdvanceAll()
+        {
+            foreach (Animator animator in s_Animators.ToArray())
+            {
+                animator.Advance();
+            }
+        }
+
+        /// <summary>One frame of the default state's clip.</summary>
+        private void Advance()
+        {
+            if (m_Destroyed || !isActiveAndEnabled || (object)m_Controller == null)
+            {
+                m_Playing = false;
+                return;
+            }
+            if (!m_Playing)
+            {
+                m_Playing = true;
+                m_StateTime = 0f;
+                m_NextEvent = 0;
+            }
+            m_StateTime += Time.deltaTime * m_Speed;
+            List<KeyValuePair<float, string>> events = m_Controller.m_Events;
+            while (m_NextEvent < events.Count && events[m_NextEvent].Key <= m_StateTime + 1e-4f && isActiveAndEnabled)
+            {
+                string function = events[m_NextEvent].Value;
+                m_NextEvent++;
+                gameObject.SendMessage(function);
+            }
+        }
 
         public float speed
         {

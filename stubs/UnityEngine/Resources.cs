@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine's Resources and its asset types (TextAsset, Texture, Sprite, Material,
 // RuntimeAnimatorController, AudioClip): Load finds files in the folder "Resources" beside the program.
 // A "<path>.prefab" file is a GameObject tree in the project's text prefab format (one node a line, two
-// spaces of indent a level, "Name" or "Name : Type1, Type2"); ".txt"/".bytes" give a TextAsset; a file
-// of any other extension gives a blank object of the asked type (the art itself is not in the project).
+// spaces of indent a level, "Name" or "Name : Type1, Type2"; an Animator there takes the controller
+// "Animator/<node name>" if there is one); ".txt"/".bytes" give a TextAsset; a file of any other
+// extension gives a blank object of the asked type (the art itself is not in the project; a
+// ".controller" placeholder may list its clip's events, see RuntimeAnimatorController).
 // Written for this project.
 using System;
 using System.Collections.Generic;
@@ -220,6 +222,11 @@ namespace UnityEngine
             }
             Object blank = (Object)Activator.CreateInstance(type, true);
             blank.name = name;
+            RuntimeAnimatorController controller = blank as RuntimeAnimatorController;
+            if ((object)controller != null)
+            {
+                controller.ReadClip(file);
+            }
             return blank;
         }
 
@@ -319,6 +326,12 @@ namespace UnityEngine
                         continue;
                     }
                     Component c = go.AddComponent(type);
+                    Animator animator = c as Animator;
+                    if ((object)animator != null)
+                    {
+                        // The scene file's reference to the node's controller: "Animator/<node name>", if there is one.
+                        animator.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animator/" + name);
+                    }
                     SpriteRenderer sr = c as SpriteRenderer;
                     if ((object)sr != null && (object)sr.sprite == null)
                     {
@@ -470,11 +483,31 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>An animator controller asset (a blank stand-in with its name).</summary>
+    /// <summary>
+    /// An animator controller asset (a blank stand-in with its name). Its placeholder file may hold
+    /// the default state's clip: its events, one a line, "event <time in seconds> <function>"
+    /// (lines starting with '#' are comments).
+    /// </summary>
     public class RuntimeAnimatorController : Object
     {
+        /// <summary>The default state's clip events by time: (time, function).</summary>
+        internal readonly List<KeyValuePair<float, string>> m_Events = new List<KeyValuePair<float, string>>();
+
         internal RuntimeAnimatorController()
         {
+        }
+
+        internal void ReadClip(string file)
+        {
+            foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
+            {
+                string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 3 && words[0] == "event")
+                {
+                    m_Events.Add(new KeyValuePair<float, string>(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), words[2]));
+                }
+            }
+            m_Events.Sort((a, b) => a.Key.CompareTo(b.Key));
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -50,13 +51,14 @@ namespace MiniGame.Tests
                 int cash = DBUserManager.Instance.dbUserVO.cash;
                 DBUserManager.Instance.AddData(DBUserEnum.COINS, 25);
                 DBUserManager.Instance.AddData(DBUserEnum.CASH, -3);
-                DBUserManager.Instance.UpdateData(DBUserEnum.Energy, "4,636000000000000000,1");
+                string energy = "4," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",1";
+                DBUserManager.Instance.UpdateData(DBUserEnum.Energy, energy);
                 DBUserManager.Instance.AddData(DBUserEnum.TSCORE, 700);
 
                 DBUserVO saved = Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(coins + 25, saved.coins);
                 Assert.Equal(cash - 3, saved.cash);
-                Assert.Equal("4,636000000000000000,1", saved.energy);
+                Assert.Equal(energy, saved.energy);
                 Assert.Equal(DBUserManager.Instance.dbUserVO.tScore, saved.tScore);
                 Assert.Equal(4, refreshed.Count);
                 Assert.All(refreshed, id => Assert.Equal(ProxyID.LOGIN, id));

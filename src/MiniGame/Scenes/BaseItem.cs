@@ -43,10 +43,16 @@ namespace MiniGame.Scenes
         }
 
         /// <summary>
-        /// 被主角拾取(道具, 金币; vo 是生效的物品).
+        /// 被主角拾取(道具, 金币; vo 是生效的物品). The player also hands a prop used from the HUD
+        /// to the last item it touched (by now perhaps reused elsewhere on the track): only the
+        /// item that gives those goods is taken.
         /// </summary>
         public virtual void OnTouch(GoodsVO vo = null)
         {
+            if (vo != null && sItemVo != null && vo.goodsid != sItemVo.goodsid)
+            {
+                return;
+            }
             Hide();
         }
 

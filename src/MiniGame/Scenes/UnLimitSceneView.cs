@@ -369,11 +369,12 @@ namespace MiniGame.Scenes
             _speed = ResultManager.Instance.speed;
             _rate = 1f;
             SetSpeed();
-            ResetClubs();
-            FrameRefreshManager.Instance.AddUpdate(OnUpdate);
+            // The last run's monsters and coins go before the pieces take their new ones.
             MonsterManager.Instance.GameReStart();
+            MonsterManager.Instance.GamePause();
             GoldItemsManager.Instance.GameReStart();
-            GoldItemsManager.Instance.GameStart();
+            ResetClubs();
+            SetRun(true);
         }
 
         /// <summary>

@@ -249,7 +249,7 @@ namespace MiniGame.Windows
             Images[NameStrings[5]].overrideSprite = PoolManager.Instance.GetSprite("Icon/" + (_roleInfoVo.xianjin == 1 ? "4100" : _roleInfoVo.xianjin == 2 ? "1000" : "main_icon_05"));
             Images[NameStrings[6]].overrideSprite = PoolManager.Instance.GetSprite("Icon/" + (_roleInfoVo.xianjin == 1 ? "4100" : _roleInfoVo.xianjin == 2 ? "1000" : "main_icon_05"));
             Texts[NameStrings[5]].text = levelVO != null ? (_roleInfoVo.xianjin != 3) ? GetUpgradePrice(_roleInfoVo.xianjin, levelVO).ToString() : levelVO.more.Split(',')[2] : "0";
-            Texts[NameStrings[6]].text = levelVO != null ? levelVO.single.Split(',')[2] : "0";
+            Texts[NameStrings[6]].text = levelVO != null ? levelVO.single.Split(',')[_roleInfoVo.xianjin - 1] : "0";
             if (RoleLevelConfig.Instance.totleLevel > _dbRoleVo.level)
             {
                 Buttons[NameStrings[7]].interactable = true;

@@ -565,6 +565,7 @@ namespace Assets.Script.Game.Windows.Task
                         Sliders[item.Key.ToString()].value = 0;
                         TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[3]].text = "0/" + types[1];
                         GoDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[5]].SetActive(true);
+                        GoDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[4]].SetActive(false);
                     } else {
                         // A record with empty progress leaves the item as it was.
                         if (string.IsNullOrEmpty(taskVo.progress)) {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using MiniGame.DataBase;
 using ProtoBuf;
@@ -43,7 +44,7 @@ namespace MiniGame.Tests
         {
             using (var game = new GameProcess())
             {
-                var commands = new System.Collections.Generic.List<string>(HomeGuide);
+                var commands = new List<string>(HomeGuide);
                 commands.AddRange(new[]
                 {
                     "screen", "swipe down", "tap", "wait 2", "screen", "swipe up", "wait 1", "screen",

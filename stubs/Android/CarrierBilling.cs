@@ -1,7 +1,7 @@
 // Stand-in for the carrier billing SDK that the game's Android activity carries, reached through
 // AndroidJavaObject.Call on currentActivity (see AndroidJavaObject.cs), written for MiniGame from
 // SDK.Pay.MMPay and PayDelegate. "init" is accepted. "order" (one paycode) is answered at the start of
-// the next frame as the phone does, by UnitySendMessage("GameMain", "PayFailed", paycode): the purchase
+// the frame after the order's, as the phone does, by UnitySendMessage("GameMain", "PayFailed", paycode): the purchase
 // is not paid. Only a test's own call, setting CarrierBilling.AnswerPaid = true, makes it answer
 // "PayComplete".
 using UnityEngine;

@@ -169,6 +169,9 @@ namespace MiniGame.Tests
             try
             {
                 player.Execute("wait 3");
+                // Opens by itself unless the shared in-process player was created moments ago.
+                player.Execute("click Dialy sign/close");
+                player.Execute("wait 1");
                 int cash = DBUserManager.Instance.dbUserVO.cash;
                 player.Execute("click Diamond/Add");
                 player.Execute("wait 1");

@@ -189,8 +189,9 @@ namespace MiniGame.Tests
 
                 // Jump the barrier, strike the chaser, then roll under the bar or not.
                 string[] toTheBar = { "wait 6", "swipe up", "wait 1", "tap", "wait 3.5" };
-                Assert.Equal(2, Stars(Play(game, toTheBar.Concat(new[] { "swipe down", "wait 1", "screen" }).ToArray())[0]));
-                Assert.Equal(1, Stars(Play(game, toTheBar.Concat(new[] { "wait 1", "screen" }).ToArray())[0]));
+                // Seen before the next piece, whose items are drawn at random.
+                Assert.Equal(2, Stars(Play(game, toTheBar.Concat(new[] { "swipe down", "wait 0.6", "screen" }).ToArray())[0]));
+                Assert.Equal(1, Stars(Play(game, toTheBar.Concat(new[] { "wait 0.6", "screen" }).ToArray())[0]));
             }
         }
 

@@ -18,11 +18,5 @@ namespace UnityEngine.EventSystems
 
         // Screen position of the finger, in pixels from the bottom left.
         public Vector2 position { get; set; }
-
-        // Where the finger went down.
-        public Vector2 pressPosition { get; set; }
-
-        // How far the finger moved since the last event.
-        public Vector2 delta { get; set; }
     }
 }

@@ -5,17 +5,8 @@
 
 namespace UnityEngine.EventSystems
 {
-    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
-        IPointerUpHandler, IPointerClickHandler, ISelectHandler, IUpdateSelectedHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
     {
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-        }
-
         public virtual void OnPointerDown(PointerEventData eventData)
         {
         }
@@ -25,14 +16,6 @@ namespace UnityEngine.EventSystems
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-        }
-
-        public virtual void OnUpdateSelected(BaseEventData eventData)
         {
         }
     }

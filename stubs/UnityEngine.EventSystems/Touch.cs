@@ -1,11 +1,10 @@
 // Stand-in for the phone's touch screen as UGUI's input module reads it, written for MiniGame for the
 // host (stubs/Player, tests): UnityStubs.Touch puts a finger on a UI object and sends the pointer events
-// to it as Unity's event system does on a phone: enter and down when the finger lands, up, click (when
-// it is lifted over the object it pressed) and exit when it leaves; drag events while it moves. Each
-// event goes to the first object, from the touched one up through its parents, that has an active and
-// enabled handler for it (EventTrigger and so the game's EventTriggerListener, Button, Toggle...), and
-// to every such handler on that object. The finger is also the mouse: Input.mousePosition follows it
-// and mouse button 0 is held while it is down.
+// to it as Unity's event system does on a phone: down when the finger lands, then up and click (when
+// it is lifted over the object it pressed). Each event goes to the first object, from the touched one
+// up through its parents, that has an active and enabled handler for it (EventTrigger and so the game's
+// EventTriggerListener, Button, Toggle), and to every such handler on that object. The finger is also
+// the mouse: Input.mousePosition follows it and mouse button 0 is held while it is down.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -14,26 +13,13 @@ namespace UnityStubs
 {
     public static class Touch
     {
-        // Pixels the finger must move before a drag begins (UGUI's default threshold).
-        private const float DragThreshold = 10f;
-
         private static PointerEventData _pointer;
         private static GameObject _touched;
         private static GameObject _pressed;
-        private static GameObject _dragged;
-        private static bool _dragging;
-        private static bool _eligibleForClick;
-        private static readonly List<GameObject> _entered = new List<GameObject>();
-
-        // True while a finger is on the screen.
-        public static bool IsDown
-        {
-            get { return _pointer != null; }
-        }
 
         // A tap on go at its place on the screen (see ScreenPosition): Down then Up. True when something
         // on go or above it listens for the press or the click; false, and nothing sent, when go is not
-        // shown. Button.onClick and Toggle switching come from their own click handlers.
+        // shown. Toggle switching comes from its own click handler.
         public static bool Click(GameObject go)
         {
             return go != null && Click(go, ScreenPosition(go));
@@ -75,21 +61,7 @@ namespace UnityStubs
             Host.SetMouse(position, true);
             _pointer = new PointerEventData(eventSystem);
             _pointer.position = position;
-            _pointer.pressPosition = position;
-            _pointer.delta = Vector2.zero;
             _touched = go;
-            _dragging = false;
-            _eligibleForClick = true;
-
-            // Enter goes to every object from the touched one up that listens for it.
-            _entered.Clear();
-            for (var t = go.transform; t != null; t = t.parent)
-            {
-                if (Send<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(_pointer)))
-                {
-                    _entered.Add(t.gameObject);
-                }
-            }
 
             var downTarget = HandlerOf<IPointerDownHandler>(go);
             if (downTarget != null)
@@ -97,7 +69,6 @@ namespace UnityStubs
                 Send<IPointerDownHandler>(downTarget, h => h.OnPointerDown(_pointer));
             }
             _pressed = downTarget != null ? downTarget : HandlerOf<IPointerClickHandler>(go);
-            _dragged = HandlerOf<IDragHandler>(go);
             return true;
         }
 
@@ -109,31 +80,7 @@ namespace UnityStubs
                 return;
             }
             Host.SetMouse(position, true);
-            _pointer.delta = position - _pointer.position;
             _pointer.position = position;
-            if (_dragged == null)
-            {
-                return;
-            }
-            if (!_dragging && (position - _pointer.pressPosition).magnitude >= DragThreshold)
-            {
-                _dragging = true;
-                Send<IBeginDragHandler>(_dragged, h => h.OnBeginDrag(_pointer));
-                if (_pressed != _dragged)
-                {
-                    // A drag on another object than the pressed one takes the press away: no click.
-                    if (_pressed != null)
-                    {
-                        Send<IPointerUpHandler>(_pressed, h => h.OnPointerUp(_pointer));
-                    }
-                    _eligibleForClick = false;
-                    _pressed = null;
-                }
-            }
-            if (_dragging)
-            {
-                Send<IDragHandler>(_dragged, h => h.OnDrag(_pointer));
-            }
         }
 
         // The finger leaves the screen at a position, over the object it went down on.
@@ -149,32 +96,17 @@ namespace UnityStubs
             }
             Host.SetMouse(position, false);
             var pointer = _pointer;
-            pointer.delta = Vector2.zero;
             if (_pressed != null)
             {
                 Send<IPointerUpHandler>(_pressed, h => h.OnPointerUp(pointer));
-                if (_eligibleForClick && _touched != null && HandlerOf<IPointerClickHandler>(_touched) == _pressed)
+                if (_touched != null && HandlerOf<IPointerClickHandler>(_touched) == _pressed)
                 {
                     Send<IPointerClickHandler>(_pressed, h => h.OnPointerClick(pointer));
                 }
             }
-            if (_dragging && _dragged != null)
-            {
-                Send<IEndDragHandler>(_dragged, h => h.OnEndDrag(pointer));
-            }
-            foreach (var go in _entered)
-            {
-                if (go != null)
-                {
-                    Send<IPointerExitHandler>(go, h => h.OnPointerExit(pointer));
-                }
-            }
-            _entered.Clear();
             _pointer = null;
             _touched = null;
             _pressed = null;
-            _dragged = null;
-            _dragging = false;
         }
 
         // A swipe on go: down at from, moving to from + move in steps, up there. With frames > 0 the
@@ -218,12 +150,11 @@ namespace UnityStubs
             return null;
         }
 
-        // Calls every active handler of type T on go; true if there was one. As in Unity, a handler that
-        // throws is logged and the others still run.
-        private static bool Send<T>(GameObject go, System.Action<T> call) where T : class
+        // Calls every active handler of type T on go. As in Unity, a handler that throws is logged and the
+        // others still run.
+        private static void Send<T>(GameObject go, System.Action<T> call) where T : class
         {
-            var handlers = Handlers<T>(go);
-            foreach (var handler in handlers)
+            foreach (var handler in Handlers<T>(go))
             {
                 try
                 {
@@ -234,7 +165,6 @@ namespace UnityStubs
                     Debug.LogException(e);
                 }
             }
-            return handlers.Count > 0;
         }
 
         private static List<T> Handlers<T>(GameObject go) where T : class

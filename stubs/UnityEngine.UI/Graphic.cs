@@ -29,18 +29,10 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        private Sprite _overrideSprite;
         private float _fillAmount = 1f;
 
-        // The picture set on the image itself (the prefab's).
-        public Sprite sprite { get; set; }
-
-        // Shown instead of sprite while set; reads back the sprite shown.
-        public Sprite overrideSprite
-        {
-            get { return _overrideSprite != null ? _overrideSprite : sprite; }
-            set { _overrideSprite = value; }
-        }
+        // The sprite shown (the prefab's image has none of its own).
+        public Sprite overrideSprite { get; set; }
 
         // How much of the image is shown, 0 to 1.
         public float fillAmount

@@ -1,7 +1,8 @@
 // Stand-in for UGUI's UnityEngine.UI.Selectable, Button, Toggle and Slider, written for MiniGame from its
 // windows: they switch interactable and transition, set Toggle.isOn (which fires onValueChanged when it
-// changes, as HomeWindowView's page toggles need) and Slider.value. A touch (UnityStubs.Touch) clicks a
-// Button (onClick) or switches a Toggle when the component is active and interactable.
+// changes, as HomeWindowView's page toggles need) and Slider.value. A touch (UnityStubs.Touch) switches a
+// Toggle when the component is active and interactable; a Button takes the click (the game listens to
+// none of its clicks, so nothing follows).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -33,25 +34,8 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return _onClick; }
-            set { _onClick = value; }
-        }
-
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-            _onClick.Invoke();
         }
     }
 

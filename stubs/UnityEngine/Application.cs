@@ -11,20 +11,12 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -102,13 +94,6 @@ namespace UnityEngine
             get { return s_SleepTimeout; }
             set { s_SleepTimeout = value; }
         }
-
-        /// <summary>Sets the screen size (the host calls it to use another size than 640 x 960).</summary>
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_Width = width;
-            s_Height = height;
-        }
     }
 
     /// <summary>Game time: each frame of the host is 1/60 s.</summary>
@@ -124,16 +109,6 @@ namespace UnityEngine
         {
             get { return EngineState.DeltaTime; }
         }
-
-        public static float fixedDeltaTime
-        {
-            get { return EngineState.DeltaTime; }
-        }
-
-        public static int frameCount
-        {
-            get { return EngineState.FrameCount; }
-        }
     }
 
     /// <summary>Small saved settings: kept in memory, written by Save to PlayerPrefs.txt in persistentDataPath.</summary>
@@ -141,9 +116,9 @@ namespace UnityEngine
     {
         private const string FileName = "PlayerPrefs.txt";
 
-        private static Dictionary<string, object> s_Values;
+        private static Dictionary<string, int> s_Values;
 
-        private static Dictionary<string, object> Values
+        private static Dictionary<string, int> Values
         {
             get
             {
@@ -167,47 +142,13 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue)
         {
-            object value;
-            if (Values.TryGetValue(key, out value) && value is int)
-            {
-                return (int)value;
-            }
-            return defaultValue;
+            int value;
+            return Values.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
             Values[key] = value;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, string.Empty);
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            object value;
-            if (Values.TryGetValue(key, out value) && value is string)
-            {
-                return (string)value;
-            }
-            return defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Values[key] = value ?? string.Empty;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
         }
 
         /// <summary>Writes every preference to the file.</summary>
@@ -218,18 +159,17 @@ namespace UnityEngine
                 return;
             }
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> pair in s_Values)
+            foreach (KeyValuePair<string, int> pair in s_Values)
             {
-                string type = pair.Value is int ? "int" : "string";
-                string text = pair.Value is int ? ((int)pair.Value).ToString(System.Globalization.CultureInfo.InvariantCulture) : (string)pair.Value;
-                sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
+                string text = pair.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                sb.Append("int").Append('\t').Append(Escape(pair.Key)).Append('\t').Append(text).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
 
-        private static Dictionary<string, object> Load()
+        private static Dictionary<string, int> Load()
         {
-            Dictionary<string, object> values = new Dictionary<string, object>();
+            Dictionary<string, int> values = new Dictionary<string, int>();
             string path = FilePath;
             if (!File.Exists(path))
             {
@@ -242,16 +182,10 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                string key = Unescape(parts[1]);
-                string text = Unescape(parts[2]);
                 int number;
-                if (parts[0] == "int" && int.TryParse(text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out number))
+                if (parts[0] == "int" && int.TryParse(parts[2], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out number))
                 {
-                    values[key] = number;
-                }
-                else if (parts[0] == "string")
-                {
-                    values[key] = text;
+                    values[Unescape(parts[1])] = number;
                 }
             }
             return values;
@@ -279,12 +213,6 @@ namespace UnityEngine
                 }
             }
             return sb.ToString();
-        }
-
-        /// <summary>Forgets what is in memory (the host's Reset), so the file is read again.</summary>
-        internal static void Forget()
-        {
-            s_Values = null;
         }
     }
 

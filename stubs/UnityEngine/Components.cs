@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's rendering and animation components that the game drives: Renderer,
-// SpriteRenderer, Animator and ParticleSystem. Nothing is drawn; each keeps the state the game sets so
-// that it can be read back, and the Animator times its default state's clip to send the clip's events.
+// SpriteRenderer, Animator and ParticleSystem. Nothing is drawn; the renderers keep what the game sets,
+// and the Animator times its default state's clip to send the clip's events.
 // Written for this project.
 using System.Collections.Generic;
 
@@ -10,13 +10,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private Material m_Material;
-        private bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
 
         /// <summary>The object's own material (a blank one is made the first time it is asked for).</summary>
         public Material material
@@ -47,7 +40,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays the animations of a controller; keeps its speed, controller and parameters. While its
+    /// Plays the animations of a controller; keeps its speed and controller. While its
     /// object is active and it is enabled, the controller's default state plays its clip: the state's
     /// time runs at speed each frame, and each event of the clip is sent to the object (SendMessage)
     /// once the time reaches it; becoming active again plays the state from its start.
@@ -56,8 +49,6 @@ namespace UnityEngine
     {
         private static readonly List<Animator> s_Animators = new List<Animator>();
 
-        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
-        private readonly HashSet<string> m_Triggers = new HashSet<string>();
         private float m_Speed = 1f;
         private RuntimeAnimatorController m_Controller;
         private bool m_Playing;
@@ -123,100 +114,42 @@ namespace UnityEngine
             set { m_Controller = value; }
         }
 
+        // The parameters steer the controller's transitions; only the default state plays here, so
+        // setting them changes nothing.
         public void SetBool(string name, bool value)
         {
-            m_Parameters[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            object v;
-            return m_Parameters.TryGetValue(name, out v) && v is bool && (bool)v;
         }
 
         public void SetFloat(string name, float value)
         {
-            m_Parameters[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object v;
-            return m_Parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f;
         }
 
         public void SetInteger(string name, int value)
         {
-            m_Parameters[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            object v;
-            return m_Parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
-        }
-
-        /// <summary>Sets the trigger; it stays set until the controller uses it or ResetTrigger.</summary>
         public void SetTrigger(string name)
         {
-            m_Triggers.Add(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            m_Triggers.Remove(name);
         }
     }
 
-    /// <summary>A particle effect; keeps whether it is playing, paused or stopped.</summary>
+    /// <summary>A particle effect; its particles are drawn only, so playing, pausing, stopping and clearing change nothing here.</summary>
     public sealed class ParticleSystem : Component
     {
-        private bool m_Playing;
-        private bool m_Paused;
-        private bool m_HasParticles;
-
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !m_Playing && !m_Paused; }
-        }
-
         public void Play()
         {
-            m_Playing = true;
-            m_Paused = false;
-            m_HasParticles = true;
         }
 
-        /// <summary>Freezes the particles where they are.</summary>
         public void Pause()
         {
-            if (m_Playing)
-            {
-                m_Playing = false;
-                m_Paused = true;
-            }
         }
 
-        /// <summary>Stops emitting; the particles already out stay until Clear.</summary>
         public void Stop()
         {
-            m_Playing = false;
-            m_Paused = false;
         }
 
         public void Clear()
         {
-            m_HasParticles = false;
         }
     }
 }

@@ -23,10 +23,6 @@ namespace UnityEngine
 
         private string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false, true)
         {
         }
@@ -62,20 +58,10 @@ namespace UnityEngine
             get { return m_Transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag
         {
             get { return m_Tag; }
             set { m_Tag = value ?? "Untagged"; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_Tag == tag;
         }
 
         public bool activeSelf
@@ -153,16 +139,6 @@ namespace UnityEngine
             {
                 Debug.LogError("AddComponent: '" + componentType.Name + "' is not a component type that can be added.");
                 return null;
-            }
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && (object)GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
-                }
             }
             Component c = CreateComponentInstance(componentType);
             AttachComponent(c);
@@ -471,11 +447,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         private static GameObject FindTagged(GameObject go, string tag)

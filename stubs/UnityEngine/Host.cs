@@ -27,12 +27,6 @@ namespace UnityStubs
             get { return s_QuitRequested; }
         }
 
-        /// <summary>The scene's root objects, in order.</summary>
-        public static IEnumerable<GameObject> Roots
-        {
-            get { return EngineState.Roots.ToArray(); }
-        }
-
         /// <summary>Runs one frame of 1/60 s.</summary>
         public static void Frame()
         {
@@ -119,8 +113,8 @@ namespace UnityStubs
         }
 
         /// <summary>
-        /// The mouse/touch: the position changes at once; pressing or releasing shows in
-        /// GetMouseButtonDown/Up during the next frame.
+        /// The mouse/touch: the position changes at once; pressing shows in GetMouseButtonDown
+        /// during the next frame.
         /// </summary>
         public static void SetMouse(Vector3 position, bool down)
         {
@@ -179,32 +173,6 @@ namespace UnityStubs
             {
                 s_Later.Add(action);
             }
-        }
-
-        /// <summary>
-        /// Clears the engine for a new in-process start: every object destroyed, time back to 0, no
-        /// pending work or input, the preferences and loaded assets read again. Tick subscribers stay.
-        /// </summary>
-        public static void Reset()
-        {
-            foreach (GameObject root in EngineState.Roots.ToArray())
-            {
-                UnityEngine.Object.DestroyNow(root);
-            }
-            EngineState.Roots.Clear();
-            EngineState.PendingDestroy.Clear();
-            EngineState.PendingStart.Clear();
-            EngineState.FrameCount = 0;
-            EngineState.Time = 0;
-            Coroutines.Clear();
-            Invokes.Clear();
-            TriggerContacts.Clear();
-            SceneManager.Clear();
-            Input.Clear();
-            PlayerPrefs.Forget();
-            Resources.Forget();
-            s_Later.Clear();
-            s_QuitRequested = false;
         }
 
         internal static void RequestQuit()

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine's MonoBehaviour: the script base class with its message methods
 // (Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy, OnApplicationPause,
-// OnApplicationQuit, OnTriggerEnter, found by reflection, private ones too), Invoke/CancelInvoke by
-// name and coroutines (yield null or any value, WaitForSeconds, nested IEnumerator, Coroutine,
-// AsyncOperation). Written for this project.
+// OnApplicationQuit, OnTriggerEnter, found by reflection, private ones too), Invoke by name and
+// coroutines (yield null or any value, WaitForSeconds, nested IEnumerator). Written for this project.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,7 +90,7 @@ namespace UnityEngine
                 Call(Messages.OnDestroy);
             }
             Coroutines.StopAll(this);
-            Invokes.CancelAll(this, null);
+            Invokes.CancelAll(this);
         }
 
         /// <summary>Runs Start once, if still active and enabled.</summary>
@@ -161,22 +160,7 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            Invokes.Add(this, methodName, method, time);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.CancelAll(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.CancelAll(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsInvoking(this, methodName);
+            Invokes.Add(this, method, time);
         }
 
         // ------------------------------------------------------------------ coroutines
@@ -194,24 +178,6 @@ namespace UnityEngine
                 return null;
             }
             return Coroutines.Start(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.m_Done = true;
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
         }
     }
 
@@ -275,11 +241,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A running coroutine; yielding it waits until it has finished.</summary>
+    /// <summary>A running coroutine.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal bool m_Done;
-        internal IEnumerator m_Routine;
         internal MonoBehaviour m_Owner;
 
         internal Coroutine()
@@ -296,8 +261,6 @@ namespace UnityEngine
             public readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
             public int WaitFrame;
             public double WaitUntil = -1;
-            public Coroutine WaitCoroutine;
-            public AsyncOperation WaitOperation;
         }
 
         private static readonly List<State> s_Running = new List<State>();
@@ -307,7 +270,6 @@ namespace UnityEngine
             State state = new State();
             state.Handle = new Coroutine();
             state.Handle.m_Owner = owner;
-            state.Handle.m_Routine = routine;
             state.Stack.Push(routine);
             Step(state);
             if (!state.Handle.m_Done)
@@ -321,8 +283,6 @@ namespace UnityEngine
         private static void Step(State state)
         {
             state.WaitUntil = -1;
-            state.WaitCoroutine = null;
-            state.WaitOperation = null;
             while (!state.Handle.m_Done)
             {
                 IEnumerator top = state.Stack.Peek();
@@ -365,26 +325,6 @@ namespace UnityEngine
                     state.WaitUntil = EngineState.Time + wait.m_Seconds;
                     return;
                 }
-                Coroutine other = current as Coroutine;
-                if (other != null)
-                {
-                    if (other.m_Done)
-                    {
-                        continue;
-                    }
-                    state.WaitCoroutine = other;
-                    return;
-                }
-                AsyncOperation operation = current as AsyncOperation;
-                if (operation != null)
-                {
-                    if (operation.isDone)
-                    {
-                        continue;
-                    }
-                    state.WaitOperation = operation;
-                    return;
-                }
                 // null, a number or anything else: the next frame.
                 return;
             }
@@ -397,14 +337,6 @@ namespace UnityEngine
                 return false;
             }
             if (state.WaitUntil >= 0 && EngineState.Time + EngineState.TimeEpsilon < state.WaitUntil)
-            {
-                return false;
-            }
-            if (state.WaitCoroutine != null && !state.WaitCoroutine.m_Done)
-            {
-                return false;
-            }
-            if (state.WaitOperation != null && !state.WaitOperation.isDone)
             {
                 return false;
             }
@@ -445,21 +377,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (State state in s_Running)
-            {
-                if ((object)state.Handle.m_Owner == owner && state.Handle.m_Routine == routine)
-                {
-                    state.Handle.m_Done = true;
-                }
-            }
-        }
-
-        internal static void Clear()
-        {
-            s_Running.Clear();
-        }
     }
 
     /// <summary>Pending MonoBehaviour.Invoke calls, fired in the frame their time comes.</summary>
@@ -468,7 +385,6 @@ namespace UnityEngine
         private sealed class Entry
         {
             public MonoBehaviour Owner;
-            public string Name;
             public MethodInfo Method;
             public double Due;
             public bool Cancelled;
@@ -490,38 +406,25 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void Add(MonoBehaviour owner, string name, MethodInfo method, float time)
+        internal static void Add(MonoBehaviour owner, MethodInfo method, float time)
         {
             Entry e = new Entry();
             e.Owner = owner;
-            e.Name = name;
             e.Method = method;
             e.Due = EngineState.Time + Math.Max(0f, time);
             s_Entries.Add(e);
         }
 
-        internal static void CancelAll(MonoBehaviour owner, string name)
+        internal static void CancelAll(MonoBehaviour owner)
         {
             foreach (Entry e in s_Entries)
             {
-                if ((object)e.Owner == owner && (name == null || e.Name == name))
+                if ((object)e.Owner == owner)
                 {
                     e.Cancelled = true;
                 }
             }
             s_Entries.RemoveAll(e => e.Cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            foreach (Entry e in s_Entries)
-            {
-                if ((object)e.Owner == owner && !e.Cancelled && e.Name == name)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void Process()
@@ -540,11 +443,6 @@ namespace UnityEngine
                 }
                 MonoBehaviour.InvokeSafely(e.Owner, e.Method, null);
             }
-        }
-
-        internal static void Clear()
-        {
-            s_Entries.Clear();
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics as the game uses it: colliders, rigidbodies and trigger
 // contacts. Each frame, every active collider of an object with a Rigidbody (on it or on a parent) is
-// tested against every other active collider as an axis-aligned box (1 x 1 x 1, or BoxCollider.size,
-// times the object's world scale, centred on its world position plus the scaled center); when two
+// tested against every other active collider as an axis-aligned box (1 x 1 x 1 times the object's
+// world scale, centred on its world position plus the scaled BoxCollider.center); when two
 // start to overlap, OnTriggerEnter(Collider other) goes to the scripts of both colliders' objects and
 // of their rigidbodies' objects. Written for this project.
 using System;
@@ -12,22 +12,12 @@ namespace UnityEngine
 {
     public enum CollisionDetectionMode
     {
-        Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
+        Discrete = 0
     }
 
     public class Collider : Component
     {
-        private bool m_Enabled = true;
         private bool m_IsTrigger;
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
 
         public bool isTrigger
         {
@@ -52,11 +42,6 @@ namespace UnityEngine
             }
         }
 
-        internal virtual Vector3 LocalSize
-        {
-            get { return Vector3.one; }
-        }
-
         internal virtual Vector3 LocalCenter
         {
             get { return Vector3.zero; }
@@ -74,7 +59,7 @@ namespace UnityEngine
 
         internal bool Live
         {
-            get { return !m_Destroyed && m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; }
+            get { return !m_Destroyed && (object)m_GameObject != null && m_GameObject.activeInHierarchy; }
         }
 
         /// <summary>The world box: centre and half extents.</summary>
@@ -83,32 +68,19 @@ namespace UnityEngine
             Transform t = transform;
             Vector3 scale = t.lossyScale;
             scale = new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z));
-            Vector3 size = Vector3.Scale(LocalSize, scale);
-            half = size * 0.5f;
+            half = scale * 0.5f;
             centre = t.position + Vector3.Scale(LocalCenter, t.lossyScale);
         }
     }
 
     public class BoxCollider : Collider
     {
-        private Vector3 m_Size = Vector3.one;
         private Vector3 m_Center = Vector3.zero;
-
-        public Vector3 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
 
         public Vector3 center
         {
             get { return m_Center; }
             set { m_Center = value; }
-        }
-
-        internal override Vector3 LocalSize
-        {
-            get { return m_Size; }
         }
 
         internal override Vector3 LocalCenter
@@ -285,11 +257,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-
-        internal static void Clear()
-        {
-            s_Touching.Clear();
         }
     }
 }

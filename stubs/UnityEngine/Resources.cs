@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's Resources and its asset types (TextAsset, Texture, Sprite, Material,
 // RuntimeAnimatorController, AudioClip): Load finds files in the folder "Resources" beside the program.
 // A "<path>.prefab" file is a GameObject tree in the project's text prefab format (one node a line, two
-// spaces of indent a level, "Name" or "Name : Type1, Type2"; an Animator there takes the controller
-// "Animator/<node name>" if there is one); ".txt"/".bytes" give a TextAsset; a file of any other
+// spaces of indent a level, "Name" or "Name : Type1, Type2", ending in " (inactive)" for a node that
+// starts inactive as Unity stores it; an Animator there takes the controller "Animator/<node name>"
+// if there is one); ".txt"/".bytes" give a TextAsset; a file of any other
 // extension gives a blank object of the asked type (the art itself is not in the project; a
 // ".controller" placeholder may list its clip's events, see RuntimeAnimatorController).
 // Written for this project.
@@ -229,12 +230,6 @@ namespace UnityEngine
             }
             return blank;
         }
-
-        /// <summary>Forgets the loaded assets (the host's Reset).</summary>
-        internal static void Forget()
-        {
-            s_Cache.Clear();
-        }
     }
 
     /// <summary>Builds a GameObject tree from a text prefab file.</summary>
@@ -262,6 +257,11 @@ namespace UnityEngine
                 }
                 int level = spaces / 2;
                 string text = line.Trim();
+                bool inactive = text.EndsWith(" (inactive)", StringComparison.Ordinal);
+                if (inactive)
+                {
+                    text = text.Substring(0, text.Length - " (inactive)".Length).TrimEnd();
+                }
                 string name = text;
                 string types = string.Empty;
                 int colon = text.IndexOf(" : ", StringComparison.Ordinal);
@@ -288,6 +288,8 @@ namespace UnityEngine
                 }
                 bool rect = typeNames.Contains("RectTransform") || typeNames.Contains("UnityEngine.RectTransform");
                 GameObject go = new GameObject(name, rect, false);
+                // Its scripts wait for Awake/OnEnable until it is first activated; copies keep the state.
+                go.m_ActiveSelf = !inactive;
                 if ((object)root == null)
                 {
                     root = go;

@@ -46,11 +46,6 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         /// <summary>
         /// Moves this transform under parent (null: a root of the scene), as the last child. With
         /// worldPositionStays the world position, rotation and scale are kept, else the local ones.
@@ -178,16 +173,6 @@ namespace UnityEngine
             return null;
         }
 
-        public int GetSiblingIndex()
-        {
-            List<Transform> list = SiblingList();
-            if (list != null)
-            {
-                return list.IndexOf(this);
-            }
-            return m_GameObject.m_InScene ? EngineState.Roots.IndexOf(m_GameObject) : 0;
-        }
-
         public void SetSiblingIndex(int index)
         {
             List<Transform> list = SiblingList();
@@ -204,26 +189,9 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_Parent)
-            {
-                if ((object)t == (object)parent)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public IEnumerator GetEnumerator()
@@ -269,41 +237,10 @@ namespace UnityEngine
             set { m_LocalRotation = ((object)m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value).Normalized(); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         /// <summary>The world scale: the local scales multiplied through the parents.</summary>
         public Vector3 lossyScale
         {
             get { return (object)m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 TransformPoint(Vector3 position)
-        {
-            return LocalToWorld.MultiplyPoint(position);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 position)
-        {
-            return WorldToLocalPoint(position);
         }
 
         /// <summary>Turns the transform so that its forward axis points at worldPosition.</summary>
@@ -320,11 +257,6 @@ namespace UnityEngine
                 return;
             }
             rotation = Quaternion.LookRotation(forward, worldUp);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
         }
 
         internal Affine LocalMatrix

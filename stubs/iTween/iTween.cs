@@ -74,8 +74,7 @@ public class iTween : MonoBehaviour
         tween._time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
         if (args.Contains("easetype"))
         {
-            var ease = args["easetype"];
-            tween._easeType = ease is EaseType ? (EaseType)ease : (EaseType)Enum.Parse(typeof(EaseType), ease.ToString(), true);
+            tween._easeType = (EaseType)args["easetype"];
         }
         if (args.Contains("oncomplete"))
         {

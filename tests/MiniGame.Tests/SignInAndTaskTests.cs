@@ -116,7 +116,7 @@ namespace MiniGame.Tests
                 int shields = Read<Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt")[3].number;
 
                 var screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1", "screen",
-                    "click BottomContainer/renwu", "wait 1", "screen", "click Grid/103/lingqu", "wait 1",
+                    "click BottomContainer/renwu", "wait 1", "click Mubiaorenwu/bg/but", "screen", "click Grid/103/lingqu", "wait 1",
                     "click Grid/103/lingqu", "wait 1", "screen", "click Task/Close", "wait 1", "screen"));
                 Assert.Equal("1", GameProcess.Text(screens[0], "renwu/Tag/Text"));
                 Assert.Equal("10/10", GameProcess.Text(screens[1], "Grid/103/lab/Text"));

@@ -310,7 +310,7 @@ namespace MiniGame.Windows
             {
                 ImageDictionary[NamStrings[3]][NamStrings[3]].overrideSprite = sprite;
                 TextDictionary[NamStrings[3]][NamStrings[3]].text = "x" + passRewardVo.GooldsNum;
-                // Cash and CashKey go into user balances, and every other item goes into the goods
+                // Diamonds and coins go into user balances, and every other item goes into the goods
                 // inventory.
                 if (goodVo.subtype != GoodsEnum.Diamond && goodVo.subtype != GoodsEnum.Coin)
                 {

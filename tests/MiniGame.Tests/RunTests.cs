@@ -179,6 +179,22 @@ namespace MiniGame.Tests
         }
 
         [Fact]
+        public void ARevivalShortOfDiamondsEndsTheRun()
+        {
+            using (var game = NewPlayer())
+            {
+                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                user.cash = 4;
+                Write(game, "DBUser.txt", user);
+                var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "screen", "wait 1", "screen");
+                Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "ResurgenceWindow/MessagePanel/Text"));
+                Assert.False(GameProcess.Shows(screens[1], "ResurgenceWindow"));
+                Assert.True(GameProcess.Shows(screens[1], "LotteryRearWindow"));
+                Assert.Equal(4, Read<DBUserVO>(game, "DBUser.txt").cash);
+            }
+        }
+
+        [Fact]
         public void TheLanesEndAtTheEdgesAndARollPassesUnderTheBar()
         {
             using (var game = NewPlayer())

@@ -7,8 +7,6 @@ namespace MiniGame.Core
     {
         //全屏底层(闯关地图, 战斗操作面板)
         public const int WindowLayer_1 = 1;
-        //主界面, 战斗界面
-        public const int WindowLayer_2 = 2;
         //弹出窗口
         public const int WindowLayer_3 = 3;
         //弹出窗口之上(加载, 钻石商店, 引导, 角色礼包)

@@ -40,7 +40,6 @@ namespace MiniGame.FrameWork
         /// </summary>
         public bool stopAllUpdate
         {
-            get { return _stopAllUpdate; }
             set { _stopAllUpdate = value; }
         }
 

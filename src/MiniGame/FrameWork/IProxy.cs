@@ -1,15 +1,10 @@
-using LitJson;
-
 namespace MiniGame.FrameWork
 {
     /// <summary>
-    /// A data proxy: takes the data of its command and tells its subscribers (the window
-    /// controllers) that it changed.
+    /// A data proxy: tells its subscribers (the window controllers) that its data changed.
     /// </summary>
     public interface IProxy
     {
-        void Update(JsonData data);
-
         void AddRefreshEvent(HttpRefreshData func);
 
         void RemoveRefreshEvent(HttpRefreshData func);

@@ -33,7 +33,6 @@ namespace MiniGame.FrameWork
         /// </summary>
         public bool PlayEffect
         {
-            get { return _playEffect; }
             set { _playEffect = value; }
         }
 

@@ -21,8 +21,6 @@ namespace MiniGame.Scenes
                 canhit = false;
                 return;
             }
-            // A monster that no hit can kill cannot be knocked out by an attack either.
-            canhit = _monsterVO.hittimes > 0;
             AddMonster();
             _monster.SetData(_monsterVO, player);
         }

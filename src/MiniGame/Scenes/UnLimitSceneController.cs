@@ -7,10 +7,6 @@ namespace MiniGame.Scenes
     /// </summary>
     public class UnLimitSceneController : BaseSceneController
     {
-        public override int type
-        {
-            get { return SceneID.UnLimitSceneID; }
-        }
         public override string sceneName
         {
             get { return "FightScene"; }
@@ -20,28 +16,6 @@ namespace MiniGame.Scenes
             base.Init();
             _view = new UnLimitSceneView();
             _view.Init();
-        }
-        public override void Show()
-        {
-            base.Show();
-        }
-        public override void SceneLoaded()
-        {
-            base.SceneLoaded();
-        }
-        public override void Hide()
-        {
-            base.Hide();
-        }
-        public override void Dispose()
-        {
-            base.Dispose();
-        }
-        protected override void RegisterProxy()
-        {
-        }
-        protected override void RefreshData(ushort proxyId)
-        {
         }
     }
 }

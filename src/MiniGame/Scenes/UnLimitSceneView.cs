@@ -11,7 +11,7 @@ namespace MiniGame.Scenes
     /// <summary>
     /// 无尽模式的战斗场景: 主角站在原点跑, 跑道(三块地皮)和上面的物品迎面移来. 场景载入后摆好
     /// 主角, 跟随的摄像机, 地皮和输入面板, 等 FightDelegate 的 GameStart 开跑; 跑动时每帧按速度
-    /// 前移地皮, 累计距离, 每跑过一块地皮(40米)把它移到最前面换上新的物品并加速.
+    /// 前移地皮, 累计距离, 每跑过一块地皮(40米)把它移到最前面换上新的物品.
     /// </summary>
     public class UnLimitSceneView : BaseSceneView
     {
@@ -74,11 +74,6 @@ namespace MiniGame.Scenes
             _endIndex = 0;
         }
 
-        public override void Show()
-        {
-            base.Show();
-        }
-
         /// <summary>
         /// 场景载入后(载入会清掉场景里的一切)摆好这一局.
         /// </summary>
@@ -110,11 +105,6 @@ namespace MiniGame.Scenes
             FightDelegate.Instance.AddPDie(PDie);
             FightDelegate.Instance.AddCountDown(CountDown);
             FightDelegate.Instance.AddSpeedAdd(SpeedAdd);
-        }
-
-        public override void Hide()
-        {
-            base.Hide();
         }
 
         /// <summary>

@@ -8,9 +8,5 @@ namespace MiniGame.Windows
     /// </summary>
     public class ActivityController : BaseWindowController
     {
-        public override int type
-        {
-            get { return WindowsType.ACTIVITY_WINDOW; }
-        }
     }
 }

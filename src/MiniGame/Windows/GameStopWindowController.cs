@@ -7,11 +7,6 @@ namespace MiniGame.Windows
     /// </summary>
     public class GameStopWindowController : BaseWindowController
     {
-        public override int type
-        {
-            get { return WindowsType.GAME_STOP_WINDOW; }
-        }
-
         public override void Init()
         {
             base.Init();

@@ -7,11 +7,6 @@ namespace MiniGame.Windows
     /// </summary>
     public class NoviceGuideController : BaseWindowController
     {
-        public override int type
-        {
-            get { return WindowsType.NOVICE_GUIDE; }
-        }
-
         public override void Init()
         {
             base.Init();

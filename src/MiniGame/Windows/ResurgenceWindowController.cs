@@ -7,11 +7,6 @@ namespace MiniGame.Windows
     /// </summary>
     public class ResurgenceWindowController : BaseWindowController
     {
-        public override int type
-        {
-            get { return WindowsType.RESURGENCE_WINDOW; }
-        }
-
         public override void Init()
         {
             base.Init();

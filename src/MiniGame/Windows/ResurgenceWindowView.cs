@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using Assets.Script.Game.Config;
 using Assets.Script.Game.VO.Fb;
-using DG.Tweening;
 using MiniGame.Core;
 using MiniGame.DataBase;
 using MiniGame.FrameWork;
@@ -16,18 +14,15 @@ namespace MiniGame.Windows
     /// <summary>
     /// 复活窗口. The price of the next revival of this run (resurgence.txt, by the number of
     /// revivals so far) is paid in diamonds: "Yes" pays, counts the revival and starts the
-    /// countdown (10030), at whose end FightDelegate.RunCountDown revives the player; short of
-    /// diamonds the tip and the diamond pack (10034) open, which comes back here when closed.
-    /// "No" ends the run: the results (10012) in the endless run, the level-failed window (10027)
-    /// in a level.
+    /// countdown (10030), at whose end FightDelegate.RunCountDown revives the player. "No", or
+    /// "Yes" short of diamonds (after the tip), ends the run: the results (10012) in the endless
+    /// run, the level-failed window (10027) in a level.
     /// </summary>
     public class ResurgenceWindowView : BasicWindow
     {
         private readonly string[] NameStrings = new[] { "Price", "Yes", "No" };
         private readonly List<Transform> Transforms = new List<Transform>();
-        private readonly Dictionary<string, GameObject> OnGameObjects = new Dictionary<string, GameObject>();
         private readonly Dictionary<string, Text> Texts = new Dictionary<string, Text>();
-        private readonly Dictionary<string, Tweener> Tweeners = new Dictionary<string, Tweener>();
 
         private DBUserVO _dbUserVo;
         private int _price;
@@ -47,11 +42,6 @@ namespace MiniGame.Windows
             get { return "ResurgenceWindow"; }
         }
 
-        protected override bool ismodel
-        {
-            get { return true; }
-        }
-
         public override void Init()
         {
             base.Init();
@@ -62,36 +52,14 @@ namespace MiniGame.Windows
         public override void Show()
         {
             _isClick = false;
-            // Re-read on every show: the diamond pack may have added diamonds meanwhile.
+            // Re-read on every show: the diamonds may have changed since the last one.
             _dbUserVo = DBUserManager.Instance.dbUserVO;
             SetInfoData();
             base.Show();
-            PlayAnim(true);
-        }
-
-        public override void Dispose()
-        {
-            foreach (var go in OnGameObjects.Values)
-            {
-                EventTriggerListener.Get(go).onClick = null;
-            }
-            foreach (var tweener in Tweeners.Values)
-            {
-                tweener.Kill();
-            }
-            Transforms.Clear();
-            OnGameObjects.Clear();
-            Texts.Clear();
-            Tweeners.Clear();
-            base.Dispose();
         }
 
         private void InitTransform()
         {
-            if (!Transforms.Any()) return;
-            Tweeners[viewName] = panel.DOLocalMoveY(panel.localPosition.y - 2000, 0.3f).From();
-            Tweeners[viewName].Pause();
-            Tweeners[viewName].SetAutoKill(false);
             for (int i = 0, length = Transforms.Count; i < length; i++)
             {
                 if (Transforms[i].name.Equals(NameStrings[0]))
@@ -100,12 +68,10 @@ namespace MiniGame.Windows
                 }
                 else if (Transforms[i].name.Equals(NameStrings[1]))
                 {
-                    OnGameObjects[Transforms[i].name] = Transforms[i].gameObject;
                     EventTriggerListener.Get(Transforms[i].gameObject).onClick = OnYesClick;
                 }
                 else if (Transforms[i].name.Equals(NameStrings[2]))
                 {
-                    OnGameObjects[Transforms[i].name] = Transforms[i].gameObject;
                     EventTriggerListener.Get(Transforms[i].gameObject).onClick = OnNoClick;
                 }
             }
@@ -125,61 +91,13 @@ namespace MiniGame.Windows
             }
         }
 
-        private void PlayAnim(bool isForward)
-        {
-            if (!Tweeners.ContainsKey(viewName)) return;
-            if (isForward)
-            {
-                Tweeners[viewName].PlayForward();
-            }
-            else
-            {
-                Tweeners[viewName].PlayBackwards();
-            }
-        }
-
         /// <summary>
-        /// Revival paid: the HUD shows again (after a revival its Show ends the item cooldowns and
-        /// puts the stars back) and the countdown runs over it.
+        /// Waits for the tip to show, then ends the run.
         /// </summary>
-        private IEnumerator WaitResurgence()
-        {
-            PlayAnim(false);
-            yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
-            WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
-            WindowsManager.Instance.ShowWindow(WindowsType.COUNT_DOWN_WINDOW);
-        }
-
-        /// <summary>
-        /// No revival: the run is over.
-        /// </summary>
-        private IEnumerator WaitOver()
-        {
-            PlayAnim(false);
-            yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
-            if (ResultManager.Instance.model == 2)
-            {
-                WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_FAIL);
-            }
-            else
-            {
-                WindowsManager.Instance.ShowWindow(WindowsType.LOTTERY_REAR_WINDOW);
-            }
-        }
-
-        /// <summary>
-        /// Waits for the tip to show, slides out, then opens the diamond pack with this window's
-        /// type, so closing the pack brings the offer back.
-        /// </summary>
-        private IEnumerator WaitShop()
+        private IEnumerator WaitEnd()
         {
             yield return new WaitForSeconds(0.2f);
-            PlayAnim(false);
-            yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
-            WindowsManager.Instance.ShowWindow(WindowsType.LB_ZUANSHI_WINDOW, WindowsType.RESURGENCE_WINDOW);
+            EndRun();
         }
 
         private void OnYesClick(GameObject go)
@@ -190,22 +108,42 @@ namespace MiniGame.Windows
             {
                 _isClick = true;
                 ComUtils.Tips(panel, "钻石不足！");
-                FrameRefreshManager.Instance.StartCoroutine(WaitShop());
+                FrameRefreshManager.Instance.StartCoroutine(WaitEnd());
                 return;
             }
             _isClick = true;
             DBUserManager.Instance.AddData(DBUserEnum.CASH, -_price);
             ResultManager.Instance.Resurgence++;
             ComUtils.IsResurgence = true;
-            FrameRefreshManager.Instance.StartCoroutine(WaitResurgence());
+            // The HUD shows again (after a revival its Show ends the item cooldowns and puts the
+            // stars back) and the countdown runs over it.
+            WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.COUNT_DOWN_WINDOW);
         }
 
+        /// <summary>
+        /// No revival: the run is over.
+        /// </summary>
         private void OnNoClick(GameObject go)
         {
             if (_isClick) return;
             _isClick = true;
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
-            FrameRefreshManager.Instance.StartCoroutine(WaitOver());
+            EndRun();
+        }
+
+        private void EndRun()
+        {
+            WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
+            if (ResultManager.Instance.model == 2)
+            {
+                WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_FAIL);
+            }
+            else
+            {
+                WindowsManager.Instance.ShowWindow(WindowsType.LOTTERY_REAR_WINDOW);
+            }
         }
     }
 }

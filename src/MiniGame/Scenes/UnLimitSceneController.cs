@@ -7,6 +7,10 @@ namespace MiniGame.Scenes
     /// </summary>
     public class UnLimitSceneController : BaseSceneController
     {
+        public override int type
+        {
+            get { return SceneID.UnLimitSceneID; }
+        }
         public override string sceneName
         {
             get { return "FightScene"; }

@@ -8,5 +8,9 @@ namespace MiniGame.Windows
     /// </summary>
     public class ActivityController : BaseWindowController
     {
+        public override int type
+        {
+            get { return WindowsType.ACTIVITY_WINDOW; }
+        }
     }
 }

@@ -7,6 +7,11 @@ namespace MiniGame.Windows
     /// </summary>
     public class GameStopWindowController : BaseWindowController
     {
+        public override int type
+        {
+            get { return WindowsType.GAME_STOP_WINDOW; }
+        }
+
         public override void Init()
         {
             base.Init();

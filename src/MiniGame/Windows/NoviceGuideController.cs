@@ -7,6 +7,11 @@ namespace MiniGame.Windows
     /// </summary>
     public class NoviceGuideController : BaseWindowController
     {
+        public override int type
+        {
+            get { return WindowsType.NOVICE_GUIDE; }
+        }
+
         public override void Init()
         {
             base.Init();

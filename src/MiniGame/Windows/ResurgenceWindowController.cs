@@ -7,6 +7,11 @@ namespace MiniGame.Windows
     /// </summary>
     public class ResurgenceWindowController : BaseWindowController
     {
+        public override int type
+        {
+            get { return WindowsType.RESURGENCE_WINDOW; }
+        }
+
         public override void Init()
         {
             base.Init();

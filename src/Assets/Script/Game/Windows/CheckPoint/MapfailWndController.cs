@@ -7,6 +7,11 @@ namespace Assets.Script.Game.Windows.CheckPoint
     /// </summary>
     public class MapfailWndController : BaseWindowController
     {
+        /// <summary>
+        /// Window id that WindowsManager uses for this controller.
+        /// </summary>
+        public override int type { get { return 10027; } }
+
         public override void Init()
         {
             base.Init();

@@ -13,34 +13,18 @@ namespace MiniGame.Tests
         // The home screen after a later start: the daily sign-in opens by itself and is closed.
         private static readonly string[] Home = { "wait 3", "click Dialy sign/close", "wait 1" };
 
-        private static T Read<T>(GameProcess game, string save)
-        {
-            using (var stream = File.OpenRead(game.SavePath(save)))
-            {
-                return Serializer.Deserialize<T>(stream);
-            }
-        }
-
-        private static void Write<T>(GameProcess game, string save, T value)
-        {
-            using (var stream = File.Create(game.SavePath(save)))
-            {
-                Serializer.Serialize(stream, value);
-            }
-        }
-
         /// <summary>A new player past the novice guide (guide.txt's last id + 1 is "done"), changed as asked.</summary>
         private static GameProcess NewPlayer(Action<DBUserVO> change = null)
         {
             var game = new GameProcess();
             game.Run("wait 3");
-            DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
             user.guide = GuideConfig.Instance.tstep + 1;
             if (change != null)
             {
                 change(user);
             }
-            Write(game, "DBUser.txt", user);
+            game.Write("DBUser.txt", user);
             return game;
         }
 
@@ -57,7 +41,7 @@ namespace MiniGame.Tests
         private static int Owned(GameProcess game, int goodsId)
         {
             DBGoodsVO goods;
-            return Read<Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt").TryGetValue(goodsId, out goods) ? goods.number : 0;
+            return game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt").TryGetValue(goodsId, out goods) ? goods.number : 0;
         }
 
         [Fact]
@@ -69,10 +53,10 @@ namespace MiniGame.Tests
                 Assert.Equal("3000", GameProcess.Text(screens[0], "Container2/Buy/Text"));
                 Assert.Equal("2000", GameProcess.Text(screens[1], "Gold/Value"));
                 Assert.False(GameProcess.Shows(screens[1], "Container2/Buy"));
-                DBRoleVO role = Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt")[5];
+                DBRoleVO role = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt")[5];
                 Assert.Equal(1, role.level);
                 Assert.Equal(1, role.life);
-                Assert.Equal(2000, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.Equal(2000, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -81,16 +65,16 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
-                var goods = Read<Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt");
+                var goods = game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt");
                 goods[13].number = 10;
-                Write(game, "DBGoods.txt", goods);
+                game.Write("DBGoods.txt", goods);
                 var screens = Play(game, "click Container2/Up", "screen", "click Container2/Exchange", "screen");
                 Assert.Equal("10/10", GameProcess.Text(screens[0], "suipian/Value"));
                 Assert.False(GameProcess.Shows(screens[1], "Container2/Exchange"));
                 Assert.True(GameProcess.Shows(screens[1], "Container2/Upgrade"));
                 Assert.Equal(0, Owned(game, 13));
-                Assert.Equal(1, Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt")[5].level);
-                Assert.Equal(5000, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.Equal(1, game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt")[5].level);
+                Assert.Equal(5000, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -102,8 +86,8 @@ namespace MiniGame.Tests
                 var screens = Play(game, "click Page/Page5", "click Container2/Buy", "screen", "wait 1", "screen");
                 Assert.Equal("金币不足！", GameProcess.Text(screens[0], "HomeWindow/MessagePanel/Text"));
                 Assert.Equal("用20钻石换取3000金币", GameProcess.Text(screens[1], "LBjinbi/Container/Intro"));
-                Assert.False(Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt").ContainsKey(5));
-                Assert.Equal(1000, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.False(game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt").ContainsKey(5));
+                Assert.Equal(1000, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -118,10 +102,10 @@ namespace MiniGame.Tests
                 Assert.Equal("7200", GameProcess.Text(screens[0], "Container/Diamonde/Text"));
                 Assert.True(GameProcess.Shows(screens[1], "Container/Star/Star3/star"));
                 Assert.True(GameProcess.Shows(screens[1], "Container/Blood/Star3/star"));
-                DBRoleVO role = Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt")[1];
+                DBRoleVO role = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt")[1];
                 Assert.Equal(3, role.level);
                 Assert.Equal(3, role.life);
-                Assert.Equal(3000, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.Equal(3000, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -135,7 +119,7 @@ namespace MiniGame.Tests
                 Assert.Equal("3", GameProcess.Text(screens[1], "Grid/护盾/owner"));
                 Assert.Equal("4700", GameProcess.Text(screens[1], "StageShopWindow/Container/Gold/Text"));
                 Assert.Equal(3, Owned(game, 3));
-                Assert.Equal(4700, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.Equal(4700, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -151,7 +135,7 @@ namespace MiniGame.Tests
                 Assert.False(GameProcess.Shows(screens[1], "Layer5/Loading"));
                 Assert.Equal("支付失败", GameProcess.Text(screens[1], "DiamondShopWindow/MessagePanel/Text"));
                 Assert.Equal("100", GameProcess.Text(screens[1], "DiamondShopWindow/Diamond/Text"));
-                Assert.Equal(100, Read<DBUserVO>(game, "DBUser.txt").cash);
+                Assert.Equal(100, game.Read<DBUserVO>("DBUser.txt").cash);
             }
         }
 
@@ -201,7 +185,7 @@ namespace MiniGame.Tests
                 Assert.Equal("金币x2000 护盾x3 磁铁x3 生命x2 ", GameProcess.Text(screens[0], "LBGGjinping/MessagePanel/Text"));
                 Assert.Equal("7000", GameProcess.Text(screens[1], "Gold/Value"));
                 Assert.Equal("40", GameProcess.Text(screens[1], "Diamond/Value"));
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(40, user.cash);
                 Assert.Equal(7000, user.coins);
                 Assert.Equal(5, Owned(game, 3));
@@ -220,7 +204,7 @@ namespace MiniGame.Tests
                 Assert.Equal(2, GameProcess.Find(screens[0], "LBxinshou/MessagePanel/Text").Count);
                 Assert.Contains("已经购买过新手礼包了", screens[0]);
                 Assert.False(GameProcess.Shows(screens[1], "Container1/xinshoulibao"));
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.True(user.IsBuyXinShouLiBao);
                 Assert.Equal(4500, user.coins);
                 Assert.Equal(1, Owned(game, 7));
@@ -253,16 +237,16 @@ namespace MiniGame.Tests
                 // Bought for 30 diamonds, then the first day's reward: 1000 coins, 20 diamonds, 2 shields, 2 magnets.
                 var screens = Play(game, "click Container1/vip", "wait 1", "click VipWindow/Owner", "click VipWindow/Owner", "screen");
                 Assert.Contains("已经领取奖励了！", screens[0]);
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(1, user.viplevel);
                 Assert.Equal(90, user.cash);
                 Assert.Equal(6000, user.coins);
                 Assert.Equal(4, Owned(game, 3));
 
                 user.rewardTime = DateTime.Now.AddDays(-1);
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
                 Play(game, "click Container1/vip", "wait 1", "click VipWindow/Owner");
-                user = Read<DBUserVO>(game, "DBUser.txt");
+                user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(110, user.cash);
                 Assert.Equal(7000, user.coins);
                 Assert.Equal(DateTime.Now.Date, user.rewardTime.Date);
@@ -277,7 +261,7 @@ namespace MiniGame.Tests
                 var screens = Play(game, "click tili/Add", "wait 1", "screen", "click EnergyWnd/jiesuo", "screen");
                 Assert.Equal("使用10钻石增加1点体力", GameProcess.Text(screens[0], "EnergyWnd/Intro"));
                 Assert.Equal("6", GameProcess.Text(screens[1], "tili/Value"));
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(90, user.cash);
                 string[] energy = user.energy.Split(',');
                 Assert.Equal("6", energy[0]);
@@ -319,11 +303,11 @@ namespace MiniGame.Tests
                 Assert.False(GameProcess.Shows(screens[7], "Layer3/EnergyWnd"));
                 Assert.True(GameProcess.Shows(screens[8], "Layer3/EnergyWnd"));
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(1000, user.coins);
                 Assert.Equal(5, user.cash);
                 Assert.Equal("5", user.energy.Split(',')[0]);
-                Assert.Equal(2, Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt")[1].level);
+                Assert.Equal(2, game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt")[1].level);
             }
         }
 
@@ -332,9 +316,9 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer(user => user.coins = 0))
             {
-                var roles = Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt");
+                var roles = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt");
                 roles[3] = new DBRoleVO { id = 3, level = 1, life = 1 };
-                Write(game, "DBRole.txt", roles);
+                game.Write("DBRole.txt", roles);
 
                 var screens = Play(game,
                     // Role 3 upgrades for diamonds (20 for level 2), with no coins at all.
@@ -349,11 +333,11 @@ namespace MiniGame.Tests
                 Assert.Equal("金币不足！", GameProcess.Text(screens[2], "StageShopWindow/MessagePanel/Text"));
                 Assert.Equal("75", GameProcess.Text(screens[2], "StageShopWindow/Container/Diamond/Text"));
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(0, user.coins);
                 Assert.Equal(75, user.cash);
                 Assert.False(user.IsBuyXinShouLiBao);
-                Assert.Equal(2, Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt")[3].level);
+                Assert.Equal(2, game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt")[3].level);
                 Assert.Equal(2, Owned(game, 3));
                 Assert.Equal(2, Owned(game, 2));
             }
@@ -364,7 +348,7 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
-                var roles = Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt");
+                var roles = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt");
                 var goods = File.ReadAllBytes(game.SavePath("DBGoods.txt"));
                 var screens = Play(game,
                     // Role 2 is sold for money through its pack.
@@ -380,10 +364,10 @@ namespace MiniGame.Tests
                 }
                 Assert.True(GameProcess.Shows(screens[1], "Container2/Buy"));
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(5000, user.coins);
                 Assert.Equal(100, user.cash);
-                Assert.Equal(roles.Count, Read<Dictionary<int, DBRoleVO>>(game, "DBRole.txt").Count);
+                Assert.Equal(roles.Count, game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt").Count);
                 Assert.Equal(goods, File.ReadAllBytes(game.SavePath("DBGoods.txt")));
             }
         }

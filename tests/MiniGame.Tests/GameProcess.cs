@@ -116,6 +116,24 @@ namespace MiniGame.Tests
             return Find(screen, suffix).Count > 0;
         }
 
+        /// <summary>A save read back with the game's own VO classes.</summary>
+        public T Read<T>(string save)
+        {
+            using (var stream = File.OpenRead(SavePath(save)))
+            {
+                return ProtoBuf.Serializer.Deserialize<T>(stream);
+            }
+        }
+
+        /// <summary>A save written as the game writes it, before the player starts.</summary>
+        public void Write<T>(string save, T value)
+        {
+            using (var stream = File.Create(SavePath(save)))
+            {
+                ProtoBuf.Serializer.Serialize(stream, value);
+            }
+        }
+
         public string SavePath(string name)
         {
             return Path.Combine(DataDir, name);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using MiniGame.DataBase;
-using ProtoBuf;
 using Xunit;
 
 namespace MiniGame.Tests
@@ -62,10 +60,7 @@ namespace MiniGame.Tests
                 Assert.False(GameProcess.Shows(screens[2], "GuideHand"));
                 // after the last step (tap) the guide is gone and saved as done: past guide.txt's last list (2)
                 Assert.False(GameProcess.Shows(screens[3], "NoviceGuide"));
-                using (var stream = File.OpenRead(game.SavePath("DBUser.txt")))
-                {
-                    Assert.Equal(3, Serializer.Deserialize<DBUserVO>(stream).guide);
-                }
+                Assert.Equal(3, game.Read<DBUserVO>("DBUser.txt").guide);
 
                 screens = GameProcess.Screens(game.Run("wait 3", "screen", "click Gamechuangguan", "wait 1", "screen"));
                 Assert.True(GameProcess.Shows(screens[0], "HomeWindow/BottomContainer/Gamechuangguan"));

@@ -28,25 +28,14 @@ namespace MiniGame.Tests
             DBUserManager.Instance.Start();
         }
 
-        private static T Read<T>(GameProcess game, string save)
-        {
-            using (var stream = File.OpenRead(game.SavePath(save)))
-            {
-                return Serializer.Deserialize<T>(stream);
-            }
-        }
-
         /// <summary>A new player past the novice guide (guide.txt's last id + 1 is "done").</summary>
         private static GameProcess NewPlayer()
         {
             var game = new GameProcess();
             game.Run("wait 3");
-            DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
             user.guide = GuideConfig.Instance.tstep + 1;
-            using (var stream = File.Create(game.SavePath("DBUser.txt")))
-            {
-                Serializer.Serialize(stream, user);
-            }
+            game.Write("DBUser.txt", user);
             return game;
         }
 
@@ -76,12 +65,12 @@ namespace MiniGame.Tests
                 Assert.True(score >= 240, "score " + score);
                 Assert.Equal(stars, new[] { "Star1", "Star2", "Star3" }.Count(x => GameProcess.Shows(screens[1], "Mapsuccess/Container/Stars/" + x)));
 
-                DBMapVO map = Read<DBMapVO>(game, "DBMap.txt");
+                DBMapVO map = game.Read<DBMapVO>("DBMap.txt");
                 Assert.Equal(1, map.city);
                 Assert.Equal(2, map.point);
                 Assert.Equal(stars, map.star);
-                Assert.Equal(stars, Read<Dictionary<string, DBMPointVO>>(game, "DBPoint.txt")["1_1"].star);
-                Assert.Equal(4, int.Parse(Read<DBUserVO>(game, "DBUser.txt").energy.Split(',')[0]));
+                Assert.Equal(stars, game.Read<Dictionary<string, DBMPointVO>>("DBPoint.txt")["1_1"].star);
+                Assert.Equal(4, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
 
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint0/passed/star_00"));
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint1/passing"));
@@ -103,7 +92,7 @@ namespace MiniGame.Tests
                 Assert.False(GameProcess.Shows(screens[2], "Mapfail/Home"));
                 Assert.True(GameProcess.Shows(screens[2], "GameStartWindow/Top/CheckPoint"));
                 // One for the level's start, one for the retry.
-                Assert.Equal(3, int.Parse(Read<DBUserVO>(game, "DBUser.txt").energy.Split(',')[0]));
+                Assert.Equal(3, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
             }
         }
 

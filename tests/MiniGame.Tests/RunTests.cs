@@ -1,7 +1,5 @@
-using System.IO;
 using System.Linq;
 using MiniGame.DataBase;
-using ProtoBuf;
 using Xunit;
 
 namespace MiniGame.Tests
@@ -15,22 +13,6 @@ namespace MiniGame.Tests
     /// </summary>
     public class RunTests
     {
-        private static T Read<T>(GameProcess game, string save)
-        {
-            using (var stream = File.OpenRead(game.SavePath(save)))
-            {
-                return Serializer.Deserialize<T>(stream);
-            }
-        }
-
-        private static void Write<T>(GameProcess game, string save, T value)
-        {
-            using (var stream = File.Create(game.SavePath(save)))
-            {
-                Serializer.Serialize(stream, value);
-            }
-        }
-
         /// <summary>
         /// A new player past the novice guide (guide.txt's last list is 2) whose map shows the
         /// endless GameStart (past point 3).
@@ -39,11 +21,11 @@ namespace MiniGame.Tests
         {
             var game = new GameProcess();
             game.Run("wait 3");
-            DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
             user.guide = 3;
             user.isFirstGame = false;
-            Write(game, "DBUser.txt", user);
-            Write(game, "DBMap.txt", new DBMapVO { city = 1, point = 4 });
+            game.Write("DBUser.txt", user);
+            game.Write("DBMap.txt", new DBMapVO { city = 1, point = 4 });
             return game;
         }
 
@@ -71,7 +53,7 @@ namespace MiniGame.Tests
             using (var game = NewPlayer())
             {
                 var screens = Play(game, "wait 2", "screen", "wait 2", "screen", "wait 3", "screen");
-                Assert.StartsWith("4,", Read<DBUserVO>(game, "DBUser.txt").energy);
+                Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
                 Assert.True(GameProcess.Shows(screens[0], "Layer1/FightWindow"));
                 Assert.Equal(2, Stars(screens[0]));
                 int score = Number(screens[0], "Top/Score/Text");
@@ -144,7 +126,7 @@ namespace MiniGame.Tests
                 Assert.Equal("5", GameProcess.Text(screens[0], "ResurgenceWindow/Price"));
                 int gold = Number(screens[0], "Top/Gold/Text");
                 string journey = GameProcess.Text(screens[1], "Result/JourneyValue");
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(user.extent + "m", journey);
                 Assert.StartsWith(user.score + " ", GameProcess.Text(screens[1], "Result/ScoreValue"));
                 Assert.True(user.score > user.extent);
@@ -156,7 +138,7 @@ namespace MiniGame.Tests
                 // Start on the results runs again: stamina spent again, totals add up, the record stays.
                 screens = Play(game, "wait 10", "click ResurgenceWindow/No", "wait 3", "click LotteryRearWindow/Start", "wait 2", "screen");
                 Assert.True(Number(screens[0], "Top/Score/Text") < user.extent);
-                DBUserVO after = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO after = game.Read<DBUserVO>("DBUser.txt");
                 Assert.StartsWith("2,", after.energy);
                 Assert.Equal(2 * user.tScore, after.tScore);
                 Assert.Equal(user.score, after.score);
@@ -170,7 +152,7 @@ namespace MiniGame.Tests
             {
                 var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "wait 1", "screen",
                     "wait 3", "screen", "wait 1", "screen");
-                Assert.Equal(95, Read<DBUserVO>(game, "DBUser.txt").cash);
+                Assert.Equal(95, game.Read<DBUserVO>("DBUser.txt").cash);
                 Assert.True(GameProcess.Shows(screens[0], "CountDown/countdown"));
                 Assert.False(GameProcess.Shows(screens[1], "CountDown"));
                 Assert.Equal(2, Stars(screens[1]));
@@ -183,14 +165,14 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 user.cash = 4;
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
                 var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "screen", "wait 1", "screen");
                 Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "ResurgenceWindow/MessagePanel/Text"));
                 Assert.False(GameProcess.Shows(screens[1], "ResurgenceWindow"));
                 Assert.True(GameProcess.Shows(screens[1], "LotteryRearWindow"));
-                Assert.Equal(4, Read<DBUserVO>(game, "DBUser.txt").cash);
+                Assert.Equal(4, game.Read<DBUserVO>("DBUser.txt").cash);
             }
         }
 
@@ -221,10 +203,10 @@ namespace MiniGame.Tests
                     "click Goods/Item1", "wait 2.5", "screen");
                 Assert.Equal("x1", GameProcess.Text(screens[0], "Item2/Use/Num"));
                 Assert.True(GameProcess.Shows(screens[0], "Item2/Use/Blank"));
-                Assert.Equal(1, Read<System.Collections.Generic.Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt")[3].number);
+                Assert.Equal(1, game.Read<System.Collections.Generic.Dictionary<int, DBGoodsVO>>("DBGoods.txt")[3].number);
                 // Once its cooldown is over, the slot of a used-up prop sells one: 3 diamonds.
                 Assert.Equal("3", GameProcess.Text(screens[1], "Item1/Buy/Price"));
-                Assert.Equal(97, Read<DBUserVO>(game, "DBUser.txt").cash);
+                Assert.Equal(97, game.Read<DBUserVO>("DBUser.txt").cash);
                 // The barrier took the shield, not a life.
                 Assert.Equal(2, Stars(screens[2]));
             }

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Script.DataBase.VO;
 using MiniGame.Core;
 using MiniGame.DataBase;
-using ProtoBuf;
 using Xunit;
 
 namespace MiniGame.Tests
@@ -13,36 +11,20 @@ namespace MiniGame.Tests
     /// <summary>The daily sign-in and the task window (jobs 13, 14).</summary>
     public class SignInAndTaskTests
     {
-        private static T Read<T>(GameProcess game, string save)
-        {
-            using (var stream = File.OpenRead(game.SavePath(save)))
-            {
-                return Serializer.Deserialize<T>(stream);
-            }
-        }
-
-        private static void Write<T>(GameProcess game, string save, T value)
-        {
-            using (var stream = File.Create(game.SavePath(save)))
-            {
-                Serializer.Serialize(stream, value);
-            }
-        }
-
         /// <summary>Sets the player's save past the novice guide and the first game.</summary>
         private static void PastTheGuide(GameProcess game)
         {
-            DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
             user.guide = GuideConfig.Instance.tstep + 1;
             user.isFirstGame = false;
-            Write(game, "DBUser.txt", user);
+            game.Write("DBUser.txt", user);
         }
 
         private static void SetSign(GameProcess game, string sign)
         {
-            DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
             user.DailySignRewards = sign;
-            Write(game, "DBUser.txt", user);
+            game.Write("DBUser.txt", user);
         }
 
         [Fact]
@@ -59,7 +41,7 @@ namespace MiniGame.Tests
                 Assert.Equal("x200", GameProcess.Text(screens[1], "Dialy sign/Get/Value"));
                 Assert.True(GameProcess.Shows(screens[1], "Dialyitem1/yidian"));
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(5200, user.coins);
                 string[] sign = user.DailySignRewards.Split(',');
                 Assert.Equal(DateTime.Now.Date, DateTime.Parse(sign[0]).Date);
@@ -69,8 +51,8 @@ namespace MiniGame.Tests
                 screens = GameProcess.Screens(game.Run("wait 3", "screen", "click VipWindow/Close", "wait 1",
                     "click BottomContainer/qiandao", "wait 1", "click Dialy sign/get", "click DailyItems/Dialyitem1", "wait 0.5"));
                 Assert.False(GameProcess.Shows(screens[0], "Dialy sign"));
-                Assert.Equal(5200, Read<DBUserVO>(game, "DBUser.txt").coins);
-                Assert.Equal(user.DailySignRewards, Read<DBUserVO>(game, "DBUser.txt").DailySignRewards);
+                Assert.Equal(5200, game.Read<DBUserVO>("DBUser.txt").coins);
+                Assert.Equal(user.DailySignRewards, game.Read<DBUserVO>("DBUser.txt").DailySignRewards);
             }
         }
 
@@ -91,9 +73,9 @@ namespace MiniGame.Tests
                 foreach (var c in cases)
                 {
                     SetSign(game, c.sign);
-                    DBUserVO before = Read<DBUserVO>(game, "DBUser.txt");
+                    DBUserVO before = game.Read<DBUserVO>("DBUser.txt");
                     game.Run("wait 3", "click Dialy sign/get", "wait 0.5");
-                    DBUserVO after = Read<DBUserVO>(game, "DBUser.txt");
+                    DBUserVO after = game.Read<DBUserVO>("DBUser.txt");
                     Assert.Equal(c.streak, after.DailySignRewards.Split(',')[1]);
                     Assert.Equal(before.coins + c.coins, after.coins);
                     Assert.Equal(before.cash + c.cash, after.cash);
@@ -109,11 +91,11 @@ namespace MiniGame.Tests
                 game.Run("wait 3");
                 PastTheGuide(game);
                 // task.txt 103 "4,10": ten kills in all, rewarded with 2 shields (goods 3).
-                var tasks = Read<Dictionary<int, DBTaskVO>>(game, "DBTask.txt");
+                var tasks = game.Read<Dictionary<int, DBTaskVO>>("DBTask.txt");
                 int id = tasks.Count + 1;
                 tasks[id] = new DBTaskVO { id = id, type = TaskEnum.Target, taskId = 4, progress = "10" };
-                Write(game, "DBTask.txt", tasks);
-                int shields = Read<Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt")[3].number;
+                game.Write("DBTask.txt", tasks);
+                int shields = game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt")[3].number;
 
                 var screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1", "screen",
                     "click BottomContainer/renwu", "wait 1", "click Mubiaorenwu/bg/but", "screen", "click Grid/103/lingqu", "wait 1",
@@ -125,9 +107,9 @@ namespace MiniGame.Tests
                 Assert.True(GameProcess.Shows(screens[2], "Grid/104"));
                 Assert.False(GameProcess.Shows(screens[3], "renwu/Tag"));
 
-                tasks = Read<Dictionary<int, DBTaskVO>>(game, "DBTask.txt");
+                tasks = game.Read<Dictionary<int, DBTaskVO>>("DBTask.txt");
                 Assert.Equal("103", tasks.Values.Single(x => x.type == TaskEnum.Target && x.taskId == 4).targetId);
-                Assert.Equal(shields + 2, Read<Dictionary<int, DBGoodsVO>>(game, "DBGoods.txt")[3].number);
+                Assert.Equal(shields + 2, game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt")[3].number);
             }
         }
 
@@ -143,18 +125,18 @@ namespace MiniGame.Tests
                 Assert.Equal("1", GameProcess.Text(screens[0], "Mubiaorenwu/defendengji"));
                 Assert.Equal("6", GameProcess.Text(screens[0], "GetAll/Value"));
                 Assert.Equal("2", GameProcess.Text(screens[1], "Mubiaorenwu/defendengji"));
-                Assert.Equal(94, Read<DBUserVO>(game, "DBUser.txt").cash);
-                var tasks = Read<Dictionary<int, DBTaskVO>>(game, "DBTask.txt");
+                Assert.Equal(94, game.Read<DBUserVO>("DBUser.txt").cash);
+                var tasks = game.Read<Dictionary<int, DBTaskVO>>("DBTask.txt");
                 Assert.True(tasks.Values.Single(x => x.type == TaskEnum.Score && x.taskId == 1).isReceive);
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 user.cash = 5;
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
                 screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1",
                     "click BottomContainer/renwu", "wait 1", "click Mubiaorenwu/GetAll", "wait 0.1", "screen", "wait 1", "screen"));
                 Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "Task/MessagePanel/Text"));
                 Assert.True(GameProcess.Shows(screens[1], "LBzuanshi"));
-                Assert.Equal(5, Read<DBUserVO>(game, "DBUser.txt").cash);
+                Assert.Equal(5, game.Read<DBUserVO>("DBUser.txt").cash);
                 Assert.Equal("2", GameProcess.Text(screens[1], "Mubiaorenwu/defendengji"));
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using MiniGame.DataBase;
-using ProtoBuf;
 using Xunit;
 
 namespace MiniGame.Tests
@@ -10,22 +9,6 @@ namespace MiniGame.Tests
     /// <summary>Start, the home screen and its menu, the back button and the phone's messages (jobs 1-3, 5-7, 30).</summary>
     public class StartAndHomeTests
     {
-        private static T Read<T>(GameProcess game, string save)
-        {
-            using (var stream = File.OpenRead(game.SavePath(save)))
-            {
-                return Serializer.Deserialize<T>(stream);
-            }
-        }
-
-        private static void Write<T>(GameProcess game, string save, T value)
-        {
-            using (var stream = File.Create(game.SavePath(save)))
-            {
-                Serializer.Serialize(stream, value);
-            }
-        }
-
         [Fact]
         public void AFirstStartCreatesThePlayerAndASecondReadsItBack()
         {
@@ -38,14 +21,14 @@ namespace MiniGame.Tests
                 Assert.True(File.Exists(game.SavePath("DBRole.txt")));
                 Assert.True(File.Exists(game.SavePath("DBGoods.txt")));
 
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(5000, user.coins);
                 user.coins = 1234;
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
 
                 home = GameProcess.Screens(game.Run("wait 3", "screen"))[0];
                 Assert.Equal("1234", GameProcess.Text(home, "Gold/Value"));
-                Assert.Equal(1234, Read<DBUserVO>(game, "DBUser.txt").coins);
+                Assert.Equal(1234, game.Read<DBUserVO>("DBUser.txt").coins);
             }
         }
 
@@ -85,19 +68,19 @@ namespace MiniGame.Tests
             using (var game = new GameProcess())
             {
                 game.Run("wait 3");
-                DBUserVO user = Read<DBUserVO>(game, "DBUser.txt");
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 user.energy = "3," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0";
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
 
                 var screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
                 Assert.Equal("3", GameProcess.Text(screens[0], "tili/Value"));
                 Assert.Matches(@"^\d\d:\d\d$", GameProcess.Text(screens[0], "tili/Time"));
                 Assert.Equal("4", GameProcess.Text(screens[1], "tili/Value"));
-                Assert.StartsWith("4,", Read<DBUserVO>(game, "DBUser.txt").energy);
+                Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
 
-                user = Read<DBUserVO>(game, "DBUser.txt");
+                user = game.Read<DBUserVO>("DBUser.txt");
                 user.energy = "2," + DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture) + ",0";
-                Write(game, "DBUser.txt", user);
+                game.Write("DBUser.txt", user);
                 screens = GameProcess.Screens(game.Run("wait 3", "screen"));
                 Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
             }

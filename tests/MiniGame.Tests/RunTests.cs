@@ -177,6 +177,18 @@ namespace MiniGame.Tests
         }
 
         [Fact]
+        public void AScoreGoalFinishedDuringTheRunShowsItsBanner()
+        {
+            using (var game = NewPlayer())
+            {
+                // The first score task asks for one prop bought; the used-up Item1 slot sells one.
+                var screens = Play(game, "wait 2", "click Goods/Item1", "wait 5", "screen", "click Goods/Item1", "wait 0.2", "screen");
+                Assert.False(GameProcess.Shows(screens[0], "GameStartTaskItem"));
+                Assert.Equal("购买1个道具", GameProcess.Text(screens[1], "GameStartTaskItem/Name"));
+            }
+        }
+
+        [Fact]
         public void TheLanesEndAtTheEdgesAndARollPassesUnderTheBar()
         {
             using (var game = NewPlayer())

@@ -42,6 +42,10 @@ namespace MiniGame.FrameWork
             count = isMax ? (value > count ? value : count) : count + value;
             dbTaskVo.progress = count.ToString();
             DBTaskManager.Instance.SetTaskVo(dbTaskVo);
+            if (CheckTask != null)
+            {
+                CheckTask(TaskEnum.Target, type);
+            }
         }
 
         /// <summary>
@@ -79,6 +83,10 @@ namespace MiniGame.FrameWork
             }
             dbTaskVo.progress = string.Join("#", progress.Select(x => x[0] + "," + x[1]).ToArray());
             DBTaskManager.Instance.SetTaskVo(dbTaskVo);
+            if (CheckTask != null)
+            {
+                CheckTask(TaskEnum.Score, type);
+            }
         }
 
         /// <summary>
@@ -199,7 +207,8 @@ namespace MiniGame.FrameWork
         public static Action CheckSkill;
 
         /// <summary>
-        /// GameStartWindowView: shows a finished task (task type, task id).
+        /// GameStartWindowView: shows a finished task (task type, task type id); called by
+        /// SetScoreTask and SetTargetTask after each count.
         /// </summary>
         public static Action<int, int> CheckTask;
 

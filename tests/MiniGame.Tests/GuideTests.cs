@@ -38,6 +38,26 @@ namespace MiniGame.Tests
         }
 
         [Fact]
+        public void TheRunsTimedOfferWaitsForTheGuidesEnd()
+        {
+            using (var game = new GameProcess())
+            {
+                game.Run("wait 3");
+                var goods = game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt");
+                goods[2].number = 0;
+                game.Write("DBGoods.txt", goods);
+                var commands = new List<string>(HomeGuide);
+                commands.AddRange(new[]
+                {
+                    "swipe up", "wait 10", "swipe down", "wait 10", "swipe left", "wait 10", "swipe right", "wait 10", "screen", "tap", "wait 0.5", "screen",
+                });
+                var screens = GameProcess.Screens(game.Run(commands.ToArray()));
+                Assert.False(GameProcess.Shows(screens[0], "GameStartWindow/PromptBuy"));
+                Assert.True(GameProcess.Shows(screens[1], "GameStartWindow/PromptBuy"));
+            }
+        }
+
+        [Fact]
         public void TheFirstRunPausesForEachSwipeAndTheEndedGuideDoesNotReturn()
         {
             using (var game = new GameProcess())

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MiniGame.Core;
 using MiniGame.DataBase;
 using MiniGame.Enum;
+using MiniGame.FrameWork;
 using MiniGame.VO;
 
 namespace MiniGame.Windows
@@ -94,6 +95,11 @@ namespace MiniGame.Windows
             if (DBUserManager.Instance.dbUserVO.guide <= GuideConfig.Instance.tstep)
             {
                 DBUserManager.Instance.UpdateData(DBUserEnum.Guide, GuideConfig.Instance.tstep + 1);
+            }
+            // The run's HUD holds its timed offer back while the guide runs.
+            if (inRun && ComUtils.CheckSkill != null)
+            {
+                ComUtils.CheckSkill();
             }
         }
     }

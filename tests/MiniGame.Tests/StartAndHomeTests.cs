@@ -108,8 +108,11 @@ namespace MiniGame.Tests
         {
             using (var game = new GameProcess())
             {
-                string output = game.Run("wait 3", "message GameMain SetBuyText 1", "pause", "resume", "wait 1");
-                Assert.Contains("LIBAO_BUY_LAB\t1", File.ReadAllText(game.SavePath("PlayerPrefs.txt")));
+                string output = game.Run("wait 3", "click BottomContainer/libao", "wait 1", "screen", "click LBjisu/Container/close", "wait 1",
+                    "message GameMain SetBuyText 1", "click BottomContainer/libao", "wait 1", "screen", "pause", "resume", "wait 1");
+                var screens = GameProcess.Screens(output);
+                Assert.Equal(LanguageConfig.Instance.GetValueByKey("LiJiBuy"), GameProcess.Text(screens[0], "LBjisu/Container/get/Text"));
+                Assert.Equal(LanguageConfig.Instance.GetValueByKey("LiJiBuy_2"), GameProcess.Text(screens[1], "LBjisu/Container/get/Text"));
                 Assert.Contains("[UMeng] OnPause", output);
                 Assert.Contains("[UMeng] OnResume", output);
             }

@@ -1,8 +1,8 @@
-// Stand-in for UGUI's UnityEngine.UI.Selectable, Button, Toggle and Slider, written for MiniGame from its
-// windows: they switch interactable and transition, set Toggle.isOn (which fires onValueChanged when it
-// changes, as HomeWindowView's page toggles need) and Slider.value. A touch (UnityStubs.Touch) switches a
-// Toggle when the component is active and interactable; a Button takes the click (the game listens to
-// none of its clicks, so nothing follows).
+// Stand-in for UGUI's UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup and Slider, written for MiniGame
+// from its windows: they switch interactable and transition, set Toggle.isOn (which fires onValueChanged when
+// it changes, as HomeWindowView's page toggles need; their ToggleGroup keeps one of them on) and Slider.value.
+// A touch (UnityStubs.Touch) switches a Toggle when the component is active and interactable; a Button takes
+// the click (the game listens to none of its clicks, so nothing follows).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -65,6 +65,19 @@ namespace UnityEngine.UI
                     return;
                 }
                 _isOn = value;
+                Transform parent = transform.parent;
+                if (_isOn && parent != null && parent.GetComponent<ToggleGroup>() != null)
+                {
+                    // One on at a time in a group: the others switch off first (and fire with false).
+                    for (int i = 0; i < parent.childCount; i++)
+                    {
+                        Toggle other = parent.GetChild(i).GetComponent<Toggle>();
+                        if (other != null && other != this)
+                        {
+                            other.isOn = false;
+                        }
+                    }
+                }
                 if (_onValueChanged != null)
                 {
                     _onValueChanged.Invoke(_isOn);
@@ -78,8 +91,19 @@ namespace UnityEngine.UI
             {
                 return;
             }
+            if (isOn && transform.parent != null && transform.parent.GetComponent<ToggleGroup>() != null)
+            {
+                // A group keeps its one toggle on (allowSwitchOff off, as the home pages have it).
+                return;
+            }
             isOn = !isOn;
         }
+    }
+
+    // The toggles under the node that carries it (the prefab text has no references, so a Toggle's group
+    // is the ToggleGroup on its parent) switch each other off.
+    public class ToggleGroup : UIBehaviour
+    {
     }
 
     public class Slider : Selectable

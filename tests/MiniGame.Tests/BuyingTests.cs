@@ -261,6 +261,8 @@ namespace MiniGame.Tests
                 var screens = Play(game, "click tili/Add", "wait 1", "screen", "click EnergyWnd/jiesuo", "screen");
                 Assert.Equal("使用10钻石增加1点体力", GameProcess.Text(screens[0], "EnergyWnd/Intro"));
                 Assert.Equal("6", GameProcess.Text(screens[1], "tili/Value"));
+                // Still open, the window offers the next tier.
+                Assert.Equal("使用20钻石增加2点体力", GameProcess.Text(screens[1], "EnergyWnd/Intro"));
                 DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
                 Assert.Equal(90, user.cash);
                 string[] energy = user.energy.Split(',');

@@ -38,12 +38,18 @@ namespace MiniGame.Tests
             using (var game = new GameProcess())
             {
                 var screens = GameProcess.Screens(game.Run("wait 3", "screen",
-                    "click Container2/Next", "screen", "click Container2/Up", "screen", "click Container2/Up", "screen"));
+                    "click Container2/Next", "screen", "click Container2/Up", "screen", "click Container2/Up", "screen", "click Page/Page3", "screen", "click Page/Page3", "screen"));
                 string first = GameProcess.Text(screens[0], "Container2/Infor");
                 string next = GameProcess.Text(screens[1], "Container2/Infor");
                 Assert.NotEqual(first, next);
                 Assert.Equal(first, GameProcess.Text(screens[2], "Container2/Infor"));
                 Assert.Contains("[on]", GameProcess.Find(screens[3], "Page/Page5")[0].Value);
+                Assert.Contains("[off]", GameProcess.Find(screens[3], "Page/Page1")[0].Value);
+                // A page shows its role alone; the page already on stays on.
+                Assert.NotEqual(GameProcess.Text(screens[3], "Container2/Infor"), GameProcess.Text(screens[4], "Container2/Infor"));
+                Assert.Contains("[on]", GameProcess.Find(screens[4], "Page/Page3")[0].Value);
+                Assert.Contains("[off]", GameProcess.Find(screens[4], "Page/Page5")[0].Value);
+                Assert.Contains("[on]", GameProcess.Find(screens[5], "Page/Page3")[0].Value);
             }
         }
 
@@ -83,6 +89,14 @@ namespace MiniGame.Tests
                 game.Write("DBUser.txt", user);
                 screens = GameProcess.Screens(game.Run("wait 3", "screen"));
                 Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
+
+                // Part of a period away counts on from the stored count, and never past 5.
+                user = game.Read<DBUserVO>("DBUser.txt");
+                user.energy = "4," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0";
+                game.Write("DBUser.txt", user);
+                screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
+                Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
+                Assert.Equal("5", GameProcess.Text(screens[1], "tili/Value"));
             }
         }
 

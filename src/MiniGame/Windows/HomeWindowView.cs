@@ -976,6 +976,7 @@ namespace MiniGame.Windows
             // If elapsed seconds cover (5 - _energyCount) restore periods, stamina is filled to 5.
             // For example, _energyCount 2 needs 5400 s.
             var time = (DateTime.Now - DateTime.Parse(_energys[1])).TotalSeconds;
+            _energyCount = int.Parse(_energys[0]);
             if (time >= (5-_energyCount)*EnergyTimer)
             {
                 _isStartEnergyTime = false;
@@ -990,6 +991,7 @@ namespace MiniGame.Windows
             // 1680.
             _energyTime = (float)time > EnergyTimer ? EnergyTimer-(int)(time/EnergyTimer)*60 : EnergyTimer - (float)time;
             _energys[0] = (int.Parse(_energys[0]) + (int)(time / EnergyTimer)).ToString();
+            SetEnergy();
         }
 
         private void CheckMenu(bool isOpen)

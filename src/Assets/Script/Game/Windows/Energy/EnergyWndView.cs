@@ -210,6 +210,7 @@ namespace Assets.Script.Game.Windows.Energy
 			_energys[2] = (int.Parse(_energys[2]) + 1).ToString();
 			DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join(",",_energys));
 			ComUtils.Tips (panel,string.Format ("获得{0}体力",_energyVo.num));
+			SetInfoData ();
 			if (ComUtils.FlushHomeWndData != null)
 				ComUtils.FlushHomeWndData ();
 		}

@@ -21,6 +21,9 @@ namespace MiniGamePlayer
 
         private readonly TextWriter _output;
 
+        /// <summary>Between `pause` and `resume` the app is in the background.</summary>
+        private bool _background;
+
         public GameObject Canvas { get; private set; }
 
         public GamePlayer(TextWriter output)
@@ -72,7 +75,11 @@ namespace MiniGamePlayer
                 case "quit":
                     return false;
                 case "wait":
-                    Host.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                    // In the background the phone runs no frames.
+                    if (!_background)
+                    {
+                        Host.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                    }
                     break;
                 case "click":
                     Click(argument);
@@ -95,9 +102,10 @@ namespace MiniGamePlayer
                     break;
                 case "pause":
                     Host.ApplicationPause(true);
-                    Host.Frame();
+                    _background = true;
                     break;
                 case "resume":
+                    _background = false;
                     Host.ApplicationPause(false);
                     Host.Frame();
                     break;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MiniGame.Core;
@@ -75,6 +76,22 @@ namespace MiniGame.Tests
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint0/passed/star_00"));
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint1/passing"));
                 Assert.Equal(stars.ToString(), GameProcess.Text(screens[2], "Bottom/Star/Value"));
+            }
+        }
+
+        [Fact]
+        public void NextPlaysTheNextPointFromItsStart()
+        {
+            using (var game = NewPlayer())
+            {
+                var screens = Play(game, "swipe left", "wait 18", "click LBfree0/Container/close", "wait 1",
+                    "click LBfree1/Container/close", "wait 1", "click LBGGhaohua/Container/close", "wait 4",
+                    "click Mapsuccess/Container/Next", "wait 1.5", "screen");
+                float progress = float.Parse(GameProcess.Find(screens[1], "CheckPoint/Slider")[0].Value.Trim('[', ']'), CultureInfo.InvariantCulture);
+                Assert.InRange(progress, 0.01f, 0.2f);
+                Assert.False(GameProcess.Shows(screens[1], "GameStartWindow/Distance"));
+                Assert.Equal(2, game.Read<DBMapVO>("DBMap.txt").point);
+                Assert.Equal(3, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
             }
         }
 

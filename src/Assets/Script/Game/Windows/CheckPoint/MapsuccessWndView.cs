@@ -524,6 +524,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
             WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
+            ResultManager.Instance.ReStart();
             ComUtils.IsResurgence = false;
             ComUtils.UseSkillCount = 0;
             WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);

@@ -13,21 +13,6 @@ namespace MiniGame.Tests
         // The home screen after a later start: the daily sign-in opens by itself and is closed.
         private static readonly string[] Home = { "wait 3", "click Dialy sign/close", "wait 1" };
 
-        /// <summary>A new player past the novice guide (guide.txt's last id + 1 is "done"), changed as asked.</summary>
-        private static GameProcess NewPlayer(Action<DBUserVO> change = null)
-        {
-            var game = new GameProcess();
-            game.Run("wait 3");
-            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-            user.guide = GuideConfig.Instance.tstep + 1;
-            if (change != null)
-            {
-                change(user);
-            }
-            game.Write("DBUser.txt", user);
-            return game;
-        }
-
         /// <summary>The player's screens after the home screen and these commands.</summary>
         private static List<string> Play(GameProcess game, params string[] commands)
         {
@@ -47,7 +32,7 @@ namespace MiniGame.Tests
         [Fact]
         public void BuyingACoinPricedRoleDeductsItsPriceAndSavesIt()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Page/Page5", "screen", "click Container2/Buy", "screen");
                 Assert.Equal("3000", GameProcess.Text(screens[0], "Container2/Buy/Text"));
@@ -63,7 +48,7 @@ namespace MiniGame.Tests
         [Fact]
         public void EnoughFragmentsExchangeForTheRole()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var goods = game.Read<Dictionary<int, DBGoodsVO>>("DBGoods.txt");
                 goods[13].number = 10;
@@ -81,7 +66,7 @@ namespace MiniGame.Tests
         [Fact]
         public void ATooDearRoleShowsTheTipAndOpensThePack()
         {
-            using (var game = NewPlayer(user => user.coins = 1000))
+            using (var game = GameProcess.PastTheGuide(user => user.coins = 1000))
             {
                 var screens = Play(game, "click Page/Page5", "click Container2/Buy", "screen", "wait 1", "screen");
                 Assert.Equal("金币不足！", GameProcess.Text(screens[0], "HomeWindow/MessagePanel/Text"));
@@ -94,7 +79,7 @@ namespace MiniGame.Tests
         [Fact]
         public void AnUpgradeRaisesLevelAndLife()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Container2/Upgrade", "wait 1", "screen", "click UpgradeWnd/Container/Upgrade", "wait 1", "screen");
                 // Role 1 (coins) at level 2: one level costs 2000 coins, all to the top 1600+2400+3200.
@@ -112,7 +97,7 @@ namespace MiniGame.Tests
         [Fact]
         public void AStageShopPurchaseRaisesTheOwnedCount()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click BottomContainer/Goods", "wait 1", "screen", "click 护盾/Button", "screen");
                 Assert.Equal("2", GameProcess.Text(screens[0], "Grid/护盾/owner"));
@@ -126,7 +111,7 @@ namespace MiniGame.Tests
         [Fact]
         public void ADiamondShopPurchaseIsRefusedUnpaid()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Diamond/Add", "wait 1", "click DiamondItem1/Buy",
                     // The phone-message command cannot answer for the carrier.
@@ -179,7 +164,7 @@ namespace MiniGame.Tests
         [Fact]
         public void APackBoughtWithDiamondsCreditsItsRewards()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Container1/GGjingping", "wait 1", "click LBGGjinping/Container/get", "screen", "wait 1", "screen");
                 Assert.Equal("金币x2000 护盾x3 磁铁x3 生命x2 ", GameProcess.Text(screens[0], "LBGGjinping/MessagePanel/Text"));
@@ -197,7 +182,7 @@ namespace MiniGame.Tests
         [Fact]
         public void TheStarterPackIsRefusedTheSecondTime()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Container1/xinshoulibao", "wait 1",
                     "click LBxinshou/Container/get", "click LBxinshou/Container/get", "screen", "wait 1", "screen");
@@ -214,7 +199,7 @@ namespace MiniGame.Tests
         [Fact]
         public void TheFreePacksAfterALevelGrantTheirItemsAndChainToTheNextPush()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click Gamechuangguan", "wait 1", "click map0/MapPoint0", "wait 1", "click Maptarget/Start",
                     "wait 1", "swipe left", "wait 30", "click LBfree0/Container/get", "screen", "wait 1",
@@ -232,7 +217,7 @@ namespace MiniGame.Tests
         [Fact]
         public void VipClaimsOnceADay()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 // Bought for 30 diamonds, then the first day's reward: 1000 coins, 20 diamonds, 2 shields, 2 magnets.
                 var screens = Play(game, "click Container1/vip", "wait 1", "click VipWindow/Owner", "click VipWindow/Owner", "screen");
@@ -256,7 +241,7 @@ namespace MiniGame.Tests
         [Fact]
         public void EnergyPurchaseAddsStaminaAndCountsTheBuy()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "click tili/Add", "wait 1", "screen", "click EnergyWnd/jiesuo", "screen");
                 Assert.Equal("使用10钻石增加1点体力", GameProcess.Text(screens[0], "EnergyWnd/Intro"));
@@ -278,7 +263,7 @@ namespace MiniGame.Tests
         [Fact]
         public void ShortOfCoinsOpensTheGoldPackShortOfDiamondsTheDiamondPackAndClosingReturnsToTheCaller()
         {
-            using (var game = NewPlayer(user => { user.coins = 1000; user.cash = 5; }))
+            using (var game = GameProcess.PastTheGuide(user => { user.coins = 1000; user.cash = 5; }))
             {
                 var screens = Play(game,
                     // Role 3 costs 80 diamonds.
@@ -316,7 +301,7 @@ namespace MiniGame.Tests
         [Fact]
         public void APurchaseIsCheckedAndChargedInItsOwnCurrencyOnly()
         {
-            using (var game = NewPlayer(user => user.coins = 0))
+            using (var game = GameProcess.PastTheGuide(user => user.coins = 0))
             {
                 var roles = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt");
                 roles[3] = new DBRoleVO { id = 3, level = 1, life = 1 };
@@ -348,7 +333,7 @@ namespace MiniGame.Tests
         [Fact]
         public void EveryRealMoneyPurchaseWaitsForTheCarrierAndGrantsNothingUnpaid()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var roles = game.Read<Dictionary<int, DBRoleVO>>("DBRole.txt");
                 var goods = File.ReadAllBytes(game.SavePath("DBGoods.txt"));

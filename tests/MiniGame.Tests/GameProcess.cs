@@ -134,6 +134,33 @@ namespace MiniGame.Tests
             }
         }
 
+        /// <summary>The saved player, read, changed and written back.</summary>
+        public void ChangeUser(Action<MiniGame.DataBase.DBUserVO> change)
+        {
+            var user = Read<MiniGame.DataBase.DBUserVO>("DBUser.txt");
+            change(user);
+            Write("DBUser.txt", user);
+        }
+
+        /// <summary>
+        /// A new player (one start) past the novice guide (guide.txt's last id + 1 is "done"),
+        /// changed as asked.
+        /// </summary>
+        public static GameProcess PastTheGuide(Action<MiniGame.DataBase.DBUserVO> change = null)
+        {
+            var game = new GameProcess();
+            game.Run("wait 3");
+            game.ChangeUser(user =>
+            {
+                user.guide = GuideConfig.Instance.tstep + 1;
+                if (change != null)
+                {
+                    change(user);
+                }
+            });
+            return game;
+        }
+
         public string SavePath(string name)
         {
             return Path.Combine(DataDir, name);

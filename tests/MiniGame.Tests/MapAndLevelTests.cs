@@ -29,17 +29,6 @@ namespace MiniGame.Tests
             DBUserManager.Instance.Start();
         }
 
-        /// <summary>A new player past the novice guide (guide.txt's last id + 1 is "done").</summary>
-        private static GameProcess NewPlayer()
-        {
-            var game = new GameProcess();
-            game.Run("wait 3");
-            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-            user.guide = GuideConfig.Instance.tstep + 1;
-            game.Write("DBUser.txt", user);
-            return game;
-        }
-
         private static List<string> Play(GameProcess game, params string[] commands)
         {
             string output = game.Run(PointOne.Concat(commands).ToArray());
@@ -50,7 +39,7 @@ namespace MiniGame.Tests
         [Fact]
         public void PointOneClearedShowsItsStarsSavesThemAndUnlocksPointTwo()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 // The left lane of level 1 is free of obstacles; after the banner the free packs are pushed, then success.
                 var screens = Play(game, "swipe left", "wait 18", "click LBfree0/Container/close", "wait 1",
@@ -82,7 +71,7 @@ namespace MiniGame.Tests
         [Fact]
         public void NextPlaysTheNextPointFromItsStart()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "swipe left", "wait 18", "click LBfree0/Container/close", "wait 1",
                     "click LBfree1/Container/close", "wait 1", "click LBGGhaohua/Container/close", "wait 4",
@@ -98,7 +87,7 @@ namespace MiniGame.Tests
         [Fact]
         public void DyingWithoutRevivalOpensTheLevelFailedWindowWhoseRetrySpendsStamina()
         {
-            using (var game = NewPlayer())
+            using (var game = GameProcess.PastTheGuide())
             {
                 // The middle lane of level 1 holds a low barrier and a high bar: two lives are lost there.
                 var screens = Play(game, "wait 10", "click ResurgenceWindow/No", "wait 1", "screen",

@@ -19,12 +19,7 @@ namespace MiniGame.Tests
         /// </summary>
         private static GameProcess NewPlayer()
         {
-            var game = new GameProcess();
-            game.Run("wait 3");
-            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-            user.guide = 3;
-            user.isFirstGame = false;
-            game.Write("DBUser.txt", user);
+            var game = GameProcess.PastTheGuide(user => user.isFirstGame = false);
             game.Write("DBMap.txt", new DBMapVO { city = 1, point = 4 });
             return game;
         }
@@ -165,9 +160,7 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
-                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-                user.cash = 4;
-                game.Write("DBUser.txt", user);
+                game.ChangeUser(user => user.cash = 4);
                 var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "screen", "wait 1", "screen");
                 Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "ResurgenceWindow/MessagePanel/Text"));
                 Assert.False(GameProcess.Shows(screens[1], "ResurgenceWindow"));

@@ -14,17 +14,16 @@ namespace MiniGame.Tests
         /// <summary>Sets the player's save past the novice guide and the first game.</summary>
         private static void PastTheGuide(GameProcess game)
         {
-            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-            user.guide = GuideConfig.Instance.tstep + 1;
-            user.isFirstGame = false;
-            game.Write("DBUser.txt", user);
+            game.ChangeUser(user =>
+            {
+                user.guide = GuideConfig.Instance.tstep + 1;
+                user.isFirstGame = false;
+            });
         }
 
         private static void SetSign(GameProcess game, string sign)
         {
-            DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-            user.DailySignRewards = sign;
-            game.Write("DBUser.txt", user);
+            game.ChangeUser(user => user.DailySignRewards = sign);
         }
 
         [Fact]
@@ -129,9 +128,7 @@ namespace MiniGame.Tests
                 var tasks = game.Read<Dictionary<int, DBTaskVO>>("DBTask.txt");
                 Assert.True(tasks.Values.Single(x => x.type == TaskEnum.Score && x.taskId == 1).isReceive);
 
-                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-                user.cash = 5;
-                game.Write("DBUser.txt", user);
+                game.ChangeUser(user => user.cash = 5);
                 screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1",
                     "click BottomContainer/renwu", "wait 1", "click Mubiaorenwu/GetAll", "wait 0.1", "screen", "wait 1", "screen"));
                 Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "Task/MessagePanel/Text"));

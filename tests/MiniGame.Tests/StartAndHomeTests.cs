@@ -74,9 +74,7 @@ namespace MiniGame.Tests
             using (var game = new GameProcess())
             {
                 game.Run("wait 3");
-                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
-                user.energy = "3," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0";
-                game.Write("DBUser.txt", user);
+                game.ChangeUser(user => user.energy = "3," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0");
 
                 var screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
                 Assert.Equal("3", GameProcess.Text(screens[0], "tili/Value"));
@@ -84,16 +82,12 @@ namespace MiniGame.Tests
                 Assert.Equal("4", GameProcess.Text(screens[1], "tili/Value"));
                 Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
 
-                user = game.Read<DBUserVO>("DBUser.txt");
-                user.energy = "2," + DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture) + ",0";
-                game.Write("DBUser.txt", user);
+                game.ChangeUser(user => user.energy = "2," + DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture) + ",0");
                 screens = GameProcess.Screens(game.Run("wait 3", "screen"));
                 Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
 
                 // Part of a period away counts on from the stored count, and never past 5.
-                user = game.Read<DBUserVO>("DBUser.txt");
-                user.energy = "4," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0";
-                game.Write("DBUser.txt", user);
+                game.ChangeUser(user => user.energy = "4," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0");
                 screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
                 Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
                 Assert.Equal("5", GameProcess.Text(screens[1], "tili/Value"));

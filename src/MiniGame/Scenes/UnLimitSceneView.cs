@@ -100,8 +100,8 @@ namespace MiniGame.Scenes
 
             FightDelegate.Instance.AddGameStart(GameStart);
             FightDelegate.Instance.AddGamePause(GamePause);
-            FightDelegate.Instance.AddReStart(OnReStart);
-            FightDelegate.Instance.AddStartNew(OnReStartNew);
+            FightDelegate.Instance.AddReStart(ReStart);
+            FightDelegate.Instance.AddStartNew(ReStartNew);
             FightDelegate.Instance.AddPDie(PDie);
             FightDelegate.Instance.AddCountDown(CountDown);
             FightDelegate.Instance.AddSpeedAdd(SpeedAdd);
@@ -114,8 +114,8 @@ namespace MiniGame.Scenes
         {
             FightDelegate.Instance.RemoveGameStart(GameStart);
             FightDelegate.Instance.RemoveGamePause(GamePause);
-            FightDelegate.Instance.RemoveReStart(OnReStart);
-            FightDelegate.Instance.RemoveStartNew(OnReStartNew);
+            FightDelegate.Instance.RemoveReStart(ReStart);
+            FightDelegate.Instance.RemoveStartNew(ReStartNew);
             FightDelegate.Instance.RemovePDie(PDie);
             FightDelegate.Instance.RemoveCountDown(CountDown);
             FightDelegate.Instance.RemoveSpeedAdd(SpeedAdd);
@@ -333,16 +333,6 @@ namespace MiniGame.Scenes
             {
                 SetRun(false);
             }
-        }
-
-        private void OnReStart()
-        {
-            ReStart();
-        }
-
-        private void OnReStartNew()
-        {
-            ReStartNew();
         }
 
         /// <summary>

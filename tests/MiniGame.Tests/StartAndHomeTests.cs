@@ -91,6 +91,15 @@ namespace MiniGame.Tests
                 screens = GameProcess.Screens(game.Run("wait 3", "screen", "wait 600", "screen"));
                 Assert.Equal("5", GameProcess.Text(screens[0], "tili/Value"));
                 Assert.Equal("5", GameProcess.Text(screens[1], "tili/Value"));
+
+                // One and a half periods away: one is added, half a period is left, and a resume adds nothing.
+                game.ChangeUser(user => user.energy = "2," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0");
+                screens = GameProcess.Screens(game.Run("wait 3", "screen", "pause", "resume", "pause", "resume", "screen", "wait 300", "screen"));
+                Assert.Equal("3", GameProcess.Text(screens[0], "tili/Value"));
+                Assert.Matches(@"^0[45]:\d\d$", GameProcess.Text(screens[0], "tili/Time"));
+                Assert.Equal("3", GameProcess.Text(screens[1], "tili/Value"));
+                Assert.Equal("4", GameProcess.Text(screens[2], "tili/Value"));
+                Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
             }
         }
 

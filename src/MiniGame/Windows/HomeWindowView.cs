@@ -733,6 +733,7 @@ namespace MiniGame.Windows
 
         private void SetTimer()
         {
+            _energys = DBUserManager.Instance.dbUserVO.energy.Split(',');
             CheckEnergyTimer();
         }
 
@@ -986,10 +987,10 @@ namespace MiniGame.Windows
                 return;
             }
             _isStartEnergyTime = true;
-            // Otherwise whole elapsed periods are added and the countdown resumes. For example,
-            // 4000 s elapsed with 1800 s periods adds 2 and sets _energyTime to 1800 - 2*60 =
-            // 1680.
-            _energyTime = (float)time > EnergyTimer ? EnergyTimer-(int)(time/EnergyTimer)*60 : EnergyTimer - (float)time;
+            // Otherwise whole elapsed periods are added and the countdown resumes with what is left
+            // of the current period. For example, 4000 s elapsed with 1800 s periods adds 2 and
+            // sets _energyTime to 1800 - 400 = 1400.
+            _energyTime = EnergyTimer - (float)(time % EnergyTimer);
             _energys[0] = (int.Parse(_energys[0]) + (int)(time / EnergyTimer)).ToString();
             SetEnergy();
         }

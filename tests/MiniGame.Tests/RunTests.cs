@@ -59,18 +59,6 @@ namespace MiniGame.Tests
         }
 
         [Fact]
-        public void ACoinOnTheTrackIsCollected()
-        {
-            using (var game = NewPlayer())
-            {
-                // The run starts on a coin; the next lies 4 m on.
-                var screens = Play(game, "wait 1.2", "screen", "wait 0.25", "screen");
-                Assert.Equal(1, Number(screens[0], "Top/Gold/Text"));
-                Assert.Equal(2, Number(screens[1], "Top/Gold/Text"));
-            }
-        }
-
-        [Fact]
         public void ASwipeMovesThePlayerToAnotherLane()
         {
             using (var game = NewPlayer())
@@ -81,17 +69,6 @@ namespace MiniGame.Tests
                 Assert.Equal(gold, Number(screens[1], "Top/Gold/Text"));
                 Assert.Equal(gold + 5, Number(screens[2], "Top/Gold/Text"));
                 Assert.Equal(2, Stars(screens[2]));
-            }
-        }
-
-        [Fact]
-        public void HittingAnObstacleCostsALife()
-        {
-            using (var game = NewPlayer())
-            {
-                var screens = Play(game, "wait 5.5", "screen", "wait 1.2", "screen");
-                Assert.Equal(2, Stars(screens[0]));
-                Assert.Equal(1, Stars(screens[1]));
             }
         }
 

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using MiniGame.DataBase;
 using Xunit;
@@ -47,8 +49,14 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
+                // One and a half periods away: home shows 3, the run spends one from it and keeps the
+                // half period that has passed.
+                game.ChangeUser(user => user.energy = "2," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0");
                 var screens = Play(game, "wait 2", "screen", "wait 2", "screen", "wait 3", "screen");
-                Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
+                var energy = game.Read<DBUserVO>("DBUser.txt").energy.Split(',');
+                Assert.Equal("2", energy[0]);
+                Assert.InRange((DateTime.Now - DateTime.Parse(energy[1], CultureInfo.InvariantCulture)).TotalMinutes, 5, 6);
+                Assert.Equal("2", GameProcess.Text(GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1", "screen"))[0], "tili/Value"));
                 Assert.True(GameProcess.Shows(screens[0], "Layer1/FightWindow"));
                 Assert.Equal(2, Stars(screens[0]));
                 int score = Number(screens[0], "Top/Score/Text");

@@ -988,9 +988,11 @@ namespace MiniGame.Windows
             }
             _isStartEnergyTime = true;
             // Otherwise whole elapsed periods are added and the countdown resumes with what is left
-            // of the current period. For example, 4000 s elapsed with 1800 s periods adds 2 and
-            // sets _energyTime to 1800 - 400 = 1400.
+            // of the current period, the restore time moving to the last period counted. For example,
+            // 4000 s elapsed with 1800 s periods adds 2, moves the restore time 3600 s on and sets
+            // _energyTime to 1800 - 400 = 1400.
             _energyTime = EnergyTimer - (float)(time % EnergyTimer);
+            _energys[1] = DateTime.Parse(_energys[1]).AddSeconds((int)(time / EnergyTimer) * EnergyTimer).ToString(CultureInfo.InvariantCulture);
             _energys[0] = (int.Parse(_energys[0]) + (int)(time / EnergyTimer)).ToString();
             SetEnergy();
         }

@@ -32,6 +32,10 @@ namespace MiniGame.Tests
                 WorkingDirectory = AppContext.BaseDirectory,
             };
             info.Environment["MINIGAME_DATA"] = DataDir;
+            if (Culture != null)
+            {
+                info.Environment["LC_ALL"] = Culture;
+            }
             using (var process = Process.Start(info))
             {
                 var error = process.StandardError.ReadToEndAsync();
@@ -52,6 +56,9 @@ namespace MiniGame.Tests
         }
 
         public int ExitCode { get; private set; }
+
+        /// <summary>The phone's locale for the next runs (e.g. "en_GB.UTF-8"); null keeps the machine's.</summary>
+        public string Culture;
 
         /// <summary>The screens the output holds, in order.</summary>
         public static List<string> Screens(string output)

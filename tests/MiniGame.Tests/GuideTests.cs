@@ -23,8 +23,11 @@ namespace MiniGame.Tests
         {
             using (var game = new GameProcess())
             {
-                var screens = GameProcess.Screens(game.Run("wait 3", "screen", "click GuideHand", "wait 1", "screen",
-                    "click GuideHand", "wait 2", "screen"));
+                // a second tap on the guide before its next step shows does nothing
+                string output = game.Run("wait 3", "screen", "click GuideHand", "click NoviceGuide", "wait 1", "screen",
+                    "click GuideHand", "wait 2", "screen");
+                Assert.DoesNotContain("Exception", output);
+                var screens = GameProcess.Screens(output);
                 Assert.True(GameProcess.Shows(screens[0], "Layer4/NoviceGuide/GuideHand"));
                 Assert.False(GameProcess.Shows(screens[0], "LimitWindow"));
 

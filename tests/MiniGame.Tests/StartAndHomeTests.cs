@@ -100,6 +100,13 @@ namespace MiniGame.Tests
                 Assert.Equal("3", GameProcess.Text(screens[1], "tili/Value"));
                 Assert.Equal("4", GameProcess.Text(screens[2], "tili/Value"));
                 Assert.StartsWith("4,", game.Read<DBUserVO>("DBUser.txt").energy);
+
+                // A day-first phone reads the restore time as it was stored.
+                game.Culture = "en_GB.UTF-8";
+                game.ChangeUser(user => user.energy = "2," + DateTime.Now.AddMinutes(-15).ToString(CultureInfo.InvariantCulture) + ",0");
+                screens = GameProcess.Screens(game.Run("wait 3", "screen"));
+                Assert.Equal("3", GameProcess.Text(screens[0], "tili/Value"));
+                Assert.Matches(@"^0[45]:\d\d$", GameProcess.Text(screens[0], "tili/Time"));
             }
         }
 

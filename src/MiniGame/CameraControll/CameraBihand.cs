@@ -76,7 +76,7 @@ namespace MiniGame.CameraControll
             }
             else
             {
-                transform.LookAt(_rotation, Vector3.up);
+                transform.rotation = Quaternion.Euler(_rotation);
             }
         }
 

@@ -62,9 +62,10 @@ namespace MiniGame.DataBase
                     break;
                 case DBUserEnum.CCOINS: this._userVO.cCoins = number;
                     break;
-                case DBUserEnum.COINS: this._userVO.coins = number; 
-                    // Passes the new total, not the gain, to task 11.
-                    if (number > 0) ComUtils.SetTargetTask(11, number);
+                case DBUserEnum.COINS:
+                    // Passes the gain over the old total, not the new total, to task 11.
+                    if (number > this._userVO.coins) ComUtils.SetTargetTask(11, number - this._userVO.coins);
+                    this._userVO.coins = number;
                     break;
                 case DBUserEnum.EXTENT: this._userVO.extent = number;
                     break;

@@ -216,6 +216,7 @@ namespace MiniGame.Windows
 
         public override void Dispose()
         {
+            FrameRefreshManager.Instance.RemoveUpdate(Update);
             foreach (var item in OnGameObjects.Values)
             {
                 EventTriggerListener.Get(item).onClick = null;
@@ -715,7 +716,7 @@ namespace MiniGame.Windows
             if (_energyTime <= 0)
             {
                 // When the countdown ends, num stamina is added and the restore time is stamped
-                // with the invariant culture so DateTime.Parse can read it back. The value is
+                // with the invariant culture, which DateTime.Parse is given to read it back. The value is
                 // persisted and the countdown restarts.
                 _energys[0] = (_energyCount = int.Parse(_energys[0]) + _energyRestoreTime[1]).ToString();
                 _energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
@@ -976,7 +977,7 @@ namespace MiniGame.Windows
             }
             // If elapsed seconds cover (5 - _energyCount) restore periods, stamina is filled to 5.
             // For example, _energyCount 2 needs 5400 s.
-            var time = (DateTime.Now - DateTime.Parse(_energys[1])).TotalSeconds;
+            var time = (DateTime.Now - DateTime.Parse(_energys[1], CultureInfo.InvariantCulture)).TotalSeconds;
             _energyCount = int.Parse(_energys[0]);
             if (time >= (5-_energyCount)*EnergyTimer)
             {
@@ -992,7 +993,7 @@ namespace MiniGame.Windows
             // 4000 s elapsed with 1800 s periods adds 2, moves the restore time 3600 s on and sets
             // _energyTime to 1800 - 400 = 1400.
             _energyTime = EnergyTimer - (float)(time % EnergyTimer);
-            _energys[1] = DateTime.Parse(_energys[1]).AddSeconds((int)(time / EnergyTimer) * EnergyTimer).ToString(CultureInfo.InvariantCulture);
+            _energys[1] = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture).AddSeconds((int)(time / EnergyTimer) * EnergyTimer).ToString(CultureInfo.InvariantCulture);
             _energys[0] = (int.Parse(_energys[0]) + (int)(time / EnergyTimer)).ToString();
             SetEnergy();
         }

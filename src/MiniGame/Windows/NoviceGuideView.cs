@@ -197,7 +197,8 @@ namespace MiniGame.Windows
             if (!_inGuide)
                 return;
 
-            if (_guideVO.type == 1)
+            // A tap after the hand's button was clicked, before the next step shows its hand, does nothing.
+            if (_guideVO.type == 1 && _hand != null)
             {
                 // 判断落到的区域
                 uVet3 = _hand.transform.position - dVet3;

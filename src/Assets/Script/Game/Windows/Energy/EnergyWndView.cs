@@ -137,7 +137,7 @@ namespace Assets.Script.Game.Windows.Energy
 				return;
 			//Today
 			if (!string.IsNullOrEmpty (_energys [1])) {
-				var lastLoginTime = DateTime.Parse(_energys[1]);
+				var lastLoginTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
 				if (lastLoginTime.Date < DateTime.Now.Date) {
 					// A new day resets today's purchase count, so pricing starts again from the
 					// first tier.

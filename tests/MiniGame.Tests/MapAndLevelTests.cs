@@ -157,7 +157,7 @@ namespace MiniGame.Tests
 
         /// <summary>
         /// The pass reward window (10011; no window of the game opens it), in process on a canvas of its
-        /// own: one free flip per show, granted at once; the other cards wait for pay-all.
+        /// own: one free flip per show, granted at once; the other cards wait for pay-all, which charges for each.
         /// </summary>
         [Fact]
         public void ThePassRewardWindowGivesOneFreeFlipPerShow()
@@ -188,7 +188,11 @@ namespace MiniGame.Tests
                     UnityStubs.Host.Run(1f);
                     Assert.Equal(before + show, Rewards());
                     Assert.True(panel.Find("Rewards/Reward1/Next").gameObject.activeSelf);
-                    Assert.Equal("5", panel.Find("GetAll/Value").GetComponent<UnityEngine.UI.Text>().text);
+                    // The four other cards wait at 5 diamonds each; pay-all charges for all of them.
+                    Assert.Equal("20", panel.Find("GetAll/Value").GetComponent<UnityEngine.UI.Text>().text);
+                    int cash = DBUserManager.Instance.dbUserVO.cash;
+                    UnityStubs.Touch.Click(panel.Find("GetAll").gameObject);
+                    Assert.Equal(cash - 20, DBUserManager.Instance.dbUserVO.cash);
                     view.Hide();
                 }
             }

@@ -12,8 +12,8 @@ namespace MiniGame.Windows
         /// After the free flip of card <paramref name="name"/> (its turn and the "Get" popup, 1.5 s),
         /// the other face-down cards turn over on rewards drawn from the paid pool
         /// (PayTypeEum.CostCash); these wait in _passRewardVos, and the buy-all button shows what
-        /// OnAllClick will charge for them: the first one's price in its currency. The VIP card
-        /// keeps its own free flip.
+        /// OnAllClick will charge for them in the first one's currency: their prices added up. The
+        /// VIP card keeps its own free flip.
         /// </summary>
         private IEnumerator WaitReward(string name)
         {
@@ -51,7 +51,7 @@ namespace MiniGame.Windows
             var passRewardVo = _passRewardVos.Values.First();
             ImageDictionary[NamStrings[2]][NamStrings[2]].overrideSprite =
                 PoolManager.Instance.GetSprite("Icon/" + (passRewardVo.PriceType == (int)PayTypeEum.CostCoin ? "gold_icon" : "diamond_icon"));
-            TextDictionary[NamStrings[2]][NamStrings[2]].text = ((int)passRewardVo.Price).ToString();
+            TextDictionary[NamStrings[2]][NamStrings[2]].text = _passRewardVos.Values.Where(x => x.PriceType == passRewardVo.PriceType).Sum(x => (int)x.Price).ToString();
         }
     }
 }

@@ -137,6 +137,11 @@ namespace MiniGame.Windows
                 EventTriggerListener.Get(go).onClick = null;
             }
 
+            foreach (var tweener in Tweeners.Values.Concat(TweenerDictionary.Values.SelectMany(x => x.Values)))
+            {
+                tweener.Kill();
+            }
+
             Transforms.Clear();
             RewardTransforms.Clear();
             Tweeners.Clear();
@@ -248,10 +253,8 @@ namespace MiniGame.Windows
             panel.Find("Rewards/Reward2/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("ClickReward");
             panel.Find("Rewards/Reward3/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("ClickReward");
             panel.Find("Rewards/Reward4/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("ClickReward");
-            // Reward5 uses the VIP label text even though only the "Vip" card is bound to
-            // OnVipClick.
-            panel.Find("Rewards/Reward5/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("VipGet");
-            panel.Find("Rewards/Vip/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("ClickReward");
+            panel.Find("Rewards/Reward5/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("ClickReward");
+            panel.Find("Rewards/Vip/Up/Text").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("VipGet");
             panel.Find("Get/Name").GetComponent<Text>().text = LanguageConfig.Instance.GetValueByKey("Get");
         }
 
@@ -433,25 +436,25 @@ namespace MiniGame.Windows
             {
                 return;
             }
-            // Only the first pending entry's price and currency are checked and charged, however
-            // many entries are pending.
-            var passRewardVo = _passRewardVos.Values.First();
-            if (passRewardVo.PriceType == (int)PayTypeEum.CostCoin && passRewardVo.Price > _dbUserVo.coins)
+            // Every pending entry is paid for: the CostCoin prices from coins, the others from
+            // diamonds.
+            var coinPrice = _passRewardVos.Values.Where(x => x.PriceType == (int)PayTypeEum.CostCoin).Sum(x => (int)x.Price);
+            var cashPrice = _passRewardVos.Values.Where(x => x.PriceType != (int)PayTypeEum.CostCoin).Sum(x => (int)x.Price);
+            if (coinPrice > _dbUserVo.coins)
             {
                 ComUtils.Tips(panel, "金币不足！");
                 FrameRefreshManager.Instance.StartCoroutine(WaitShop(false));
                 return;
             }
-            if (passRewardVo.PriceType == (int)PayTypeEum.CostCash && passRewardVo.Price>_dbUserVo.cash)
+            if (cashPrice>_dbUserVo.cash)
             {
                 ComUtils.Tips(panel, "钻石不足！");
                 FrameRefreshManager.Instance.StartCoroutine(WaitShop(true));
                 return;
                 
             }
-            // The CostCoin price is subtracted from coins, and any other price type from
-            // diamonds.
-            DBUserManager.Instance.AddData(passRewardVo.PriceType == (int)PayTypeEum.CostCoin ? DBUserEnum.COINS : DBUserEnum.CASH, -(int)passRewardVo.Price);
+            DBUserManager.Instance.AddData(DBUserEnum.COINS, -coinPrice);
+            DBUserManager.Instance.AddData(DBUserEnum.CASH, -cashPrice);
             var str = string.Empty;
             foreach (var passRewardVo1 in _passRewardVos.Values)
             {

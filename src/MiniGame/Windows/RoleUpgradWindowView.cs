@@ -114,6 +114,10 @@ namespace MiniGame.Windows
             {
                 EventTriggerListener.Get(go).onClick = null;
             }
+            foreach (var tweener in Tweeners.Values)
+            {
+                tweener.Kill();
+            }
             Transforms.Clear();
             Tweeners.Clear();
             GoDictionary.Clear();
@@ -300,10 +304,7 @@ namespace MiniGame.Windows
             var single = new decimal(0);
             while (level != null && type != 3)
             {
-                if (!string.IsNullOrEmpty(level.more))
-                {
-                    _moreInts = level.more.Split(',').Select(x => decimal.Parse(x)).ToArray();
-                }
+                _moreInts = string.IsNullOrEmpty(level.more) ? null : level.more.Split(',').Select(x => decimal.Parse(x)).ToArray();
                 if (_moreInts == null || _moreInts.Length < 3) break;
                 single += (type == 1) ? _moreInts[0] : (type == 2 ? _moreInts[1] : _moreInts[2]);
                 level = RoleLevelConfig.Instance.GetRoleLeveVO(level.level + 1);
@@ -409,10 +410,7 @@ namespace MiniGame.Windows
             }
             _roleLevelVo = RoleLevelConfig.Instance.GetRoleLeveVO(_dbRoleVo.level + 1);
             if (_roleLevelVo == null) return;
-            if (!string.IsNullOrEmpty(_roleLevelVo.single))
-            {
-                _singleInts = _roleLevelVo.single.Split(',').Select(x => decimal.Parse(x)).ToArray();
-            }
+            _singleInts = string.IsNullOrEmpty(_roleLevelVo.single) ? null : _roleLevelVo.single.Split(',').Select(x => decimal.Parse(x)).ToArray();
             if (_singleInts == null || _singleInts.Length < 3) return;
 
 

@@ -304,7 +304,11 @@ namespace MiniGame.Windows
             var single = new decimal(0);
             while (level != null && type != 3)
             {
-                _moreInts = string.IsNullOrEmpty(level.more) ? null : level.more.Split(',').Select(x => decimal.Parse(x)).ToArray();
+                if (!string.IsNullOrEmpty(level.more))
+                {
+                    _moreInts = level.more.Split(',').Select(x => decimal.Parse(x)).ToArray();
+                }
+                else _moreInts = null;
                 if (_moreInts == null || _moreInts.Length < 3) break;
                 single += (type == 1) ? _moreInts[0] : (type == 2 ? _moreInts[1] : _moreInts[2]);
                 level = RoleLevelConfig.Instance.GetRoleLeveVO(level.level + 1);
@@ -410,7 +414,11 @@ namespace MiniGame.Windows
             }
             _roleLevelVo = RoleLevelConfig.Instance.GetRoleLeveVO(_dbRoleVo.level + 1);
             if (_roleLevelVo == null) return;
-            _singleInts = string.IsNullOrEmpty(_roleLevelVo.single) ? null : _roleLevelVo.single.Split(',').Select(x => decimal.Parse(x)).ToArray();
+            if (!string.IsNullOrEmpty(_roleLevelVo.single))
+            {
+                _singleInts = _roleLevelVo.single.Split(',').Select(x => decimal.Parse(x)).ToArray();
+            }
+            else _singleInts = null;
             if (_singleInts == null || _singleInts.Length < 3) return;
 
 

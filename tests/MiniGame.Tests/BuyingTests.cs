@@ -154,6 +154,17 @@ namespace MiniGame.Tests
                 {
                     Assert.Equal(cash + 60, Serializer.Deserialize<DBUserVO>(stream).cash);
                 }
+
+                // Role 2's pack (1000 coins, 2 shields) bought from home is granted once.
+                int coins = DBUserManager.Instance.dbUserVO.coins;
+                int shields = DBGoodsManager.Instance.GetDBGoodsVOById(3).number;
+                foreach (var command in new[] { "click DiamondShopWindow/Close", "wait 1", "click Page/Page2", "click Container2/Buy", "wait 1", "click XJtankuang/get", "wait 1" })
+                {
+                    player.Execute(command);
+                }
+                Assert.NotNull(DBRoleManager.Instance.GetDBRoleVOById(2));
+                Assert.Equal(coins + 1000, DBUserManager.Instance.dbUserVO.coins);
+                Assert.Equal(shields + 2, DBGoodsManager.Instance.GetDBGoodsVOById(3).number);
             }
             finally
             {

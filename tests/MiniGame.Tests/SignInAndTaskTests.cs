@@ -135,6 +135,23 @@ namespace MiniGame.Tests
                 Assert.True(GameProcess.Shows(screens[1], "LBzuanshi"));
                 Assert.Equal(5, game.Read<DBUserVO>("DBUser.txt").cash);
                 Assert.Equal("2", GameProcess.Text(screens[1], "Mubiaorenwu/defendengji"));
+
+                // task.txt 2-5 saved with two of their three groups, empty, with the level clear of 4
+                // counted (so shown done), and with two groups never counted: each opens and is charged
+                // the price shown, 9, 12, 10 and 18 diamonds; the last one then shows done, nothing to pay.
+                game.ChangeUser(user => user.cash = 100);
+                tasks = game.Read<Dictionary<int, DBTaskVO>>("DBTask.txt");
+                string[] saved = { "4,100#9,50", "", "0,0#0,0#14,2", "9,100#0,0#0,0" };
+                for (int i = 0; i < 4; i++)
+                {
+                    tasks[tasks.Count + 1] = new DBTaskVO { id = tasks.Count + 1, type = TaskEnum.Score, taskId = i + 2, progress = saved[i] };
+                }
+                game.Write("DBTask.txt", tasks);
+                screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1", "click BottomContainer/renwu", "wait 1",
+                    "screen", "click Mubiaorenwu/GetAll", "wait 4", "screen", "click Mubiaorenwu/GetAll", "wait 4", "screen", "click Mubiaorenwu/GetAll",
+                    "wait 4", "screen", "click Mubiaorenwu/GetAll", "wait 4", "screen", "click Mubiaorenwu/GetAll"));
+                Assert.Equal(new[] { "9", "12", "10", "18", "0" }, screens.Select(x => GameProcess.Text(x, "GetAll/Value")));
+                Assert.Equal(51, game.Read<DBUserVO>("DBUser.txt").cash);
             }
         }
     }

@@ -1479,9 +1479,8 @@ namespace MiniGame.Windows
             }
             if (_roleInfoVo.type == 3)
             {
-                // Real-money roles finish in PayNotice; _isCashBuy marks that this view started
-                // the payment.
-                _isCashBuy = true;
+                // Real-money roles are paid and granted by their pack window, not by this view's
+                // PayNotice.
                 WindowsManager.Instance.ShowWindow(10025,_roleInfoVo.libaoId);
                 return;
             }

@@ -254,9 +254,10 @@ namespace Assets.Script.Game.Windows.Libao
                 case (int)LiBaoEnum.玛佛亚:
                     _roleInfoVo = RoleInfoConfig.Instance.GetByIdRoleInfo((int)RoleEnum.玛佛亚);
                     break;
-                // Pack types other than the three characters leave _roleInfoVo unchanged and skip
+                // Pack types other than the three characters have no character to unlock and skip
                 // the unlock label.
                 default:
+                    _roleInfoVo = null;
                     return;
             }
 
@@ -332,6 +333,8 @@ namespace Assets.Script.Game.Windows.Libao
                 return;
             }
 
+            // The window closes once the result is in, so PayNotice is still registered for it.
+            OnCloseClick(null);
             if (success)
             {
                 var roleDB = MiniGame.DataBase.DBRoleManager.Instance;
@@ -412,9 +415,7 @@ namespace Assets.Script.Game.Windows.Libao
             }
             WindowsManager.Instance.ShowWindow(WindowsType.PAY_LOAD_WINDOW);
             PayManager.Instance.Pay(_roleInfoVo.pid);
-            // The window closes right after the payment request; the result arrives later through
-            // PayNotice.
-            OnCloseClick(null);
+            // The window stays until the result arrives through PayNotice, which closes it.
             ComUtils.IsPushRoleBuy = false;
         }
 

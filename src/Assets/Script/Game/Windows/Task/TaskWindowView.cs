@@ -441,8 +441,7 @@ namespace Assets.Script.Game.Windows.Task
                     // When the saved progress has a different number of sub-goals than the config,
                     // it is replaced by a new array sized to the config.
                     if (taskTypes.Length != types.Length) {
-                        taskTypes = new int[types.Length][];
-                        taskTypes[0] = new int[2];
+                        taskTypes = types.Select(x => new int[2]).ToArray();
                     }
                     for (int i = 0, ii = typeVos.Count; i < ii; i++)
                     {
@@ -650,12 +649,12 @@ namespace Assets.Script.Game.Windows.Task
         /// </summary>
         private void ShowScoreTaskAnim(DBTaskVO taskVo, string progress) {
             // togglesIndex holds the rows still to tick, and taskCounts holds their targets. When
-            // there is no saved record, every row is still open.
+            // there is no saved progress of the task's shape, every row is still open.
             var togglesIndex = new List<int>();
             var taskCounts = new List<int>();
             int[][] types = _scoreTaskVo.types.Split('#').Select(x => x.Split(',').Select(o => int.Parse(o)).ToArray()).ToArray();
             var task = _dbTaskVos == null ? null : _dbTaskVos.FirstOrDefault(x => x.type == TaskEnum.Score && x.taskId == _scoreTaskVo.id);
-            if (task == null) {
+            if (task == null || string.IsNullOrEmpty(task.progress) || task.progress.Split('#').Length != types.Length) {
                 for (int i = 0, ii = types.Length; i < ii; i++)
                 {
                     togglesIndex.Add(i);
@@ -690,9 +689,11 @@ namespace Assets.Script.Game.Windows.Task
             var dbTaskVo = DBTaskManager.Instance.GetByIdDbTaskVo(TaskEnum.Score, _scoreTaskVo.id);
             int cost = 0;
             string newProgress = string.Empty;
-            if (dbTaskVo != null) {
+            if (dbTaskVo != null && !string.IsNullOrEmpty(dbTaskVo.progress) && dbTaskVo.progress.Split('#').Length == types.Length) {
                 var taskTypes = dbTaskVo.progress.Split('#').Select(x => x.Split(',').Select(o => int.Parse(o)).ToArray()).ToArray();
-                cost = types.Where((t, ix) => taskTypes[ix][1] < t[1]).Sum(t => t[2]);
+                // As SetScoreInfo shows them: a sub-goal of another type id is undone, one of type id
+                // 14 or 15 done.
+                cost = types.Where((t, ix) => taskTypes[ix][0] != t[0] || taskTypes[ix][1] < t[1] && t[0] != 14 && t[0] != 15).Sum(t => t[2]);
                 // When diamonds are short, a tip is shown and the window leads to the shop.
                 // Nothing is charged or saved.
                 if (_dbUserVo.cash < cost) {
@@ -702,8 +703,8 @@ namespace Assets.Script.Game.Windows.Task
                 }
                 for (int i = 0,ii = types.Length; i < ii; i++)
                 {
-                    // Every sub-goal count is set to its target. The saved type ids are kept.
-                    taskTypes[i][1] = types[i][1];
+                    // Every sub-goal is set to its type id and target, so SetScoreInfo shows it done.
+                    taskTypes[i] = new[] { types[i][0], types[i][1] };
                 }
                 newProgress = string.Join("#", taskTypes.Select(x => string.Join(",", x.Select(o => o.ToString()).ToArray())).ToArray());
             } else {
@@ -713,9 +714,10 @@ namespace Assets.Script.Game.Windows.Task
                     FrameRefreshManager.Instance.StartCoroutine(WaitShop(true));
                     return;
                 }
-                // Without a saved record a new one is created. Its progress copies the config
-                // string, whose extra cost column sits after the count.
-                dbTaskVo = new DBTaskVO {
+                // Without saved progress of the task's shape, the record (a new one if none is
+                // saved) takes a copy of the config string, whose extra cost column sits after the
+                // count.
+                dbTaskVo = dbTaskVo ?? new DBTaskVO {
                     type = TaskEnum.Score,
                     taskId = _scoreTaskVo.id,
                 };
@@ -769,6 +771,7 @@ namespace Assets.Script.Game.Windows.Task
                         }
                         ImageDictionary[TransNameStrings[2]][TransNameStrings[2]][TransNameStrings[2]].overrideSprite = PoolManager.Instance.GetSprite("Icon/" + goodsVo.icon);
                         TextDictionary[TransNameStrings[2]][TransNameStrings[2]][TransNameStrings[2]].text = rewards[2].ToString();
+                        FrameRefreshManager.Instance.StartCoroutine(WaitGet());
                     }
                 } else if (GoTaskVos[go].roleskillId > 0) {
                     var dbVo = DBUserManager.Instance.dbUserVO;
@@ -849,13 +852,13 @@ namespace Assets.Script.Game.Windows.Task
                 TextDictionary[TransNameStrings[1]][ScoreNameStrings[6]][ScoreNameStrings[6]].text = (int)(slierValue * 100) + "%";
                 ToggleDictionary[TransNameStrings[1]][ScoreNameStrings[togglesIndex[i]]].isOn = true;
                 GoGameObjects[ScoreNameStrings[togglesIndex[i]]].transform.DOScale(new Vector3(5, 5, 5), 0.3f).From();
-                string intro = TextDictionary[TransNameStrings[1]][ScoreNameStrings[i]]["Intro"].text;
+                string intro = TextDictionary[TransNameStrings[1]][ScoreNameStrings[togglesIndex[i]]]["Intro"].text;
                 // The "(done/" part of the intro is replaced with the target, so it reads as
                 // complete.
                 if (intro.Contains('(')) {
                     int startInt = intro.IndexOf('(');
                     int endInt = intro.IndexOf('/');
-                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[i]]["Intro"].text = intro.Replace(intro.Substring(startInt, endInt - startInt + 1), "(" + taskCount[i] + "/");
+                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[togglesIndex[i]]]["Intro"].text = intro.Replace(intro.Substring(startInt, endInt - startInt + 1), "(" + taskCount[i] + "/");
                 }
                 yield return new WaitForSeconds(0.5f);
             }

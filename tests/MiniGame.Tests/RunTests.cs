@@ -100,6 +100,7 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
+                game.ChangeUser(user => user.kill = 7);
                 var screens = Play(game, "wait 10", "screen", "click ResurgenceWindow/No", "wait 3", "screen",
                     "click LotteryRearWindow/Home", "wait 3", "screen");
                 Assert.Equal(0, Stars(screens[0]));
@@ -112,6 +113,8 @@ namespace MiniGame.Tests
                 Assert.True(user.score > user.extent);
                 Assert.Equal(user.score, user.tScore);
                 Assert.Equal(user.extent, user.tExtent);
+                // The lifetime kills keep the earlier ones (this run's chaser was not struck).
+                Assert.Equal(7, user.kill);
                 Assert.Equal(5000 + gold, user.coins);
                 Assert.Equal(user.score.ToString(), GameProcess.Text(screens[2], "HomeWindow/TopContainer/Container1/score/Value"));
 
@@ -145,12 +148,18 @@ namespace MiniGame.Tests
         {
             using (var game = NewPlayer())
             {
-                game.ChangeUser(user => user.cash = 4);
-                var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "screen", "wait 1", "screen");
+                game.ChangeUser(user => { user.cash = 4; user.energy = "1," + DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0"; });
+                // Out of stamina, Start on the results opens the energy window, whose close shows them again.
+                var screens = Play(game, "wait 10", "click ResurgenceWindow/Yes", "screen", "wait 1", "screen",
+                    "click LotteryRearWindow/Start", "wait 1", "click EnergyWnd/Button", "wait 1", "screen");
                 Assert.Equal("钻石不足！", GameProcess.Text(screens[0], "ResurgenceWindow/MessagePanel/Text"));
                 Assert.False(GameProcess.Shows(screens[1], "ResurgenceWindow"));
                 Assert.True(GameProcess.Shows(screens[1], "LotteryRearWindow"));
-                Assert.Equal(4, game.Read<DBUserVO>("DBUser.txt").cash);
+                Assert.True(GameProcess.Shows(screens[2], "LotteryRearWindow"));
+                DBUserVO user = game.Read<DBUserVO>("DBUser.txt");
+                Assert.Equal(4, user.cash);
+                // The round is saved once.
+                Assert.Equal(user.score, user.tScore);
             }
         }
 
@@ -199,6 +208,33 @@ namespace MiniGame.Tests
                 Assert.Equal(97, game.Read<DBUserVO>("DBUser.txt").cash);
                 // The barrier took the shield, not a life.
                 Assert.Equal(2, Stars(screens[2]));
+            }
+        }
+
+        /// <summary>
+        /// The run's HUD (10004) in process on a canvas of its own: once disposed, its per-frame work
+        /// stops with it.
+        /// </summary>
+        [Fact]
+        public void TheDisposedHudRunsNoMoreFrames()
+        {
+            var canvas = new UnityEngine.GameObject("Canvas", typeof(UnityEngine.RectTransform));
+            MiniGame.Core.LayersManager.Instance.Init(canvas.transform);
+            Action checkSkill = FrameWork.ComUtils.CheckSkill;
+            Action<int, int> checkTask = FrameWork.ComUtils.CheckTask;
+            var view = new MiniGame.Windows.GameStartWindowView();
+            try
+            {
+                view.Init();
+                view.Dispose();
+                FrameWork.ComUtils.IsGameStop = false;
+                FrameWork.FrameRefreshManager.Instance.RunUpdate();
+            }
+            finally
+            {
+                FrameWork.ComUtils.CheckSkill = checkSkill;
+                FrameWork.ComUtils.CheckTask = checkTask;
+                UnityEngine.Object.Destroy(canvas);
             }
         }
     }

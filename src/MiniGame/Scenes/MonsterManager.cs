@@ -100,9 +100,9 @@ namespace MiniGame.Scenes
         }
         private void OnUpdate() 
         {
-            // A monster that leaves or dies during OnUpdate removes itself and shifts the list, so
-            // the next one can be skipped this frame.
-            for (int i = 0; i < _mstList.Count; i++)
+            // Walked from the end: a monster that leaves or dies during OnUpdate removes itself,
+            // which shifts only the ones already updated.
+            for (int i = _mstList.Count - 1; i >= 0; i--)
             {
                 _monster = _mstList[i];
                 if (_start)

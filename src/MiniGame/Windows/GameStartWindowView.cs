@@ -172,6 +172,7 @@ namespace MiniGame.Windows
 
         public override void Dispose()
         {
+            FrameRefreshManager.Instance.RemoveUpdate(OnUpdate);
             FightDelegate.Instance.RemoveUGoods(CheckGoodsTask);
             FightDelegate.Instance.RemoveSkillTime(GetTimerStart);
             FightDelegate.Instance.RemoveUSkill(IsUseSkill);

@@ -51,6 +51,11 @@ namespace MiniGame.Windows
         /// so Update can still compare against the old best.
         /// </summary>
         private int _extent;
+        /// <summary>
+        /// Set once Show has saved this round; the Show on the way back from the energy window,
+        /// the round not yet reset, saves it no second time.
+        /// </summary>
+        private bool _saved;
         private int _tscoreCount;
         private bool _tscoreIs;
         private int _tcoinsCount;
@@ -92,8 +97,8 @@ namespace MiniGame.Windows
 
             InitButtonName();
 
-            // Update is registered here once and is never removed in Dispose. It runs every frame
-            // for the life of the window but only acts while the counter flags are set.
+            // Update is registered here once and removed in Dispose. It runs every frame for the
+            // life of the window but only acts while the counter flags are set.
             FrameRefreshManager.Instance.AddUpdate(Update);
 
             _overtakeExtentVos = OvertakeExtentConfig.Instance.GetOvertakeExtentVos;
@@ -108,9 +113,13 @@ namespace MiniGame.Windows
         {
             _dbUserVo = DBUserManager.Instance.dbUserVO;
 
-            CheckTask();
+            if (!_saved)
+            {
+                CheckTask();
 
-            SetInfoData();
+                SetInfoData();
+            }
+            _saved = true;
 
             base.Show();
 
@@ -126,7 +135,7 @@ namespace MiniGame.Windows
         }
         public override void Dispose()
         {
-            
+            FrameRefreshManager.Instance.RemoveUpdate(Update);
             foreach (var go in OnGameObjects.Values)
             {
                 EventTriggerListener.Get(go).onClick = null;
@@ -325,7 +334,7 @@ namespace MiniGame.Windows
                 DBUserManager.Instance.UpdateData(DBUserEnum.EXTENT, (int)ResultManager.Instance.extent);
             }
             //大空船历史总杀怪
-            DBUserManager.Instance.UpdateData(DBUserEnum.KILL, ResultManager.Instance.kill);
+            DBUserManager.Instance.AddData(DBUserEnum.KILL, ResultManager.Instance.kill);
             //太空船历史总得分
             DBUserManager.Instance.AddData(DBUserEnum.TSCORE, ResultManager.Instance.tscore);
             //大空船历史总金币
@@ -346,9 +355,11 @@ namespace MiniGame.Windows
                 Texts[TransNameStrings[4]].text = overtakeExtentVos.OrderByDescending(x => x.extent).First().intro;
             }
             GoGameObjects[TransNameStrings[4]].SetActive(overtakeExtentVos.Any());
-            // The record badge stays hidden until the count-up finishes.
+            // The record badge and the fireworks stay hidden until the count-up finishes.
             GoGameObjects[TransNameStrings[0]].SetActive(false);
+            GoGameObjects[TransNameStrings[5]].SetActive(false);
 
+            _tscoreIsAnim = _tcoinsIsAnim = _extentIsAnim = false;
             _tscoreIs = true;
             _tcoinsIs = true;
             _textentIs = true;
@@ -564,6 +575,7 @@ namespace MiniGame.Windows
                 _tscoreCount = 0;
                 _tcoinsCount = 0;
                 _textentCount = 0;
+                _saved = false;
 
                 ResultManager.Instance.ReStart();
 

@@ -78,6 +78,9 @@ namespace MiniGame.Windows {
             foreach (var onGameObject in OnGameObjects.Values) {
                 EventTriggerListener.Get(onGameObject).onClick = null;
             }
+            foreach (var tweener in Tweeners.Values) {
+                tweener.Kill();
+            }
             Transforms.Clear();
             Tweeners.Clear();
             OnGameObjects.Clear();

@@ -339,13 +339,13 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// </summary>
         private void CheckTask()
         {
-            // Best score and best extent are only raised, never lowered; KILL is overwritten with
-            // this run's value, while the TSCORE, COINS and TEXTENT totals accumulate.
+            // Best score and best extent are only raised, never lowered; the KILL, TSCORE, COINS
+            // and TEXTENT totals accumulate.
             if (_dbUserVo.score < ResultManager.Instance.tscore)
                 DBUserManager.Instance.UpdateData(DBUserEnum.SCORE, ResultManager.Instance.tscore);
             if (_dbUserVo.extent < (int)ResultManager.Instance.extent)
                 DBUserManager.Instance.UpdateData(DBUserEnum.EXTENT, (int)ResultManager.Instance.extent);
-            DBUserManager.Instance.UpdateData(DBUserEnum.KILL, ResultManager.Instance.kill);
+            DBUserManager.Instance.AddData(DBUserEnum.KILL, ResultManager.Instance.kill);
             DBUserManager.Instance.AddData(DBUserEnum.TSCORE, ResultManager.Instance.tscore);
             // Run coins are credited here, separately from any coin drop credited in SetInfoData,
             // so a coin drop adds on top of tcoins.

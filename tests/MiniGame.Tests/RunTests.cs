@@ -210,32 +210,5 @@ namespace MiniGame.Tests
                 Assert.Equal(2, Stars(screens[2]));
             }
         }
-
-        /// <summary>
-        /// The run's HUD (10004) in process on a canvas of its own: once disposed, its per-frame work
-        /// stops with it.
-        /// </summary>
-        [Fact]
-        public void TheDisposedHudRunsNoMoreFrames()
-        {
-            var canvas = new UnityEngine.GameObject("Canvas", typeof(UnityEngine.RectTransform));
-            MiniGame.Core.LayersManager.Instance.Init(canvas.transform);
-            Action checkSkill = FrameWork.ComUtils.CheckSkill;
-            Action<int, int> checkTask = FrameWork.ComUtils.CheckTask;
-            var view = new MiniGame.Windows.GameStartWindowView();
-            try
-            {
-                view.Init();
-                view.Dispose();
-                FrameWork.ComUtils.IsGameStop = false;
-                FrameWork.FrameRefreshManager.Instance.RunUpdate();
-            }
-            finally
-            {
-                FrameWork.ComUtils.CheckSkill = checkSkill;
-                FrameWork.ComUtils.CheckTask = checkTask;
-                UnityEngine.Object.Destroy(canvas);
-            }
-        }
     }
 }

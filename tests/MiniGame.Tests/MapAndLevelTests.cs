@@ -39,11 +39,13 @@ namespace MiniGame.Tests
         [Fact]
         public void PointOneClearedShowsItsStarsSavesThemAndUnlocksPointTwo()
         {
-            using (var game = GameProcess.PastTheGuide())
+            using (var game = GameProcess.PastTheGuide(x => x.energy = "1," + System.DateTime.Now.ToString(CultureInfo.InvariantCulture) + ",0"))
             {
-                // The left lane of level 1 is free of obstacles; after the banner the free packs are pushed, then success.
+                // The left lane of level 1 is free of obstacles; after the banner the free packs are pushed, then success;
+                // a replay without stamina opens the energy window over it, closed again.
                 var screens = Play(game, "swipe left", "wait 18", "click LBfree0/Container/close", "wait 1",
                     "click LBfree1/Container/close", "wait 1", "click LBGGhaohua/Container/close", "wait 4", "screen",
+                    "click Mapsuccess/Container/Start", "wait 1", "click EnergyWnd/Button", "wait 1",
                     "click Mapsuccess/Container/Home", "wait 4", "screen");
                 Assert.True(GameProcess.Shows(screens[0], "map0/MapPoint0/passing"));
                 Assert.True(GameProcess.Shows(screens[0], "map0/MapPoint1/locked"));
@@ -60,7 +62,8 @@ namespace MiniGame.Tests
                 Assert.Equal(2, map.point);
                 Assert.Equal(stars, map.star);
                 Assert.Equal(stars, game.Read<Dictionary<string, DBMPointVO>>("DBPoint.txt")["1_1"].star);
-                Assert.Equal(4, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
+                Assert.Equal(0, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
+                Assert.Equal(score, game.Read<DBUserVO>("DBUser.txt").tScore);
 
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint0/passed/star_00"));
                 Assert.True(GameProcess.Shows(screens[2], "map0/MapPoint1/passing"));
@@ -68,19 +71,37 @@ namespace MiniGame.Tests
             }
         }
 
-        [Fact]
-        public void NextPlaysTheNextPointFromItsStart()
+        [Theory]
+        [InlineData("Next")]
+        [InlineData("Start")]
+        public void NextAndReplayPlayFromTheStartAndSpendStamina(string button)
         {
             using (var game = GameProcess.PastTheGuide())
             {
                 var screens = Play(game, "swipe left", "wait 18", "click LBfree0/Container/close", "wait 1",
                     "click LBfree1/Container/close", "wait 1", "click LBGGhaohua/Container/close", "wait 4",
-                    "click Mapsuccess/Container/Next", "wait 1.5", "screen");
+                    "click Mapsuccess/Container/" + button, "wait 1.5", "screen");
                 float progress = float.Parse(GameProcess.Find(screens[1], "CheckPoint/Slider")[0].Value.Trim('[', ']'), CultureInfo.InvariantCulture);
                 Assert.InRange(progress, 0.01f, 0.2f);
                 Assert.False(GameProcess.Shows(screens[1], "GameStartWindow/Distance"));
                 Assert.Equal(2, game.Read<DBMapVO>("DBMap.txt").point);
                 Assert.Equal(3, int.Parse(game.Read<DBUserVO>("DBUser.txt").energy.Split(',')[0]));
+            }
+        }
+
+        [Fact]
+        public void TheTargetPopupShowsOnlyThisPointsDrops()
+        {
+            using (var game = GameProcess.PastTheGuide())
+            {
+                // Point 7 (city 2) drops three things, point 1 two.
+                game.Write("DBMap.txt", new DBMapVO { city = 2, point = 7 });
+                game.Write("DBPoint.txt", new[] { "1_1", "1_2", "1_3", "1_4", "2_5", "2_6" }.ToDictionary(x => x, x => new DBMPointVO { key = x, star = 1 }));
+                var screens = GameProcess.Screens(game.Run("wait 3", "click Dialy sign/close", "wait 1", "click BottomContainer/Gamechuangguan", "wait 1",
+                    "click map1/MapPoint2", "wait 1", "screen", "click Maptarget/Close", "wait 1", "click map0/MapPoint0", "wait 1", "screen"));
+                Assert.True(GameProcess.Shows(screens[0], "Maptarget/Goods/Goods3"));
+                Assert.True(GameProcess.Shows(screens[1], "Maptarget/Goods/Goods2"));
+                Assert.False(GameProcess.Shows(screens[1], "Maptarget/Goods/Goods3"));
             }
         }
 

@@ -55,12 +55,12 @@ namespace Assets.Script.Game.Config
             float probabilityCount = 0;
             PassRewardVo[] passRewardArray = _rewardVos.Values.Where(x => x.Type == type).ToArray(); 
             PassRewardVo passRewardVo = null;
-            // With weights 3000 and 7000, rolls 0 to 3000 pick the first row and rolls 3001 to
-            // 9999 pick the second. If the weights add up to less than the roll, null is returned.
+            // With weights 3000 and 7000, rolls 0 to 2999 pick the first row and rolls 3000 to
+            // 9999 pick the second. If the weights add up to no more than the roll, null is returned.
             for (int i = 0, len = passRewardArray.Length; i < len; i++)
             {
                 probabilityCount += passRewardArray[i].probability;
-                if (probabilityCount >= rand)
+                if (probabilityCount > rand)
                 {
                     passRewardVo = passRewardArray[i];
                     break;

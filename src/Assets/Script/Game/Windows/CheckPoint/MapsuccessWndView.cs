@@ -85,6 +85,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// 是否第一通过关卡
         /// </summary>
         private bool _isFirst;
+        /// <summary>
+        /// Set by a replay or next-level press, so one run is started per Show.
+        /// </summary>
+        private bool _isClick;
 
         /// <summary>
         /// 层级
@@ -114,6 +118,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
         public override void Show()
         {
             base.Show();
+            _isClick = false;
+            PlaySound();
             _dbMapVo = DBMapManager.Instance.dbMapVO;
             _dbUserVo = DBUserManager.Instance.dbUserVO;
 
@@ -229,9 +235,6 @@ namespace Assets.Script.Game.Windows.CheckPoint
         private void InitStar()
         {
             if (!_starTransforms.Any()) return;
-            // The success sound plays once at Init when the star holders are found, not on every
-            // Show.
-            PlaySound();
             for (int i = 0, len = _starTransforms.Count; i < len; ++i)
             {
                 _goGameObjects[_starTransforms[i].name] = _starTransforms[i].gameObject;
@@ -315,6 +318,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             //先隐藏所有星星
             _starsGameObjects.ForEach(x => x.SetActive(false));
             _starEffectsGameObjects.ForEach(x => x.SetActive(false));
+            _goGameObjects[_transformStrings[6]].SetActive(false);
             // Sequence on show: the Container slides up from 2000 units below, then NewNote scales
             // to 1.5 and back, and only after that do stars start popping in. Each Show replaces
             // these onComplete handlers instead of stacking them, since the tweens are kept with
@@ -613,6 +617,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// <param name="go"></param>
         private void OnStartClick(GameObject go)
         {
+            if (_isClick) return;
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             RoleInfoVO roleInfoVo = RoleInfoConfig.Instance.GetByIdRoleInfo(ResultManager.Instance.roleid);
             if (roleInfoVo == null) return;
@@ -631,12 +636,13 @@ namespace Assets.Script.Game.Windows.CheckPoint
             // Energy is stored as "count,lastRecoverTime"; the string must contain at least one
             // comma or energys[1] throws.
             string[] energys = DBUserManager.Instance.dbUserVO.energy.Split(',');
-            // Zero or less energy blocks the replay and opens the energy window, passing this
-            // window's id so it can return here.
+            // Zero or less energy blocks the replay and opens the energy window over this one,
+            // which stays open: -1 asks for nothing to be reopened, as a second Show would credit
+            // the run again.
             if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
-                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, WindowsType.CHECKPOINT_MAP_SUCCESS);
+                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, -1);
             }
             else
             {
@@ -647,6 +653,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
                     //从最大满体力开始就刷新恢复时间
                     energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
                 }
+                _isClick = true;
                 energys[0] = (int.Parse(energys[0]) - 1).ToString();
                 DBUserManager.Instance.UpdateData(DBUserEnum.Energy, string.Join(",", energys));
                 FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim(false));
@@ -658,11 +665,13 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// <param name="go"></param>
         private void OnNextCheckPointClick(GameObject go)
         {
+            if (_isClick) return;
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             // A first clear of level 2 with a drop gift skips the energy cost and sends the player
             // home to the role-purchase offer instead.
             if (GiftManager.Instance.IsDropGift() && CheckPointManager.Instance.Level == 2 && CheckPointManager.Instance.isfirst)
             {
+                _isClick = true;
                 FrameRefreshManager.Instance.StartCoroutine(WaitPush());
                 return;
             }
@@ -682,6 +691,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             }
             // One energy point is deducted and written back before the next level is set up, so
             // the count is saved even if the level load fails.
+            _isClick = true;
             energys[0] = (int.Parse(energys[0]) - 1).ToString();
             DBUserManager.Instance.UpdateData(DBUserEnum.Energy, string.Join(",", energys));
             CheckPointManager.Instance.SetData(_dbMapVo.city, _dbMapVo.point);

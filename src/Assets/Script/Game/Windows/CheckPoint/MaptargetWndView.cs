@@ -41,6 +41,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		private readonly Dictionary<string, Image> _images = new Dictionary<string, Image>();
 		private readonly List<Image> _goodsImages = new List<Image>(); 
 		private readonly List<GameObject> _goodsGameObjects = new List<GameObject>(); 
+		/// <summary>
+		/// Set by the start press, so the level is started once per Show.
+		/// </summary>
+		private bool _isClick;
 
 		public MaptargetWndView()
 		{
@@ -77,6 +81,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		public override void Show()
 		{
 			base.Show ();
+			_isClick = false;
 			SetInfoData ();
 			SetStarData ();
 			SetGoodsData ();
@@ -208,8 +213,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		private void SetGoodsData()
 		{
 			_dropItemVos = CheckPointManager.Instance.DropItemVos;
-			// Reward slots are never hidden here, so slots activated on an earlier show stay
-			// visible if this level drops fewer items.
+			// Slots shown for an earlier level are hidden first; only this level's drops show.
+			_goodsGameObjects.ForEach (x => x.SetActive (false));
 			if(_dropItemVos == null || !_dropItemVos.Any())
 				return;
 			for (int i = 0,imax = _dropItemVos.Count; i < imax; i++) {
@@ -289,6 +294,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
 		private void OnStartClick(GameObject go)
 		{
+			if (_isClick)
+				return;
 			SoundManager.Instance.Play (SoundConfig.Instance.GetSoundById (1003), panel.parent.gameObject);
 			//If the character is open
 			var vo = RoleInfoConfig.Instance.GetByIdRoleInfo (ResultManager.Instance.roleid);
@@ -322,6 +329,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 				scoreStrings [0] = (int.Parse (scoreStrings [0]) - 1).ToString ();
 				DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join (",", scoreStrings));
 			}
+			_isClick = true;
 			FrameRefreshManager.Instance.StartCoroutine (WaitPanelAnim (true));
 		}
 	}

@@ -679,7 +679,9 @@ namespace Assets.Script.Game.Windows.CheckPoint
             if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
-                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW);
+                // -1 as for the replay: without it, the energy window would reopen the last window
+                // another caller gave it.
+                WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, -1);
                 return;
             }
             // Same rule as in OnStartClick: leaving a full tank resets the recovery clock before

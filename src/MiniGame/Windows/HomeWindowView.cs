@@ -716,8 +716,8 @@ namespace MiniGame.Windows
             if (_energyTime <= 0)
             {
                 // When the countdown ends, num stamina is added and the restore time is stamped
-                // with the invariant culture, which DateTime.Parse is given to read it back. The value is
-                // persisted and the countdown restarts.
+                // with the invariant culture, which DateTime.Parse is given to read it back. The
+                // value is persisted and the countdown restarts.
                 _energys[0] = (_energyCount = int.Parse(_energys[0]) + _energyRestoreTime[1]).ToString();
                 _energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
                 DBUserManager.Instance.UpdateData(DBUserEnum.Energy,string.Join(",",_energys));

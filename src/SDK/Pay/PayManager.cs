@@ -81,7 +81,7 @@ namespace SDK.Pay
             }
         }
         //是否无网络连接
-        private bool connection
+        private bool noConnection
         {
             get { return Application.internetReachability == NetworkReachability.NotReachable; }
         }

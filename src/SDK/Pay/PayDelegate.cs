@@ -13,14 +13,14 @@ namespace SDK.Pay
             get { return _instance; }
         }
 
-        public delegate void PayCash(bool b);
+        public delegate void PayCash(bool success);
         private PayCash _pcDelegate;
 
-        public void RunPay(bool b)
+        public void RunPay(bool success)
         {
             if (_pcDelegate != null)
             {
-                _pcDelegate(b);
+                _pcDelegate(success);
             }
         }
 

@@ -43,7 +43,7 @@ namespace SDK.Pay
         public virtual void OnPause() { }
         //开启声音
         public virtual void OnResume() { }
-        //退出
+        //更多游戏
         public virtual void MoreGame() { }
         //退出游戏
         public virtual void OnExit()

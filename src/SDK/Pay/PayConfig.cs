@@ -32,7 +32,7 @@ namespace SDK.Pay
 
         public PayVO GetPayVOById(int payid)
         {
-            _key = 0 + "_" + payid;
+            _key = "0_" + payid;
             if (_dict.ContainsKey(_key))
             {
                 return _dict[_key];

@@ -11,7 +11,7 @@ namespace MiniGame.Scenes
         {
             // Scene type id, which must not clash with other controllers such as the home scene's
             // 10000.
-            get { return 10002; }
+            get { return SceneID.LimitSceneID; }
         }
         public override string sceneName
         {

@@ -12,7 +12,7 @@ namespace MiniGame.Scenes
         /// </summary>
         public override int type
         {
-            get { return 10000; }
+            get { return SceneID.StartSceneID; }
         }
         public override string sceneName
         {

@@ -50,7 +50,7 @@ namespace MiniGame.Scenes
                 FightDelegate.Instance.RunGamePause();
                 AnalysisManager.Instance.FinishLevel(ResultManager.Instance.mapid.ToString());
                 CheckPointManager.Instance.RunOverpoint();
-                WindowsManager.Instance.ShowWindow(10035);
+                WindowsManager.Instance.ShowWindow(WindowsType.PASS_CHECKPOINT_WINDOW);
             }
         }
         protected override void ReStartNew()

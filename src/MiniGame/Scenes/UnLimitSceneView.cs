@@ -2,6 +2,7 @@ using MiniGame.CameraControll;
 using MiniGame.Core;
 using MiniGame.FrameWork;
 using MiniGame.VO;
+using MiniGame.Windows;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -96,7 +97,7 @@ namespace MiniGame.Scenes
             CreateClub();
             ResetClubs();
 
-            WindowsManager.Instance.ShowWindow(10010);
+            WindowsManager.Instance.ShowWindow(WindowsType.UNLIMIT_WINDOW);
 
             FightDelegate.Instance.AddGameStart(GameStart);
             FightDelegate.Instance.AddGamePause(GamePause);
@@ -121,8 +122,8 @@ namespace MiniGame.Scenes
             FightDelegate.Instance.RemoveSpeedAdd(SpeedAdd);
             FrameRefreshManager.Instance.RemoveUpdate(OnUpdate);
 
-            WindowsManager.Instance.HideWindow(10010);
-            WindowsManager.Instance.HideWindow(10004);
+            WindowsManager.Instance.HideWindow(WindowsType.UNLIMIT_WINDOW);
+            WindowsManager.Instance.HideWindow(WindowsType.GAME_START_WINDOW);
 
             if (_isLoaded)
             {
@@ -394,7 +395,7 @@ namespace MiniGame.Scenes
             // A restart or a revival in the meantime has nothing left to offer.
             if (_die && _isLoaded)
             {
-                WindowsManager.Instance.ShowWindow(10006);
+                WindowsManager.Instance.ShowWindow(WindowsType.RESURGENCE_WINDOW);
             }
         }
 

@@ -195,11 +195,11 @@ namespace MiniGame.Scenes
             //被敲到后，需要在0.3秒回归正向位移
             iTween.MoveTo(this.gameObject, iTween.Hash("position", _movePos, "time", 0.3f, "oncomplete", "OnHitComplete", "easetype", iTween.EaseType.easeOutSine));
             // Type 3 calls a helper, type 4 drops hdGold coins on each non-fatal hit.
-            if (_monsterVO.type == 3)
+            if (_monsterVO.type == MonsterType.TYPE_3)
             { //呼叫小怪
                 CallMonster();
             }
-            else if (_monsterVO.type == 4)
+            else if (_monsterVO.type == MonsterType.TYPE_4)
             { //掉落金币
                 DropGold(_hdGold);
             }
@@ -222,7 +222,7 @@ namespace MiniGame.Scenes
             _movePos.z -= _hitflyZ;
             _movePos.y += _hitflyY;
             iTween.MoveTo(this.gameObject, iTween.Hash("position", _movePos, "time", 0.3f, "oncomplete", "OnComplete", "easetype", iTween.EaseType.easeOutSine));
-            if (_monsterVO.type == 4)
+            if (_monsterVO.type == MonsterType.TYPE_4)
             {//掉落金币
                 DropGold(_ddGold);
             }

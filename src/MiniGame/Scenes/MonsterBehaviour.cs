@@ -261,22 +261,22 @@ namespace MiniGame.Scenes
         private void CallMonster()
         {
             BaseItem item = null;
-            MonsterVO monOO = MonsterConfig.Instance.GetMonsterVOById(_monsterVO.callid);
+            MonsterVO callVO = MonsterConfig.Instance.GetMonsterVOById(_monsterVO.callid);
             // A pool miss skips the call silently.
-            GameObject go = FightPool.Instance.Create(monOO.modelId, 2);
+            GameObject go = FightPool.Instance.Create(callVO.modelId, 2);
             if (go == null) return;
             item = go.GetComponent<BaseItem>();
             if (item == null)
                 item = go.AddComponent<Item21>();
             go.transform.localRotation = Quaternion.Euler(Vector3.zero);
-            Vector3 vet3 = monOO.position;
+            Vector3 vet3 = callVO.position;
             // The helper's x and y come from its config; only z is offset to the caller's
             // position.
             vet3.z += transform.position.z;
             go.transform.position = vet3;
             SItemVO vo = new SItemVO();
             vo.type = 2;
-            vo.monsterid = monOO.id;
+            vo.monsterid = callVO.id;
             item.player = _player;
             item.Show(vo);
         }

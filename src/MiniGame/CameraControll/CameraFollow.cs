@@ -29,7 +29,7 @@ namespace MiniGame.CameraControll
         [HideInInspector]
         public bool smoothRotation;
 
-        private Vector3 offsetVelocity = Vector3.zero;
+        private Vector3 offset = Vector3.zero;
         private Vector3 wantedPosition;
         private Vector3 lookPosition;
 
@@ -67,15 +67,15 @@ namespace MiniGame.CameraControll
                 return;
             }
 
-            offsetVelocity.x = distanceX;
-            offsetVelocity.y = distanceY;
-            offsetVelocity.z = distanceZ;
+            offset.x = distanceX;
+            offset.y = distanceY;
+            offset.z = distanceZ;
 
             lookPosition = target.position;
             lookPosition.y += lookAtOffset;
             // With the defaults the camera sits 1.41 + 3.22 = 4.63 above the target and 1.58 along
             // +z.
-            wantedPosition = lookPosition + offsetVelocity;
+            wantedPosition = lookPosition + offset;
             if (staticOffset)
             {
                 transform.position = wantedPosition;

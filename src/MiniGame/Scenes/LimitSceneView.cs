@@ -11,10 +11,10 @@ namespace MiniGame.Scenes
     /// </summary>
     public class LimitSceneView : UnLimitSceneView
     {
+        private MapLimitVO mlVO;
         /// <summary>
         /// Set once the last piece is passed so the finish sequence runs only once per run.
         /// </summary>
-        private MapLimitVO mlVO;
         private bool _isOver;
         public override void Init()
         {

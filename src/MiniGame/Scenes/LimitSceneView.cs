@@ -28,7 +28,7 @@ namespace MiniGame.Scenes
         {
             _clubs = new System.Collections.Generic.List<UnLimitClubMono>();
             // Three track pieces are created and reused in rotation.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < UnLimitClubMono.COUNT; i++)
             {
                 Transform clubgo = PoolManager.Instance.GetPrefab("FightClub").transform;
                 _mono = clubgo.gameObject.AddComponent<LimitClubMono>();

@@ -92,8 +92,8 @@ namespace MiniGame.Scenes
             _life = _dbRole.life;
             ResultManager.Instance.life = _life;
 
-            // Passing true for rb stops the revival buff from being reported through RunUGoods as
-            // a picked-up good.
+            // Passing true for rebirth stops the revival buff from being reported through RunUGoods
+            // as a picked-up good.
             UseSkill(8, true);
             ResetStand();
             _baseAct.UseAct(_aniVO.run);
@@ -911,7 +911,7 @@ namespace MiniGame.Scenes
         {
             _ctimes -= Time.time;
         }
-        private void UseSkill(int goodsid, bool rb)
+        private void UseSkill(int goodsid, bool rebirth)
         {
             _goodsVO = GoodsConfig.Instance.GetGoodsVOById(goodsid);
             {
@@ -932,7 +932,7 @@ namespace MiniGame.Scenes
             }else
             {//没影响
                 FightDelegate.Instance.RunUSkill(true);
-            if (!rb)
+            if (!rebirth)
             {
                 FightDelegate.Instance.RunUGoods(goodsid);
             }

@@ -217,7 +217,7 @@ namespace MiniGame.Scenes
             }
             else
             {
-                basicEffect = obj.AddComponent<BasicEffect>();
+                obj.AddComponent<BasicEffect>();
             }
         }
 

@@ -11,10 +11,10 @@ namespace MiniGame.Scenes
     /// </summary>
     public class LimitSceneView : UnLimitSceneView
     {
+        private MapLimitVO mlVO;
         /// <summary>
         /// Set once the last piece is passed so the finish sequence runs only once per run.
         /// </summary>
-        private MapLimitVO mlVO;
         private bool _isOver;
         public override void Init()
         {
@@ -28,7 +28,7 @@ namespace MiniGame.Scenes
         {
             _clubs = new System.Collections.Generic.List<UnLimitClubMono>();
             // Three track pieces are created and reused in rotation.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < UnLimitClubMono.COUNT; i++)
             {
                 Transform clubgo = PoolManager.Instance.GetPrefab("FightClub").transform;
                 _mono = clubgo.gameObject.AddComponent<LimitClubMono>();
@@ -50,7 +50,7 @@ namespace MiniGame.Scenes
                 FightDelegate.Instance.RunGamePause();
                 AnalysisManager.Instance.FinishLevel(ResultManager.Instance.mapid.ToString());
                 CheckPointManager.Instance.RunOverpoint();
-                WindowsManager.Instance.ShowWindow(10035);
+                WindowsManager.Instance.ShowWindow(WindowsType.PASS_CHECKPOINT_WINDOW);
             }
         }
         protected override void ReStartNew()

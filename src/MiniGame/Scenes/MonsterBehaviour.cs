@@ -195,11 +195,11 @@ namespace MiniGame.Scenes
             //被敲到后，需要在0.3秒回归正向位移
             iTween.MoveTo(this.gameObject, iTween.Hash("position", _movePos, "time", 0.3f, "oncomplete", "OnHitComplete", "easetype", iTween.EaseType.easeOutSine));
             // Type 3 calls a helper, type 4 drops hdGold coins on each non-fatal hit.
-            if (_monsterVO.type == 3)
+            if (_monsterVO.type == MonsterType.TYPE_3)
             { //呼叫小怪
                 CallMonster();
             }
-            else if (_monsterVO.type == 4)
+            else if (_monsterVO.type == MonsterType.TYPE_4)
             { //掉落金币
                 DropGold(_hdGold);
             }
@@ -222,7 +222,7 @@ namespace MiniGame.Scenes
             _movePos.z -= _hitflyZ;
             _movePos.y += _hitflyY;
             iTween.MoveTo(this.gameObject, iTween.Hash("position", _movePos, "time", 0.3f, "oncomplete", "OnComplete", "easetype", iTween.EaseType.easeOutSine));
-            if (_monsterVO.type == 4)
+            if (_monsterVO.type == MonsterType.TYPE_4)
             {//掉落金币
                 DropGold(_ddGold);
             }
@@ -261,22 +261,22 @@ namespace MiniGame.Scenes
         private void CallMonster()
         {
             BaseItem item = null;
-            MonsterVO monOO = MonsterConfig.Instance.GetMonsterVOById(_monsterVO.callid);
+            MonsterVO callVO = MonsterConfig.Instance.GetMonsterVOById(_monsterVO.callid);
             // A pool miss skips the call silently.
-            GameObject go = FightPool.Instance.Create(monOO.modelId, 2);
+            GameObject go = FightPool.Instance.Create(callVO.modelId, 2);
             if (go == null) return;
             item = go.GetComponent<BaseItem>();
             if (item == null)
                 item = go.AddComponent<Item21>();
             go.transform.localRotation = Quaternion.Euler(Vector3.zero);
-            Vector3 vet3 = monOO.position;
+            Vector3 vet3 = callVO.position;
             // The helper's x and y come from its config; only z is offset to the caller's
             // position.
             vet3.z += transform.position.z;
             go.transform.position = vet3;
             SItemVO vo = new SItemVO();
             vo.type = 2;
-            vo.monsterid = monOO.id;
+            vo.monsterid = callVO.id;
             item.player = _player;
             item.Show(vo);
         }

@@ -52,7 +52,7 @@ namespace MiniGame
         /// </summary>
         private void RegisterWindow()
         {
-            // GameMain.Start opens LoadWndID first, so it must be registered.
+            // GameMain.Start opens LOADDING_WINDOW first, so it must be registered.
             WindowsManager.Instance.RegisterWindow(WindowsType.LOADDING_WINDOW, new LoadWndController());
             WindowsManager.Instance.RegisterWindow(WindowsType.HOME_WINDOW, new HomeWindowController());
             WindowsManager.Instance.RegisterWindow(WindowsType.ROLE_UPGRADE_WINDOW, new RoleUpgradeWindowController());

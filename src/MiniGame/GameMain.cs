@@ -42,7 +42,7 @@ namespace MiniGame
 			DontDestroyOnLoad(canvas);
             DontDestroyOnLoad(eventSystem);
 
-			Application.targetFrameRate = 60;   //unguid 设置游戏刷新率
+			Application.targetFrameRate = GameGlobal.targetFrameRate;   //unguid 设置游戏刷新率
 			Screen.sleepTimeout = SleepTimeout.NeverSleep;  //unguid 设置游戏不休眠.
 		}
 

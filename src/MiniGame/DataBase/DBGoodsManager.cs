@@ -5,6 +5,7 @@ using ProtoBuf;
 using System.IO;
 using System.Collections.Generic;
 using MiniGame.Core;
+using MiniGame.Http;
 
 namespace MiniGame.DataBase
 {
@@ -76,7 +77,7 @@ namespace MiniGame.DataBase
                 Serializer.Serialize(file, this._dict);
                 file.Close();
             }
-            DataManager.Instance.Update(15607, null);
+            DataManager.Instance.Update(HttpCommond.GET_PLAYER_LOGIN, null);
         }
 
         private void LoadData ()

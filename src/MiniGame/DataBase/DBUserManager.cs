@@ -5,6 +5,7 @@ using System.IO;
 using LitJson;
 using MiniGame.FrameWork;
 using MiniGame.Core;
+using MiniGame.Http;
 
 namespace MiniGame.DataBase
 {
@@ -156,7 +157,7 @@ namespace MiniGame.DataBase
                 file.Close();
             }
             // Every save ends with the same DataManager.Update call that DBGoodsManager makes.
-            DataManager.Instance.Update(15607, null);
+            DataManager.Instance.Update(HttpCommond.GET_PLAYER_LOGIN, null);
         }
 
         private void LoadData()

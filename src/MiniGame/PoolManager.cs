@@ -86,7 +86,7 @@ namespace MiniGame
             sprite = null;
             // The full key becomes "Prefab/Sprite/" plus the path, because this goes through the
             // prefab lookup.
-            prefab = GetPrefab("Sprite/" + path) as GameObject;
+            prefab = GetPrefab("Sprite/" + path);
             if (prefab != null)
             {
                 // The prefab must carry a SpriteRenderer. The sprite is read from a temporary

@@ -33,11 +33,11 @@ namespace MiniGame
         /// <summary>
         /// Looks up an activity entry by id. Returns null when the id is absent.
         /// </summary>
-        public ActivityVO GetDropVOById(int drioId)
+        public ActivityVO GetActivityVOById(int activityId)
         {
-            if (_dict.ContainsKey(drioId))
+            if (_dict.ContainsKey(activityId))
             {
-                return _dict[drioId];
+                return _dict[activityId];
             }
 
             return null;

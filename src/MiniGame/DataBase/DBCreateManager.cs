@@ -44,14 +44,14 @@ namespace MiniGame.DataBase
                 DBUserManager.Instance.AddData(DBUserEnum.COINS, _dfUser.coins);
                 if (_dfUser.goods != null)
                 {
-                    DFGoodsVO vFGoodsVO = null;
+                    DFGoodsVO dFGoodsVO = null;
                     for (int n = 0; n < _dfUser.goods.Count; n ++ )
                     {
-                        vFGoodsVO = _dfUser.goods[n];
-                        if (vFGoodsVO != null)
+                        dFGoodsVO = _dfUser.goods[n];
+                        if (dFGoodsVO != null)
                         {
                             // Adds to any count already held rather than replacing it.
-                            DBGoodsManager.Instance.AddOrUpdate(vFGoodsVO.goodsid, vFGoodsVO.number);
+                            DBGoodsManager.Instance.AddOrUpdate(dFGoodsVO.goodsid, dFGoodsVO.number);
                         }
                     }
                 }

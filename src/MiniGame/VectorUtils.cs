@@ -20,8 +20,7 @@ namespace MiniGame
 
         public static Vector3 String2Vector3(string str)
         {
-            string[] arr = str.Split(",".ToCharArray());
-            return String2Vector3(arr);
+            return String2Vector3(str.Split(",".ToCharArray()));
         }
     }
 }

@@ -9,7 +9,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10009; }
+            get { return WindowsType.DIAMOND_SHOP_WINDOW; }
         }
 
         public override void Init()

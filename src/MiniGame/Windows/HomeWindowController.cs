@@ -18,7 +18,7 @@ namespace MiniGame.Windows
         public override int type
         {
             // The window id that identifies this controller.
-            get { return 10001; }
+            get { return WindowsType.HOME_WINDOW; }
         }
         //初始化
         public override void Init()

@@ -11,7 +11,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10002; }
+            get { return WindowsType.ROLE_UPGRADE_WINDOW; }
         }
 
         public override void Init()

@@ -9,7 +9,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10008; }
+            get { return WindowsType.STAGE_SHOP_WINDOW; }
         }
 
         public override void Init()

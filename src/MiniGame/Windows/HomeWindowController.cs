@@ -42,7 +42,7 @@ namespace MiniGame.Windows
             {
                 // Proxy id 10000 triggers a view refresh; the cast guards against the view missing
                 // or being of another type.
-                case 10000:
+                case ProxyID.LOGIN:
                     HomeWindowView window = this._view as HomeWindowView;
                     if (window == null)
                         return;

@@ -56,7 +56,7 @@ namespace MiniGame.Windows
             switch (proxyId)
             {
                 // Proxy id 10000 currently triggers no action, the same as every other id.
-                case 10000:
+                case ProxyID.LOGIN:
                     break;
 
                 default:

@@ -30,7 +30,7 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
+                case ProxyID.LOGIN:
                     var basicWindow = _view as RoleUpgradWindowView;
                     if (basicWindow == null) return;
                     basicWindow.RefreshData();

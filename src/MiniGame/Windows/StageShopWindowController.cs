@@ -28,7 +28,7 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
+                case ProxyID.LOGIN:
                     var proLogin = _view as StageShopWindowView;
                     if (proLogin == null)
                     {

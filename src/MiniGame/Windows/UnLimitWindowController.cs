@@ -55,7 +55,7 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
+                case ProxyID.LOGIN:
                     break;
             }
         }

@@ -216,10 +216,10 @@ namespace MiniGame.Windows
         IEnumerator HideStop(int type)
         {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10009);
+            WindowsManager.Instance.HideWindow(WindowsType.DIAMOND_SHOP_WINDOW);
             if(type<0)
-                WindowsManager.Instance.ShowWindow(10001);
-            else WindowsManager.Instance.ShowWindow(type, 10009);
+                WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
+            else WindowsManager.Instance.ShowWindow(type, WindowsType.DIAMOND_SHOP_WINDOW);
         }
 
         private void Buy()
@@ -268,7 +268,7 @@ namespace MiniGame.Windows
                 return;
             }
             _diamondVo = DiamondVos[go.transform.parent.name];
-            WindowsManager.Instance.ShowWindow(10023);
+            WindowsManager.Instance.ShowWindow(WindowsType.PAY_LOAD_WINDOW);
             PayManager.Instance.Pay(_diamondVo.pid);
         }
 

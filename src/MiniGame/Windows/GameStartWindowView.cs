@@ -1096,13 +1096,13 @@ namespace MiniGame.Windows
             if (GoodsVos[index - 1].selltype == 1 && GoodsVos[index - 1].price > _dbUserVo.cash)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10034, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ZUANSHI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             if (GoodsVos[index - 1].selltype == 2 && GoodsVos[index - 1].price > _dbUserVo.coins)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10033, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_JINBI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             //用于监听技能使用是否成功
@@ -1156,13 +1156,13 @@ namespace MiniGame.Windows
             if (GoodsVos[3].selltype == 1 && GoodsVos[3].price > _dbUserVo.cash)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10034, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ZUANSHI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             if (GoodsVos[3].selltype == 2 && GoodsVos[3].price > _dbUserVo.coins)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10033, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_JINBI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             // Unlike the slot buy, this offer is charged at once, without waiting for the
@@ -1193,7 +1193,7 @@ namespace MiniGame.Windows
             ComUtils.IsGameStop = true;
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             FightDelegate.Instance.RunGamePause();
-            WindowsManager.Instance.ShowWindow(10005);
+            WindowsManager.Instance.ShowWindow(WindowsType.GAME_STOP_WINDOW);
         }
     }
 }

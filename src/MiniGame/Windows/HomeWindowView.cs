@@ -1106,7 +1106,7 @@ namespace MiniGame.Windows
             // The wait matches the 0.3 s slide-out so the bars leave before the home window is
             // swapped.
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
             WindowsManager.Instance.ShowWindow(type);
         }
 
@@ -1117,7 +1117,7 @@ namespace MiniGame.Windows
             yield return new WaitForSeconds(0.2f);
             PlayPos(true);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow(isCash?10034:10033,10001);
+            WindowsManager.Instance.ShowWindow(isCash?WindowsType.LB_ZUANSHI_WINDOW:WindowsType.LB_JINBI_WINDOW,WindowsType.HOME_WINDOW);
         }
 
 
@@ -1293,7 +1293,7 @@ namespace MiniGame.Windows
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            WindowsManager.Instance.ShowWindow(10018,10001);
+            WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW,WindowsType.HOME_WINDOW);
         }
 
         /// <summary>
@@ -1346,14 +1346,14 @@ namespace MiniGame.Windows
                 SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             }
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10014));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.DAILY_SIGN_WINDOW));
         }
 
         private void OnTaskClick(GameObject go)
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10016));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.TASK_WINDOW));
         }
 
         private void OnSoundClick(GameObject go)
@@ -1370,7 +1370,7 @@ namespace MiniGame.Windows
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10003));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.GAME_INTRO_WINDOW));
         }
 
         private void OnRankingClick(GameObject go)
@@ -1391,19 +1391,19 @@ namespace MiniGame.Windows
             {
                 case "libao":
                     PlayPos(true);
-                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10019));
+                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.LB_JS_WINDOW));
                     break;
                 case "GGjingping":
                     PlayPos(true);
-                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10022));
+                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.LB_GGJP_WINDOW));
                     break;
                 case "GGhaohua":
                     PlayPos(true);
-                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10021));
+                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.LB_GGHH_WINDOW));
                     break;
                 case "xinshoulibao":
                     PlayPos(true);
-                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10020));
+                    FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.LB_XS_WINDOW));
                     break;
             }
             AnalysisManager.Instance.Event("showshop");
@@ -1413,7 +1413,7 @@ namespace MiniGame.Windows
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10008));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.STAGE_SHOP_WINDOW));
         }
 
         private void OnGameStartClick(GameObject go)
@@ -1453,9 +1453,9 @@ namespace MiniGame.Windows
             ComUtils.IsResurgence = false; //不复活
             ComUtils.UseSkillCount = 0;
             ResultManager.Instance.Resurgence = 0;
-            WindowsManager.Instance.HideWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
             ScenesManager.Instance.ShowScene(10001);
-            WindowsManager.Instance.ShowWindow(10000, 10004);
+            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, WindowsType.GAME_START_WINDOW);
         }
 
         private void OnCheckPointStartClick(GameObject go)
@@ -1464,11 +1464,11 @@ namespace MiniGame.Windows
             if (ComUtils.IsPushRoleBuy)
             {
                 // While a role-buy push is active, the level entry opens that role's pack instead.
-                WindowsManager.Instance.ShowWindow(10025,_roleInfoVo.libaoId);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW,_roleInfoVo.libaoId);
                 return;
             }
             SetHideAllButton(true);
-            WindowsManager.Instance.ShowWindow(10024);
+            WindowsManager.Instance.ShowWindow(WindowsType.LIMIT_WINDOW);
         }
 
         private void OnBuyClick(GameObject go)
@@ -1482,7 +1482,7 @@ namespace MiniGame.Windows
             {
                 // Real-money roles are paid and granted by their pack window, not by this view's
                 // PayNotice.
-                WindowsManager.Instance.ShowWindow(10025,_roleInfoVo.libaoId);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW,_roleInfoVo.libaoId);
                 return;
             }
             _isCashBuy = false;
@@ -1508,7 +1508,7 @@ namespace MiniGame.Windows
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10002));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.ROLE_UPGRADE_WINDOW));
         }
 
         private void OnNextClick(GameObject go)
@@ -1558,7 +1558,7 @@ namespace MiniGame.Windows
                 SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             }
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10007));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.VIP_WINDOW));
             AnalysisManager.Instance.Event("showshop");
         }
 
@@ -1566,7 +1566,7 @@ namespace MiniGame.Windows
         {
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             PlayPos(true);
-            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(10009));
+            FrameRefreshManager.Instance.StartCoroutine(WaitPlay(WindowsType.DIAMOND_SHOP_WINDOW));
             AnalysisManager.Instance.Event("showshop");
         }
 

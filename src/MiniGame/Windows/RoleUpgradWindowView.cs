@@ -363,13 +363,13 @@ namespace MiniGame.Windows
         private IEnumerator HideStop()
         {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10002);
+            WindowsManager.Instance.HideWindow(WindowsType.ROLE_UPGRADE_WINDOW);
             if (ComUtils.IsPushRoleUpgrade)
             {
                 ComUtils.IsPushVip = true;
                 ComUtils.IsPushRoleUpgrade = false;
             }
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void Upgrade()
@@ -426,7 +426,7 @@ namespace MiniGame.Windows
             {
                 _upgradeType = 1;
                 ComUtils.IsMoreUpgrade = false;
-                WindowsManager.Instance.ShowWindow(10026, _roleLevelVo.level);
+                WindowsManager.Instance.ShowWindow(WindowsType.UPGRADE_PAY_WINDOW, _roleLevelVo.level);
                 return;
             }
             if (_roleInfoVo.xianjin == 1 && (int) _singleInts[0] > _dbUserVo.cash)
@@ -461,7 +461,7 @@ namespace MiniGame.Windows
             {
                 _upgradeType = 2;
                 ComUtils.IsMoreUpgrade = true;
-                WindowsManager.Instance.ShowWindow(10026, _roleLevelVo.level);
+                WindowsManager.Instance.ShowWindow(WindowsType.UPGRADE_PAY_WINDOW, _roleLevelVo.level);
                 return;
             }
 
@@ -489,7 +489,7 @@ namespace MiniGame.Windows
             yield return new WaitForSeconds(0.2f);
             PlayPosition(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow((isCash ? 10034 : 10033), 10002);
+            WindowsManager.Instance.ShowWindow((isCash ? WindowsType.LB_ZUANSHI_WINDOW : WindowsType.LB_JINBI_WINDOW), WindowsType.ROLE_UPGRADE_WINDOW);
         }
 
         private IEnumerator WaitUpgrade()

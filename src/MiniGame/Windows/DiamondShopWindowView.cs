@@ -53,7 +53,7 @@ namespace MiniGame.Windows
 
         public override int layer
         {
-            get { return 4; }
+            get { return WindowsLayer.WindowLayer_4; }
         }
 
         public override string viewName

@@ -67,7 +67,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return 1;
+                return WindowsLayer.WindowLayer_1;
             }
         }
 

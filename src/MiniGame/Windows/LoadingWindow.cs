@@ -19,7 +19,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return 5;
+                return WindowsLayer.WindowLayer_5;
             }
         }
 

@@ -74,7 +74,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return 3;
+                return WindowsLayer.WindowLayer_3;
             }
         }
         public override string viewName

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MiniGame.Enum;
+using MiniGame.Core;
 using MiniGame.FrameWork;
 using MiniGame.VO;
 using MiniGame.Scenes;
@@ -45,7 +46,7 @@ namespace MiniGame.Windows
         {
             get
             {
-                return 4;
+                return WindowsLayer.WindowLayer_4;
             }
         }
 

@@ -75,7 +75,7 @@ namespace MiniGame.Windows
 
         public override int layer
         {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName

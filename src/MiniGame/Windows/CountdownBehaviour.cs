@@ -17,7 +17,7 @@ namespace MiniGame.Windows
         private void OnHide()
         {
             gameObject.SetActive(false);
-            WindowsManager.Instance.HideWindow((ushort)WindowsType.COUNT_DOWN_WINDOW);
+            WindowsManager.Instance.HideWindow(WindowsType.COUNT_DOWN_WINDOW);
             FightDelegate.Instance.RunCountDown();
         }
     }

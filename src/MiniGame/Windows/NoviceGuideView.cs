@@ -118,12 +118,12 @@ namespace MiniGame.Windows
             // so a call after the last step indexes past the end.
             _guideVO = _list[_step];
 
-            if (_guideVO.type == 1)
+            if (_guideVO.type == GuideType.TYPE_1)
             {
                 _inGuide = true;
                 ShowGuide();
             }
-            else if (_guideVO.type == 2)
+            else if (_guideVO.type == GuideType.TYPE_2)
             {
                 // Input is ignored while play runs toward the trigger distance; OnUpdate turns it
                 // back on once the distance is reached.
@@ -174,12 +174,12 @@ namespace MiniGame.Windows
             // 1 or its local position for type 2.
             _hand.transform.parent = panel;
 
-            if (_guideVO.type == 1)
+            if (_guideVO.type == GuideType.TYPE_1)
             {
                 _btnGuide = GameObject.Find(_guideVO.uiname);
                 _hand.transform.position = _btnGuide.transform.position;
             }
-            else if (_guideVO.type == 2)
+            else if (_guideVO.type == GuideType.TYPE_2)
             {
                 _hand.transform.localPosition = _guideVO.position;
             }
@@ -199,7 +199,7 @@ namespace MiniGame.Windows
                 return;
 
             // A tap after the hand's button was clicked, before the next step shows its hand, does nothing.
-            if (_guideVO.type == 1 && _hand != null)
+            if (_guideVO.type == GuideType.TYPE_1 && _hand != null)
             {
                 // 判断落到的区域
                 uVet3 = _hand.transform.position - dVet3;
@@ -226,7 +226,7 @@ namespace MiniGame.Windows
                     }
                 }
             }
-            else if (_guideVO.type == 2)
+            else if (_guideVO.type == GuideType.TYPE_2)
             {
                 uVet3 = Input.mousePosition - dVet3;
 
@@ -265,11 +265,11 @@ namespace MiniGame.Windows
 
                 // Only the gesture that matches the step's subtype resumes play; any other input
                 // leaves the game paused and the hand shown.
-                if (_guideVO.subtype == 1 && fiEnum == FightInputEnum.Jump
-                    || _guideVO.subtype == 2 && fiEnum == FightInputEnum.Roll
-                    || _guideVO.subtype == 3 && fiEnum == FightInputEnum.Left
-                    || _guideVO.subtype == 4 && fiEnum == FightInputEnum.Right
-                    || _guideVO.subtype == 5 && fiEnum == FightInputEnum.Fight)
+                if (_guideVO.subtype == GuideType.SUBTYPE_1 && fiEnum == FightInputEnum.Jump
+                    || _guideVO.subtype == GuideType.SUBTYPE_2 && fiEnum == FightInputEnum.Roll
+                    || _guideVO.subtype == GuideType.SUBTYPE_3 && fiEnum == FightInputEnum.Left
+                    || _guideVO.subtype == GuideType.SUBTYPE_4 && fiEnum == FightInputEnum.Right
+                    || _guideVO.subtype == GuideType.SUBTYPE_5 && fiEnum == FightInputEnum.Fight)
                 {
                     // 开始游戏
                     FightDelegate.Instance.RunGameStart();

@@ -307,8 +307,8 @@ namespace MiniGame.Windows
                 // showNotes keeps the task type ids already shown, with a trailing comma, for
                 // example "6,12,". This stops the same completion from popping up again in later
                 // rounds.
-                var isHas = vo.showNotes.Split(new []{','}, StringSplitOptions.RemoveEmptyEntries).Select(x => int.Parse(x)).ToArray();
-                if (isHas.Contains(types[0])) { continue; }
+                var shownIds = vo.showNotes.Split(new []{','}, StringSplitOptions.RemoveEmptyEntries).Select(x => int.Parse(x)).ToArray();
+                if (shownIds.Contains(types[0])) { continue; }
 
                 SuccessTaskVos.Add(taskVos[i]);
                 vo.showNotes += types[0] + ",";
@@ -368,14 +368,14 @@ namespace MiniGame.Windows
         {
             if (_tscoreIs)
             {
-                int t = ResultManager.Instance.tscore;
-                if (t > 0)
+                int tscore = ResultManager.Instance.tscore;
+                if (tscore > 0)
                 {
                     // The count rises by about 1/60 of the target each frame, with a step of at
                     // least 1. A score of 6000 goes up by 100 a frame and fills in about 60
                     // frames, while a score of 30 goes up by 1 a frame. The last step is clamped
                     // to the target.
-                    _tscoreCount += t <= 60 ? 1 : t / 60;
+                    _tscoreCount += tscore <= 60 ? 1 : tscore / 60;
                     if (_tscoreCount >= ResultManager.Instance.tscore)
                     {
                         _tscoreCount = ResultManager.Instance.tscore;
@@ -396,10 +396,10 @@ namespace MiniGame.Windows
 
             if (_tcoinsIs)
             {
-                int g = ResultManager.Instance.tcoins;
-                if (g > 0)
+                int tcoins = ResultManager.Instance.tcoins;
+                if (tcoins > 0)
                 {
-                    _tcoinsCount += g <= 60 ? 1 : g / 60;
+                    _tcoinsCount += tcoins <= 60 ? 1 : tcoins / 60;
                     if (_tcoinsCount >= ResultManager.Instance.tcoins)
                     {
                         _tcoinsCount = ResultManager.Instance.tcoins;
@@ -417,10 +417,10 @@ namespace MiniGame.Windows
             }
             if (_textentIs)
             {
-                int a = (int)ResultManager.Instance.extent;
-                if (a > 0)
+                int extent = (int)ResultManager.Instance.extent;
+                if (extent > 0)
                 {
-                    _textentCount += a <= 60 ? 1 : a / 60;
+                    _textentCount += extent <= 60 ? 1 : extent / 60;
                     if (_textentCount >= (int)ResultManager.Instance.extent)
                     {
                         _textentCount = (int)ResultManager.Instance.extent;

@@ -129,7 +129,7 @@ namespace MiniGame.Windows {
         /// </summary>
         /// <param name="grid"></param>
         private void InitGrid(Transform grid) {
-            string[] strings1 = { "Icon", "Name", "Intro", "CostIcon", "CostValue", "Button", "owner"};
+            string[] itemStrings = { "Icon", "Name", "Intro", "CostIcon", "CostValue", "Button", "owner"};
             for(int i = 0, length1 = _goodsVos.Count; i < length1; i++) {
                 // Only type 1 goods sold for diamonds (selltype 1) or gold (selltype 2) are
                 // listed; any other selltype would have no purchase branch in OnBuyClick.
@@ -144,33 +144,33 @@ namespace MiniGame.Windows {
                 go.name = _goodsVos[i].goodsname;
                 go.transform.SetParent(grid, false);
                 GoodsVos[go.name] = _goodsVos[i];
-                List<Transform> transforms1 = new List<Transform>();
-                ComUtils.GetTransformInChild(go.transform, strings1, transforms1);
-                if (!transforms1.Any()) {
+                List<Transform> itemTransforms = new List<Transform>();
+                ComUtils.GetTransformInChild(go.transform, itemStrings, itemTransforms);
+                if (!itemTransforms.Any()) {
                     // A prefab with none of the expected children still stays in the grid and in
                     // GoodsVos, but gets no buy handler or count label.
                     continue;
                 }
-                for(int j = 0, length2 = transforms1.Count; j < length2; j++) {
-                    if(transforms1[j].name.Equals(strings1[0])) {
-                        transforms1[j].GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite("Icon/" + _goodsVos[i].icon);
-                    } else if(transforms1[j].name.Equals(strings1[1])) {
-                        transforms1[j].GetComponent<Text>().text = _goodsVos[i].goodsname;
-                    } else if(transforms1[j].name.Equals(strings1[2])) {
-                        transforms1[j].GetComponent<Text>().text = _goodsVos[i].intro;
-                    } else if (transforms1[j].name.Equals(strings1[3])) {
-                        transforms1[j].GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite(_goodsVos[i].selltype == 1 ? "diamond_icon" : "gold_icon");
-                    }else if(transforms1[j].name.Equals(strings1[4])) {
-                        transforms1[j].GetComponent<Text>().text = _goodsVos[i].price.ToString();
-                    } else if(transforms1[j].name.Equals(strings1[5])) {
-                        EventTriggerListener.Get(transforms1[j].gameObject).onClick = OnBuyClick;
+                for(int j = 0, length2 = itemTransforms.Count; j < length2; j++) {
+                    if(itemTransforms[j].name.Equals(itemStrings[0])) {
+                        itemTransforms[j].GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite("Icon/" + _goodsVos[i].icon);
+                    } else if(itemTransforms[j].name.Equals(itemStrings[1])) {
+                        itemTransforms[j].GetComponent<Text>().text = _goodsVos[i].goodsname;
+                    } else if(itemTransforms[j].name.Equals(itemStrings[2])) {
+                        itemTransforms[j].GetComponent<Text>().text = _goodsVos[i].intro;
+                    } else if (itemTransforms[j].name.Equals(itemStrings[3])) {
+                        itemTransforms[j].GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite(_goodsVos[i].selltype == 1 ? "diamond_icon" : "gold_icon");
+                    }else if(itemTransforms[j].name.Equals(itemStrings[4])) {
+                        itemTransforms[j].GetComponent<Text>().text = _goodsVos[i].price.ToString();
+                    } else if(itemTransforms[j].name.Equals(itemStrings[5])) {
+                        EventTriggerListener.Get(itemTransforms[j].gameObject).onClick = OnBuyClick;
                         // Every row's button shares the key "Button", so this entry holds only the
                         // last row's button and Dispose clears only that one handler.
-                        OnGameObjects[transforms1[j].name] = transforms1[j].gameObject;
-                    } else if(transforms1[j].name.Equals(strings1[6])) {
+                        OnGameObjects[itemTransforms[j].name] = itemTransforms[j].gameObject;
+                    } else if(itemTransforms[j].name.Equals(itemStrings[6])) {
                         // The "owner" label is stored under the goods name, the same key used by
                         // UpdateGrid and OnBuyClick; a row without it makes those lookups throw.
-                        GoGameObjects[go.name] = transforms1[j].gameObject;
+                        GoGameObjects[go.name] = itemTransforms[j].gameObject;
                     }
                 }
             }

@@ -295,8 +295,8 @@ namespace MiniGame.Windows {
 
         /// <summary>
         /// 0.2 s lets the tip show before the 0.3 s close animation; a diamond shortage opens
-        /// StageExchangwWindow and a gold shortage opens StageCashWindow, passing this window as
-        /// the second argument.
+        /// the diamond pack (LB_ZUANSHI_WINDOW) and a gold shortage the gold pack (LB_JINBI_WINDOW),
+        /// passing this window as the second argument.
         /// </summary>
         private IEnumerator WaitShop(bool isCash) {
             yield return new WaitForSeconds(0.2f);

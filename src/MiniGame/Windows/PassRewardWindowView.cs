@@ -456,9 +456,9 @@ namespace MiniGame.Windows
             DBUserManager.Instance.AddData(DBUserEnum.COINS, -coinPrice);
             DBUserManager.Instance.AddData(DBUserEnum.CASH, -cashPrice);
             var str = string.Empty;
-            foreach (var passRewardVo1 in _passRewardVos.Values)
+            foreach (var passRewardVo in _passRewardVos.Values)
             {
-                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(passRewardVo1.GoodsId);
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(passRewardVo.GoodsId);
                 if (goodsVo == null)
                 {
                     // Leaving here keeps the price already deducted, skips the remaining goods,
@@ -467,14 +467,14 @@ namespace MiniGame.Windows
                 }
                 if (goodsVo.subtype != GoodsEnum.Diamond && goodsVo.subtype != GoodsEnum.Coin)
                 {
-                    DBGoodsManager.Instance.AddOrUpdate(goodsVo.goodsid, passRewardVo1.GooldsNum);
+                    DBGoodsManager.Instance.AddOrUpdate(goodsVo.goodsid, passRewardVo.GooldsNum);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Diamond ? DBUserEnum.CASH : DBUserEnum.COINS, passRewardVo1.GooldsNum);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Diamond ? DBUserEnum.CASH : DBUserEnum.COINS, passRewardVo.GooldsNum);
                 }
                 // Builds a single tip listing each granted item as name x count.
-                str += goodsVo.goodsname + "x" + passRewardVo1.GooldsNum + "  ";
+                str += goodsVo.goodsname + "x" + passRewardVo.GooldsNum + "  ";
             }
             ComUtils.Tips(panel, str);
             _passRewardVos.Clear();

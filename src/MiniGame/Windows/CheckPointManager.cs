@@ -21,8 +21,8 @@ namespace MiniGame.Windows
 
         private System.Random _random = new System.Random();
         private MPointVO _mPointVO;
-        private int _preNum = 0;
-        private int _listNum = 0;
+        private int _roll = 0;
+        private int _proSum = 0;
         private List<DropVO> _drops = null;
 
         private DBMapVO _dbMapVO;
@@ -200,16 +200,16 @@ namespace MiniGame.Windows
 
         private void DropItems()
         {
-            _listNum = 0;
+            _proSum = 0;
             // Roll in [0, 9999]; cumulative pro weights pick the first drop whose running sum
             // reaches it, so weights are meant to total 10000. If they fall short, a high roll
             // leaves _items unchanged.
-            _preNum = _random.Next(0, 10000);
+            _roll = _random.Next(0, 10000);
             _drops = DropConfig.Instance.GetDropsById(_mPointVO.dropid);
             for (int i = 0; i < _drops.Count; i++)
             {
-                _listNum += _drops[i].pro;
-                if (_listNum >= _preNum)
+                _proSum += _drops[i].pro;
+                if (_proSum >= _roll)
                 {
                     _items = _drops[i].list;
                     break;

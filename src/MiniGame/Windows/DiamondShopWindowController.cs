@@ -29,12 +29,12 @@ namespace MiniGame.Windows
             switch (proxyId)
             {
                 case ProxyID.LOGIN:
-                    var proLogin = _view as DiamondShopWindowView;
-                    if (proLogin == null)
+                    var diamondShopWindowView = _view as DiamondShopWindowView;
+                    if (diamondShopWindowView == null)
                     {
                         return;
                     }
-                    proLogin.RefreshData();
+                    diamondShopWindowView.RefreshData();
                     break;
             }
         }

@@ -31,9 +31,9 @@ namespace MiniGame.Windows
             switch (proxyId)
             {
                 case ProxyID.LOGIN:
-                    var basicWindow = _view as RoleUpgradWindowView;
-                    if (basicWindow == null) return;
-                    basicWindow.RefreshData();
+                    var roleUpgradWindowView = _view as RoleUpgradWindowView;
+                    if (roleUpgradWindowView == null) return;
+                    roleUpgradWindowView.RefreshData();
                     break;
             }
         }

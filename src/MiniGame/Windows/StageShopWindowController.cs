@@ -29,12 +29,12 @@ namespace MiniGame.Windows
             switch (proxyId)
             {
                 case ProxyID.LOGIN:
-                    var proLogin = _view as StageShopWindowView;
-                    if (proLogin == null)
+                    var stageShopWindowView = _view as StageShopWindowView;
+                    if (stageShopWindowView == null)
                     {
                         return;
                     }
-                    proLogin.RefreshData();
+                    stageShopWindowView.RefreshData();
                     break;
             }
         }

@@ -348,9 +348,9 @@ namespace MiniGame.Windows
                     EventTriggerListener.Get(Transforms[i].gameObject).onClick = OnUpgradeClick;
                     OnGameObjects[Transforms[i].name] = Transforms[i].gameObject;
                     GoGameObjects[Transforms[i].name] = Transforms[i].gameObject;
-                    var temp = Transforms[i].FindChild("Tag");
-                    GoGameObjects["Tag"] = temp.gameObject;
-                    Texts["Tag"] = temp.FindChild("Text").GetComponent<Text>();
+                    var tag = Transforms[i].FindChild("Tag");
+                    GoGameObjects["Tag"] = tag.gameObject;
+                    Texts["Tag"] = tag.FindChild("Text").GetComponent<Text>();
                     continue;
                 }
                 if (Transforms[i].name.Equals(NameStrings[12]))
@@ -1040,12 +1040,12 @@ namespace MiniGame.Windows
         {
             if (ComUtils.IsPushRoleBuy)
             {
-                var temp = _roleInfoVos.FirstOrDefault(x => x.id == _wndType);
-                if (temp == null)
+                var roleInfoVo = _roleInfoVos.FirstOrDefault(x => x.id == _wndType);
+                if (roleInfoVo == null)
                 {
                     return;
                 }
-                _roleIndex = _roleInfoVos.IndexOf(temp);
+                _roleIndex = _roleInfoVos.IndexOf(roleInfoVo);
                 ChangeRole();
             }
             else if (ComUtils.IsPushRoleUpgrade)

@@ -643,30 +643,30 @@ namespace MiniGame.Windows
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            var q = dbTaskVos.Where(x => x.isReceive);
+            var receivedTasks = dbTaskVos.Where(x => x.isReceive);
             // Reuses the sequence when it is already an array, so the filter runs once.
-            var enumerable = q as DBTaskVO[] ?? q.ToArray();
-            if (!enumerable.Any())
+            var receivedTaskVos = receivedTasks as DBTaskVO[] ?? receivedTasks.ToArray();
+            if (!receivedTaskVos.Any())
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
             // The received task with the highest id sets the score multiplier shown next to the
             // score.
-            var taskVo = enumerable.OrderByDescending(x => x.taskId).First();
+            var taskVo = receivedTaskVos.OrderByDescending(x => x.taskId).First();
             var taskConfigVo = TaskConfig.Instance.GetByIdTaskVos(taskVo.taskId);
             if (taskConfigVo.roleskillId <= 0)
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            var roleVo =RoleSkillConfig.Instance.GetRoleSkillById(taskConfigVo.roleskillId);
-            if (roleVo == null || roleVo.skill5 <= 0)
+            var roleSkillVo =RoleSkillConfig.Instance.GetRoleSkillById(taskConfigVo.roleskillId);
+            if (roleSkillVo == null || roleSkillVo.skill5 <= 0)
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            TextDictionary[NameStrings[1]]["AddScore"].text ="x"+ (int) roleVo.skill5;
+            TextDictionary[NameStrings[1]]["AddScore"].text ="x"+ (int) roleSkillVo.skill5;
             GoGameObjects["AddScore"].SetActive(true);
         }
 

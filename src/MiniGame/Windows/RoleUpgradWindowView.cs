@@ -154,9 +154,9 @@ namespace MiniGame.Windows
                 }
                 else if (Transforms[i].name.Equals(NameStrings[1]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnCloseClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnCloseClick;
                 }
                 else if (Transforms[i].name.Equals(NameStrings[2]) || Transforms[i].name.Equals(NameStrings[3]))
                 {
@@ -188,17 +188,17 @@ namespace MiniGame.Windows
                 }
                 else if (Transforms[i].name.Equals(NameStrings[7]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnOneUpgradeClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnOneUpgradeClick;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
                     Images[Transforms[i].name] = Transforms[i].FindChild("Image").GetComponent<Image>();
                 }
                 else if (Transforms[i].name.Equals(NameStrings[8]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnUpgradeClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnUpgradeClick;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
                     Images[Transforms[i].name] = Transforms[i].FindChild("Image").GetComponent<Image>();
                 }

@@ -232,7 +232,7 @@ namespace MiniGame.Windows
         private void GetReward()
         {
             DBUserManager.Instance.UpdateData(DBUserEnum.VIP, 1);
-            var p = string.Empty;
+            var des = string.Empty;
             foreach (var rd in RewardDictionary)
             {
                 var gv = GoodsConfig.Instance.GetGoodsVOById(rd.Value[0]);
@@ -248,12 +248,12 @@ namespace MiniGame.Windows
                 {
                     DBGoodsManager.Instance.AddOrUpdate(rd.Value[0], rd.Value[1]);
                 }
-                p = p + gv.goodsname + "x" + rd.Value[1] + " ";
+                des = des + gv.goodsname + "x" + rd.Value[1] + " ";
             }
             DBUserManager.Instance.dbUserVO.rewardTime = DateTime.Now;
             DBUserManager.Instance.SaveData();
             _dbUserVo = DBUserManager.Instance.dbUserVO;
-            ComUtils.Tips(panel, p);
+            ComUtils.Tips(panel, des);
             Texts[NameStrings[2]].text = LanguageConfig.Instance.GetValueByKey("YiJingLingQu");
         }
 

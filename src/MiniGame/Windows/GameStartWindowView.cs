@@ -852,7 +852,7 @@ namespace MiniGame.Windows
 
         private void CheckSuccessShowTask(int taskType, int taskId)
         {
-            if (taskType != 1) return;
+            if (taskType != TaskEnum.Score) return;
             var scoreTask = ComUtils.GetScoreTask();
             if(scoreTask==null)return;
             var dbTaskVo = DBTaskManager.Instance.GetByIdDbTaskVo(taskType, scoreTask.id);
@@ -918,7 +918,7 @@ namespace MiniGame.Windows
             if (results[0] > 0)
             {
                 ComUtils.SetScoreTask(results[0], 1,false);
-                CheckSuccessShowTask(1, results[0]);
+                CheckSuccessShowTask(TaskEnum.Score, results[0]);
             }
             if (results[1] > 0)
             {

@@ -926,7 +926,7 @@ namespace MiniGame.Windows
         {
             // Counts type-2 task configs that are not yet listed in any saved task's targetId and
             // whose saved progress reached the target. Config "types" is "taskId,target".
-            var taskVos = TaskConfig.Instance.GetByTypeTaskVos(2);
+            var taskVos = TaskConfig.Instance.GetByTypeTaskVos(TaskEnum.Target);
             if (taskVos == null || !taskVos.Any())
             {
                 return;
@@ -936,7 +936,7 @@ namespace MiniGame.Windows
             {
                 return;
             }
-            dbTasks = dbTasks.Where(x => x.type == 2).ToArray();
+            dbTasks = dbTasks.Where(x => x.type == TaskEnum.Target).ToArray();
             if (dbTasks.Any())
             {
                 var dbTaskIds = dbTasks.Where(x => !string.IsNullOrEmpty(x.targetId)).Select(xx=>xx.targetId.Split(',').Select(o=>int.Parse(o)).ToArray()).ToArray();

@@ -299,7 +299,7 @@ namespace MiniGame.Windows
                 var vos = DBTaskManager.Instance.GetAllDbTaskVos; 
                 if (vos == null || !vos.Any()) { continue; }
 
-                var vo = vos.FirstOrDefault(x => x.type == 2 && x.taskId == types[0] && !string.IsNullOrEmpty(x.progress));
+                var vo = vos.FirstOrDefault(x => x.type == TaskEnum.Target && x.taskId == types[0] && !string.IsNullOrEmpty(x.progress));
                 // Skips the task if it has no stored progress yet or has not reached the required
                 // amount.
                 if (vo == null || types[1] > int.Parse(vo.progress)) { continue; }
@@ -491,7 +491,7 @@ namespace MiniGame.Windows
                 item.transform.DOScale(Vector3.one, 0.3f);
 
                 var types = SuccessTaskVos[i].types.Split(',').Select(x => int.Parse(x)).ToArray();
-                var taskType = TaskTypeConfig.Instance.GetByIdTaskTypeVo(2, types[0]);
+                var taskType = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Target, types[0]);
 
                 // The task type text contains the letter x, which is replaced with the required
                 // amount.

@@ -9,7 +9,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10009; }
+            get { return WindowsType.DIAMOND_SHOP_WINDOW; }
         }
 
         public override void Init()
@@ -28,13 +28,13 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
-                    var proLogin = _view as DiamondShopWindowView;
-                    if (proLogin == null)
+                case ProxyID.LOGIN:
+                    var diamondShopWindowView = _view as DiamondShopWindowView;
+                    if (diamondShopWindowView == null)
                     {
                         return;
                     }
-                    proLogin.RefreshData();
+                    diamondShopWindowView.RefreshData();
                     break;
             }
         }

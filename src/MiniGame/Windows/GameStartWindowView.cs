@@ -643,30 +643,30 @@ namespace MiniGame.Windows
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            var q = dbTaskVos.Where(x => x.isReceive);
+            var receivedTasks = dbTaskVos.Where(x => x.isReceive);
             // Reuses the sequence when it is already an array, so the filter runs once.
-            var enumerable = q as DBTaskVO[] ?? q.ToArray();
-            if (!enumerable.Any())
+            var receivedTaskVos = receivedTasks as DBTaskVO[] ?? receivedTasks.ToArray();
+            if (!receivedTaskVos.Any())
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
             // The received task with the highest id sets the score multiplier shown next to the
             // score.
-            var taskVo = enumerable.OrderByDescending(x => x.taskId).First();
+            var taskVo = receivedTaskVos.OrderByDescending(x => x.taskId).First();
             var taskConfigVo = TaskConfig.Instance.GetByIdTaskVos(taskVo.taskId);
             if (taskConfigVo.roleskillId <= 0)
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            var roleVo =RoleSkillConfig.Instance.GetRoleSkillById(taskConfigVo.roleskillId);
-            if (roleVo == null || roleVo.skill5 <= 0)
+            var roleSkillVo =RoleSkillConfig.Instance.GetRoleSkillById(taskConfigVo.roleskillId);
+            if (roleSkillVo == null || roleSkillVo.skill5 <= 0)
             {
                 GoGameObjects["AddScore"].SetActive(false);
                 return;
             }
-            TextDictionary[NameStrings[1]]["AddScore"].text ="x"+ (int) roleVo.skill5;
+            TextDictionary[NameStrings[1]]["AddScore"].text ="x"+ (int) roleSkillVo.skill5;
             GoGameObjects["AddScore"].SetActive(true);
         }
 
@@ -825,7 +825,7 @@ namespace MiniGame.Windows
 
         private void SetInfoData()
         {
-            if ((int)ResultManager.Instance.model == 2)
+            if (ResultManager.Instance.model == 2)
             {
                 // Only in mode 2, the level mode with a progress bar; extent over allExtent gives
                 // 0..1, e.g. 150 of 600 is 0.25.
@@ -847,12 +847,12 @@ namespace MiniGame.Windows
         }
         private void SetCheckPointData()
         {
-            GoGameObjects[NameStrings[11]].SetActive((int)ResultManager.Instance.model==2);
+            GoGameObjects[NameStrings[11]].SetActive(ResultManager.Instance.model==2);
         }
 
         private void CheckSuccessShowTask(int taskType, int taskId)
         {
-            if (taskType != 1) return;
+            if (taskType != TaskEnum.Score) return;
             var scoreTask = ComUtils.GetScoreTask();
             if(scoreTask==null)return;
             var dbTaskVo = DBTaskManager.Instance.GetByIdDbTaskVo(taskType, scoreTask.id);
@@ -918,7 +918,7 @@ namespace MiniGame.Windows
             if (results[0] > 0)
             {
                 ComUtils.SetScoreTask(results[0], 1,false);
-                CheckSuccessShowTask(1, results[0]);
+                CheckSuccessShowTask(TaskEnum.Score, results[0]);
             }
             if (results[1] > 0)
             {
@@ -932,7 +932,7 @@ namespace MiniGame.Windows
             // entry ends the chain.
             if (_extentRewardVo == null || (int)ResultManager.Instance.extent < _extentRewardVo.extent) return;
             // Level mode gives no distance rewards, and the pointer does not advance there.
-            if((int)ResultManager.Instance.model==2)return;
+            if(ResultManager.Instance.model==2)return;
             Reward(_extentRewardVo);
             _extentRewardVo = ExtentRewardConfig.Instance.GetByIdExtentRewardVo(_extentRewardVo.id + 1);
         }
@@ -1096,13 +1096,13 @@ namespace MiniGame.Windows
             if (GoodsVos[index - 1].selltype == 1 && GoodsVos[index - 1].price > _dbUserVo.cash)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10034, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ZUANSHI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             if (GoodsVos[index - 1].selltype == 2 && GoodsVos[index - 1].price > _dbUserVo.coins)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10033, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_JINBI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             //用于监听技能使用是否成功
@@ -1156,13 +1156,13 @@ namespace MiniGame.Windows
             if (GoodsVos[3].selltype == 1 && GoodsVos[3].price > _dbUserVo.cash)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10034, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_ZUANSHI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             if (GoodsVos[3].selltype == 2 && GoodsVos[3].price > _dbUserVo.coins)
             {
                 StopGame(true);
-                WindowsManager.Instance.ShowWindow(10033, 10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.LB_JINBI_WINDOW, WindowsType.GAME_START_WINDOW);
                 return;
             }
             // Unlike the slot buy, this offer is charged at once, without waiting for the
@@ -1193,7 +1193,7 @@ namespace MiniGame.Windows
             ComUtils.IsGameStop = true;
             SoundManager.Instance.Play(SoundConfig.Instance.GetSoundById(1003), panel.parent.gameObject);
             FightDelegate.Instance.RunGamePause();
-            WindowsManager.Instance.ShowWindow(10005);
+            WindowsManager.Instance.ShowWindow(WindowsType.GAME_STOP_WINDOW);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace MiniGame.Windows
     {
         public override int layer
         {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName
@@ -154,9 +154,9 @@ namespace MiniGame.Windows
                 }
                 else if (Transforms[i].name.Equals(NameStrings[1]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnCloseClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnCloseClick;
                 }
                 else if (Transforms[i].name.Equals(NameStrings[2]) || Transforms[i].name.Equals(NameStrings[3]))
                 {
@@ -188,17 +188,17 @@ namespace MiniGame.Windows
                 }
                 else if (Transforms[i].name.Equals(NameStrings[7]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnOneUpgradeClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnOneUpgradeClick;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
                     Images[Transforms[i].name] = Transforms[i].FindChild("Image").GetComponent<Image>();
                 }
                 else if (Transforms[i].name.Equals(NameStrings[8]))
                 {
-                    var _go = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = _go;
-                    EventTriggerListener.Get(_go).onClick = OnUpgradeClick;
+                    var go = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = go;
+                    EventTriggerListener.Get(go).onClick = OnUpgradeClick;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
                     Images[Transforms[i].name] = Transforms[i].FindChild("Image").GetComponent<Image>();
                 }
@@ -363,13 +363,13 @@ namespace MiniGame.Windows
         private IEnumerator HideStop()
         {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10002);
+            WindowsManager.Instance.HideWindow(WindowsType.ROLE_UPGRADE_WINDOW);
             if (ComUtils.IsPushRoleUpgrade)
             {
                 ComUtils.IsPushVip = true;
                 ComUtils.IsPushRoleUpgrade = false;
             }
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void Upgrade()
@@ -426,7 +426,7 @@ namespace MiniGame.Windows
             {
                 _upgradeType = 1;
                 ComUtils.IsMoreUpgrade = false;
-                WindowsManager.Instance.ShowWindow(10026, _roleLevelVo.level);
+                WindowsManager.Instance.ShowWindow(WindowsType.UPGRADE_PAY_WINDOW, _roleLevelVo.level);
                 return;
             }
             if (_roleInfoVo.xianjin == 1 && (int) _singleInts[0] > _dbUserVo.cash)
@@ -461,7 +461,7 @@ namespace MiniGame.Windows
             {
                 _upgradeType = 2;
                 ComUtils.IsMoreUpgrade = true;
-                WindowsManager.Instance.ShowWindow(10026, _roleLevelVo.level);
+                WindowsManager.Instance.ShowWindow(WindowsType.UPGRADE_PAY_WINDOW, _roleLevelVo.level);
                 return;
             }
 
@@ -489,7 +489,7 @@ namespace MiniGame.Windows
             yield return new WaitForSeconds(0.2f);
             PlayPosition(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow((isCash ? 10034 : 10033), 10002);
+            WindowsManager.Instance.ShowWindow((isCash ? WindowsType.LB_ZUANSHI_WINDOW : WindowsType.LB_JINBI_WINDOW), WindowsType.ROLE_UPGRADE_WINDOW);
         }
 
         private IEnumerator WaitUpgrade()

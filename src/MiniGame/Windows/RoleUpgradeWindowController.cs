@@ -11,7 +11,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10002; }
+            get { return WindowsType.ROLE_UPGRADE_WINDOW; }
         }
 
         public override void Init()
@@ -30,10 +30,10 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
-                    var basicWindow = _view as RoleUpgradWindowView;
-                    if (basicWindow == null) return;
-                    basicWindow.RefreshData();
+                case ProxyID.LOGIN:
+                    var roleUpgradWindowView = _view as RoleUpgradWindowView;
+                    if (roleUpgradWindowView == null) return;
+                    roleUpgradWindowView.RefreshData();
                     break;
             }
         }

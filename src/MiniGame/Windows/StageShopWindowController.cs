@@ -9,7 +9,7 @@ namespace MiniGame.Windows
     {
         public override int type
         {
-            get { return 10008; }
+            get { return WindowsType.STAGE_SHOP_WINDOW; }
         }
 
         public override void Init()
@@ -28,13 +28,13 @@ namespace MiniGame.Windows
         {
             switch (proxyId)
             {
-                case 10000:
-                    var proLogin = _view as StageShopWindowView;
-                    if (proLogin == null)
+                case ProxyID.LOGIN:
+                    var stageShopWindowView = _view as StageShopWindowView;
+                    if (stageShopWindowView == null)
                     {
                         return;
                     }
-                    proLogin.RefreshData();
+                    stageShopWindowView.RefreshData();
                     break;
             }
         }

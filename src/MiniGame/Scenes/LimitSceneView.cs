@@ -21,7 +21,7 @@ namespace MiniGame.Scenes
             base.Init();
 
             // Marks the result as timed mode before the first map is set.
-            ResultManager.Instance.model = 2;
+            ResultManager.Instance.model = ModeType.CHECKPOINT;
             ReSetMap();
         }
         protected override void CreateClub()

@@ -825,7 +825,7 @@ namespace MiniGame.Windows
 
         private void SetInfoData()
         {
-            if (ResultManager.Instance.model == 2)
+            if (ResultManager.Instance.model == ModeType.CHECKPOINT)
             {
                 // Only in mode 2, the level mode with a progress bar; extent over allExtent gives
                 // 0..1, e.g. 150 of 600 is 0.25.
@@ -847,7 +847,7 @@ namespace MiniGame.Windows
         }
         private void SetCheckPointData()
         {
-            GoGameObjects[NameStrings[11]].SetActive(ResultManager.Instance.model==2);
+            GoGameObjects[NameStrings[11]].SetActive(ResultManager.Instance.model==ModeType.CHECKPOINT);
         }
 
         private void CheckSuccessShowTask(int taskType, int taskId)
@@ -932,7 +932,7 @@ namespace MiniGame.Windows
             // entry ends the chain.
             if (_extentRewardVo == null || (int)ResultManager.Instance.extent < _extentRewardVo.extent) return;
             // Level mode gives no distance rewards, and the pointer does not advance there.
-            if(ResultManager.Instance.model==2)return;
+            if(ResultManager.Instance.model==ModeType.CHECKPOINT)return;
             Reward(_extentRewardVo);
             _extentRewardVo = ExtentRewardConfig.Instance.GetByIdExtentRewardVo(_extentRewardVo.id + 1);
         }

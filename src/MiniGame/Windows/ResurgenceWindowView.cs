@@ -136,7 +136,7 @@ namespace MiniGame.Windows
         private void EndRun()
         {
             WindowsManager.Instance.HideWindow(WindowsType.RESURGENCE_WINDOW);
-            if (ResultManager.Instance.model == 2)
+            if (ResultManager.Instance.model == ModeType.CHECKPOINT)
             {
                 WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_FAIL);
             }

@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.CheckPoint
 {
@@ -10,7 +11,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// <summary>
         /// Window id that WindowsManager uses for this controller.
         /// </summary>
-        public override int type { get { return 10027; } }
+        public override int type { get { return WindowsType.CHECKPOINT_MAP_FAIL; } }
 
         public override void Init()
         {

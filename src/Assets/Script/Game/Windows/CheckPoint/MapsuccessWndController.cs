@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.CheckPoint
 {
@@ -7,7 +8,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         /// <summary>
         /// Window id that WindowsManager uses for this controller.
         /// </summary>
-        public override int type { get { return 10028; } }
+        public override int type { get { return WindowsType.CHECKPOINT_MAP_SUCCESS; } }
 
         public override void Init()
         {

@@ -1,6 +1,7 @@
 using MiniGame;
 using MiniGame.Core;
 using MiniGame.DataBase;
+using MiniGame.Windows;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,7 +12,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         public override int type
         {
             // Window type id used by the window manager to find this controller.
-            get { return 10029; }
+            get { return WindowsType.CHECKPOINT_MAP_TARGET; }
         }
         public override void Init()
         {

@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.CheckPoint
 {
@@ -15,7 +16,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		{
 			get
 			{
-				return 10035;
+				return WindowsType.PASS_CHECKPOINT_WINDOW;
 			}
 		}
 

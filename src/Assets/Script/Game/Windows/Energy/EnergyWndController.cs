@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Energy
 {
@@ -15,7 +16,7 @@ namespace Assets.Script.Game.Windows.Energy
 		{
 			get
 			{
-				return 10018;
+				return WindowsType.ENERGY_WINDOW;
 			}
 		}
 

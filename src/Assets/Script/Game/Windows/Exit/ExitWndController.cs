@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Exit
 {
@@ -15,7 +16,7 @@ namespace Assets.Script.Game.Windows.Exit
 		{
 			get
 			{
-				return 10013;
+				return WindowsType.EXIT_WINDOW;
 			}
 		}
 

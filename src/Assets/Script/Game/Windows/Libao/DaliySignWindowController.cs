@@ -19,7 +19,7 @@ namespace Assets.Script.Game.Windows.Libao {
     /// </summary>
     public class DaliySignWindowController:BaseWindowController {
         public override int type {
-            get { return 10014; }
+            get { return WindowsType.DAILY_SIGN_WINDOW; }
         }
 
         public override void Init() {

@@ -2,6 +2,7 @@ using UnityEngine;
 using MiniGame;
 using MiniGame.Core;
 using MiniGame.DataBase;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Libao
 {
@@ -9,7 +10,7 @@ namespace Assets.Script.Game.Windows.Libao
     {
         public override int type
         {
-            get { return 10032; }
+            get { return WindowsType.LB_FREE1_WINDOW; }
         }
 
         public override void Init()

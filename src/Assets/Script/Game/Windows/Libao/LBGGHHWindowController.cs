@@ -1,6 +1,7 @@
 using UnityEngine;
 using MiniGame;
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Libao
 {
@@ -8,7 +9,7 @@ namespace Assets.Script.Game.Windows.Libao
     {
         public override int type
         {
-            get { return 10021; }
+            get { return WindowsType.LB_GGHH_WINDOW; }
         }
 
         public override void Init()

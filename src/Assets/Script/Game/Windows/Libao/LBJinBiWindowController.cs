@@ -1,4 +1,5 @@
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Libao
 {
@@ -6,7 +7,7 @@ namespace Assets.Script.Game.Windows.Libao
     {
         public override int type
         {
-            get { return 10033; }
+            get { return WindowsType.LB_JINBI_WINDOW; }
         }
 
         public override void Init()

@@ -1,5 +1,6 @@
 using MiniGame;
 using MiniGame.Core;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.Libao
 {
@@ -7,7 +8,7 @@ namespace Assets.Script.Game.Windows.Libao
     {
         public override int type
         {
-            get { return 10025; }
+            get { return WindowsType.LB_ROLE_WINDOW; }
         }
 
         public override void Init()

@@ -3,6 +3,7 @@ using MiniGame.DataBase;
 using MiniGame.FrameWork;
 using MiniGame.Proxy;
 using MiniGame.Scenes;
+using MiniGame.Windows;
 
 namespace Assets.Script.Game.Windows.RoleUpgrade
 {
@@ -10,7 +11,7 @@ namespace Assets.Script.Game.Windows.RoleUpgrade
     {
         public override int type
         {
-            get { return 10026; }
+            get { return WindowsType.UPGRADE_PAY_WINDOW; }
         }
 
         public override void Init()

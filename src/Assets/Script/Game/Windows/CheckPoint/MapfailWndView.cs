@@ -165,7 +165,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10027);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_FAIL);
             // Runs on both paths, before the scene and windows change.
             ResultManager.Instance.ReStart();
             if (isHome)
@@ -175,16 +175,16 @@ namespace Assets.Script.Game.Windows.CheckPoint
                     ComUtils.IsHideAllButton(true);
                 }
                 ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
-                WindowsManager.Instance.HideWindow(10004);
-                WindowsManager.Instance.ShowWindow(10000, 0);
-                WindowsManager.Instance.ShowWindow(10024);
+                WindowsManager.Instance.HideWindow(WindowsType.GAME_START_WINDOW);
+                WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 0);
+                WindowsManager.Instance.ShowWindow(WindowsType.LIMIT_WINDOW);
             }
             else
             {
                 // Resets the per-attempt state before the restart.
                 ComUtils.IsResurgence = false;
                 ComUtils.UseSkillCount = 0;
-                WindowsManager.Instance.ShowWindow(10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
                 FightDelegate.Instance.RunReStart();
             }
         }
@@ -193,9 +193,9 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10027);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_FAIL);
             // Opens the energy window after this popup has been hidden.
-            WindowsManager.Instance.ShowWindow(10018, 10027);
+            WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, WindowsType.CHECKPOINT_MAP_FAIL);
         }
 
         #endregion

@@ -260,7 +260,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			// Waits the same 0.3 s the slide-out tween takes, so the window is hidden only after
 			// it has left the screen.
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10029);
+			WindowsManager.Instance.HideWindow (WindowsType.CHECKPOINT_MAP_TARGET);
 			if (!isStart)
 				yield break;
 			// Resurgence and skill counters are reset before ReStart so a new run does not inherit
@@ -269,10 +269,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			ComUtils.UseSkillCount = 0;
 			ResultManager.Instance.Resurgence = 0;
 			ResultManager.Instance.ReStart ();
-			WindowsManager.Instance.HideWindow (10024);
-			WindowsManager.Instance.HideWindow (10001);
+			WindowsManager.Instance.HideWindow (WindowsType.LIMIT_WINDOW);
+			WindowsManager.Instance.HideWindow (WindowsType.HOME_WINDOW);
 			ScenesManager.Instance.ShowScene (10002);
-			WindowsManager.Instance.ShowWindow (10000,10004);
+			WindowsManager.Instance.ShowWindow (WindowsType.LOADDING_WINDOW,WindowsType.GAME_START_WINDOW);
 		}
 		/// <summary>
 		/// Out of energy: slide out, then open window 10018 with 10029 passed along, so the energy
@@ -282,8 +282,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		{
 			PlayPanelAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10029);
-			WindowsManager.Instance.ShowWindow (10018,10029);
+			WindowsManager.Instance.HideWindow (WindowsType.CHECKPOINT_MAP_TARGET);
+			WindowsManager.Instance.ShowWindow (WindowsType.ENERGY_WINDOW,WindowsType.CHECKPOINT_MAP_TARGET);
 		}
 
 		private void OnCloseClick(GameObject go)

@@ -50,7 +50,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 						// Position is reset so the next show starts the slide-in from the layout
 						// position again.
 						ViewTransform.localPosition = Vector3.zero;
-                        WindowsManager.Instance.HideWindow(10035);
+                        WindowsManager.Instance.HideWindow(WindowsType.PASS_CHECKPOINT_WINDOW);
 						AnalysisManager.Instance.Event("showshop");
 						var type = CheckPointManager.Instance.Level;
 						// Level 1 uses IsDropGiftA; other levels use IsDropGift, and level 4 shows
@@ -59,9 +59,9 @@ namespace Assets.Script.Game.Windows.CheckPoint
 						switch (type) {
 						case 1:
 							if(GiftManager.Instance.IsDropGiftA())
-								WindowsManager.Instance.ShowWindow(10031,10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE0_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 							else
-								WindowsManager.Instance.ShowWindow(10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
 							break;
 						default:
 							if(GiftManager.Instance.IsDropGift())
@@ -70,16 +70,16 @@ namespace Assets.Script.Game.Windows.CheckPoint
 								switch (level)
 								{
 								case 4:
-									WindowsManager.Instance.ShowWindow(10019,10028);
+									WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 									break;
 								default:
-									WindowsManager.Instance.ShowWindow(10031,10028);
+									WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE0_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 									break;
 								}
 							}
 							else
 							{
-								WindowsManager.Instance.ShowWindow(10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
 							}
 							break;
 						}

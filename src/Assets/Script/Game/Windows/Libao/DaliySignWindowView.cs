@@ -388,8 +388,8 @@ namespace Assets.Script.Game.Windows.Libao {
         /// </summary>
         private IEnumerator WaitAnim() {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10014);
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.DAILY_SIGN_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void PlayAnim(bool isForward) {

@@ -74,9 +74,9 @@ namespace Assets.Script.Game.Windows.Libao
         {
             yield return new WaitForSeconds(0.3f);
 
-            WindowsManager.Instance.HideWindow(10031);
+            WindowsManager.Instance.HideWindow(WindowsType.LB_FREE0_WINDOW);
 
-            if (WndType == 10019 || WndType == 10022 || WndType == 10021)
+            if (WndType == WindowsType.LB_JS_WINDOW || WndType == WindowsType.LB_GGJP_WINDOW || WndType == WindowsType.LB_GGHH_WINDOW)
             {
                 WindowsManager.Instance.ShowWindow(WndType, 0);
             }
@@ -98,7 +98,7 @@ namespace Assets.Script.Game.Windows.Libao
                 case 1:
                     if (GiftManager.Instance.IsDropGiftA())
                     {
-                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE1_WINDOW, this.WndType);
                     }
                     else
                     {
@@ -109,7 +109,7 @@ namespace Assets.Script.Game.Windows.Libao
                 default:
                     if (GiftManager.Instance.IsDropGift())
                     {
-                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE1_WINDOW, this.WndType);
                     }
                     else
                     {

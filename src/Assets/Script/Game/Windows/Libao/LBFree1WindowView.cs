@@ -74,7 +74,7 @@ namespace Assets.Script.Game.Windows.Libao
         {
             yield return new WaitForSeconds(0.3f);
 
-            WindowsManager.Instance.HideWindow(10032);
+            WindowsManager.Instance.HideWindow(WindowsType.LB_FREE1_WINDOW);
 
             ChecLiBao();
 
@@ -93,7 +93,7 @@ namespace Assets.Script.Game.Windows.Libao
                 case 1:
                     if (GiftManager.Instance.IsDropGiftA())
                     {
-                        WindowsManager.Instance.ShowWindow(10021, WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_GGHH_WINDOW, WndType);
                     }
                     else
                     {
@@ -111,7 +111,7 @@ namespace Assets.Script.Game.Windows.Libao
                                 break;
 
                             case 3:
-                                WindowsManager.Instance.ShowWindow(10019, WndType);
+                                WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW, WndType);
                                 break;
 
                             default:
@@ -127,7 +127,7 @@ namespace Assets.Script.Game.Windows.Libao
                                 }
                                 else
                                 {
-                                    WindowsManager.Instance.ShowWindow(10019, WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW, WndType);
                                 }
                                 break;
                         }

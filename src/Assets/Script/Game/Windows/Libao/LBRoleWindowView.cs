@@ -90,11 +90,11 @@ namespace Assets.Script.Game.Windows.Libao
             // Values above 10028 are encoded as 10028 plus a pack type; for example 10031 opens
             // pack type 3 and returns to window 10028 on close. Values at or below 10028 are used
             // directly as the pack type.
-            var type = (int)obj - 10028;
+            var type = (int)obj - WindowsType.CHECKPOINT_MAP_SUCCESS;
             if (type > 0)
             {
                 _liBaoVo = LiBaoConfig.Instance.GetbyTypeLiBaoVo(type);
-                _wndType = 10028;
+                _wndType = WindowsType.CHECKPOINT_MAP_SUCCESS;
                 return;
             }
 

@@ -164,7 +164,7 @@ namespace Assets.Script.Game.Windows.Energy
 		{
 			PlayerAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10018);
+			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
 			if(_wndType == -1)
 				yield break;
 			WindowsManager.Instance.ShowWindow (_wndType);
@@ -173,8 +173,8 @@ namespace Assets.Script.Game.Windows.Energy
 		{
 			PlayerAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10018);
-			WindowsManager.Instance.ShowWindow (type,10018);
+			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
+			WindowsManager.Instance.ShowWindow (type,WindowsType.ENERGY_WINDOW);
 		}
 		private void OnCloseClick(GameObject go)
 		{
@@ -191,13 +191,13 @@ namespace Assets.Script.Game.Windows.Energy
 				ComUtils.Tips(panel,"钻石不足！");
 				// Shortfall closes this dialog and opens the matching top-up window, passing 10018
 				// so it can come back here.
-				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(10034));
+				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(WindowsType.LB_ZUANSHI_WINDOW));
 				return;
 			}
 			//Coins are sufficient
 			if (_energyVo.type == 2 && _energyVo.price > _dbUserVo.coins) {
 				ComUtils.Tips(panel,"金币不足！");
-				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(10033));
+				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(WindowsType.LB_JINBI_WINDOW));
 				return;
 			}
 			//Pay the price

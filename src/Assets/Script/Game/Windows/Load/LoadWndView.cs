@@ -103,10 +103,10 @@ namespace Assets.Script.Game.Windows.Load
                         {
                             WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, WindowsType.HOME_WINDOW);
 
-                            if (_type == 10002)
+                            if (_type == WindowsType.ROLE_UPGRADE_WINDOW)
                             {
                                 WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
-                                WindowsManager.Instance.ShowWindow(10002);
+                                WindowsManager.Instance.ShowWindow(WindowsType.ROLE_UPGRADE_WINDOW);
                             }
                         }
                         break;

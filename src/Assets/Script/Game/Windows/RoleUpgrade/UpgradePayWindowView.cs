@@ -130,7 +130,7 @@ namespace Assets.Script.Game.Windows.RoleUpgrade
 
         private void OnBuyClick(GameObject go)
         {
-            WindowsManager.Instance.ShowWindow(10023);
+            WindowsManager.Instance.ShowWindow(WindowsType.PAY_LOAD_WINDOW);
             PayManager.Instance.Pay(ComUtils.IsMoreUpgrade ? _roleLevelVo.pid2 : _roleLevelVo.pid1);
             OnCloseClick(null);
         }
@@ -149,7 +149,7 @@ namespace Assets.Script.Game.Windows.RoleUpgrade
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10026);
+            WindowsManager.Instance.HideWindow(WindowsType.UPGRADE_PAY_WINDOW);
         }
         #endregion
     }

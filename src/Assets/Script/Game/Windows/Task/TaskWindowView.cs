@@ -831,7 +831,7 @@ namespace Assets.Script.Game.Windows.Task
             yield return new WaitForSeconds(0.2f);
             PlayAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow(isCash ? 10034 : 10033, 10016);
+            WindowsManager.Instance.ShowWindow(isCash ? WindowsType.LB_ZUANSHI_WINDOW : WindowsType.LB_JINBI_WINDOW, WindowsType.TASK_WINDOW);
         }
 
         private IEnumerator WaitGet() {
@@ -891,8 +891,8 @@ namespace Assets.Script.Game.Windows.Task
         /// </summary>
         private IEnumerator WaitAnim() {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10016);
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.TASK_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void PlayAnim(bool isForward) {

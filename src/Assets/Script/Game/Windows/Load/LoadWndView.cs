@@ -86,8 +86,8 @@ namespace Assets.Script.Game.Windows.Load
             {
                 WindowsManager.Instance.HideWindow(WindowsType.LOADDING_WINDOW);
 
-                // _type names the window to open after loading; every path except FightWindow
-                // opens the shop.
+                // _type names the window to open after loading; every path except
+                // GAME_START_WINDOW opens the home window.
                 switch (_type)
                 {
                     case WindowsType.GAME_START_WINDOW:

@@ -117,13 +117,13 @@ namespace Assets.Script.Game.Windows.Libao
                             default:
                                 if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.艾尔瓦) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 6 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.艾尔瓦 + WndType);
                                 } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.赫恩妮特) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 7 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.赫恩妮特 + WndType);
                                 } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.玛佛亚) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 8 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.玛佛亚 + WndType);
                                 }
                                 else
                                 {

@@ -14,7 +14,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         public override void Init()
         {
-            lbType = 12;
+            lbType = (int)LiBaoEnum.COINS;
             base.Init();
         }
     }

@@ -385,7 +385,7 @@ namespace Assets.Script.Game.Windows.Task
             {
                 // A sub-goal whose type has no config entry is skipped. typeVos can then be
                 // shorter than types.
-                var item = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Score, types[i][0]);
+                var item = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Score, types[i][0]);
                 if (item == null) {
                     continue;
                 }
@@ -531,7 +531,7 @@ namespace Assets.Script.Game.Windows.Task
                     continue;
                 }
                 var types = targetVo.types.Split(',').Select(x => int.Parse(x)).ToArray();
-                var typeVo = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Target, types[0]);
+                var typeVo = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Target, types[0]);
                 TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[0]].text = typeVo.intro.Replace("x", types[1].ToString());
                 if (!string.IsNullOrEmpty(targetVo.rewards)) {
                     // rewards is "kind,id,amount". Kind 1 is goods shown with an icon and amount;
@@ -546,7 +546,7 @@ namespace Assets.Script.Game.Windows.Task
                     } else {
                         var roleSkillVo = RoleSkillConfig.Instance.GetRoleSkillById(targetVo.roleskillId);
                         int valueInt = roleSkillVo != null ? (int)(roleSkillVo.skill5 * 100) : 0;
-                        TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[2]].text = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Title, rewards[1]).intro.Replace("x", valueInt.ToString());
+                        TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[2]].text = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Title, rewards[1]).intro.Replace("x", valueInt.ToString());
                     }
                     // Exactly one of the goods and title reward blocks is visible, matching the
                     // kind.

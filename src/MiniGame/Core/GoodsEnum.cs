@@ -12,9 +12,5 @@ namespace MiniGame.Core
         public const int Diamond = 9;
         //体力
         public const int Stamina = 10;
-        //礼包奖励: 记入金币
-        public const int FORBIDDENBOOK = Coin;
-        //礼包奖励: 记入钻石
-        public const int KEEPDRAWING = Diamond;
     }
 }

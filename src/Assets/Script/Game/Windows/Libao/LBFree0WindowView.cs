@@ -49,13 +49,13 @@ namespace Assets.Script.Game.Windows.Libao
                 }
 
                 var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
-                if (tmp.subtype != (int)GoodsEnum.FORBIDDENBOOK && tmp.subtype != (int)GoodsEnum.KEEPDRAWING)
+                if (tmp.subtype != GoodsEnum.Coin && tmp.subtype != GoodsEnum.Diamond)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == (int)GoodsEnum.FORBIDDENBOOK ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(tmp.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 

@@ -126,9 +126,9 @@ namespace Assets.Script.Game.Windows.Libao
                 else if (Transforms[i].name.Equals(NameStrings[1]))
                 {
                     Texts[Transforms[i].name] = Transforms[i].FindChild("Text").GetComponent<Text>();
-                    var tmp = Transforms[i].gameObject;
-                    OnGameObjects[Transforms[i].name] = tmp;
-                    EventTriggerListener.Get(tmp).onClick = OnBuyClick;
+                    var buyGameObject = Transforms[i].gameObject;
+                    OnGameObjects[Transforms[i].name] = buyGameObject;
+                    EventTriggerListener.Get(buyGameObject).onClick = OnBuyClick;
                 }
                 else if (Transforms[i].name.Equals(NameStrings[2]))
                 {
@@ -167,16 +167,16 @@ namespace Assets.Script.Game.Windows.Libao
             var array = _liBaoVo.reward.Split('#').Select(x => x.Split(',').Select(o => int.Parse(o)).ToArray()).ToArray();
             for (int i = 0, imax = ItemTransforms.Count; i < imax; i++)
             {
-                var tmp = GoodsConfig.Instance.GetGoodsVOById(array[i][0]);
-                if (tmp == null)
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(array[i][0]);
+                if (goodsVo == null)
                 {
                     continue;
                 }
-                ItemTransforms[i].FindChild("icon").GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite("Icon/" + tmp.icon);
+                ItemTransforms[i].FindChild("icon").GetComponent<Image>().overrideSprite = PoolManager.Instance.GetSprite("Icon/" + goodsVo.icon);
                 ItemTransforms[i].FindChild("Text").GetComponent<Text>().text = "x" + array[i][1];
 
                 RewardList.Add(array[i]);
-                RewardDictionary[tmp.goodsname] = array[i][1];
+                RewardDictionary[goodsVo.goodsname] = array[i][1];
             }
         }
 
@@ -253,14 +253,14 @@ namespace Assets.Script.Game.Windows.Libao
                     continue;
                 }
 
-                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
-                if (tmp.subtype != GoodsEnum.Coin && tmp.subtype != GoodsEnum.Diamond)
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (goodsVo.subtype != GoodsEnum.Coin && goodsVo.subtype != GoodsEnum.Diamond)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 

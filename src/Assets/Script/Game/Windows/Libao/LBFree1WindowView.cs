@@ -48,14 +48,14 @@ namespace Assets.Script.Game.Windows.Libao
                     continue;
                 }
 
-                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
-                if (tmp.subtype != GoodsEnum.Coin && tmp.subtype != GoodsEnum.Diamond)
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (goodsVo.subtype != GoodsEnum.Coin && goodsVo.subtype != GoodsEnum.Diamond)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 

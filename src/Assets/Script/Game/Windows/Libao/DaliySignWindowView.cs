@@ -354,8 +354,8 @@ namespace Assets.Script.Game.Windows.Libao {
                 return;
             }
             // Subtype 5 is credited as coins and 9 as diamonds; other goods go to the inventory.
-            if (goodsVO.subtype == 5 || goodsVO.subtype == 9) {
-                DBUserManager.Instance.AddData(goodsVO.subtype != 5 ? DBUserEnum.CASH : DBUserEnum.COINS,
+            if (goodsVO.subtype == GoodsEnum.Coin || goodsVO.subtype == GoodsEnum.Diamond) {
+                DBUserManager.Instance.AddData(goodsVO.subtype != GoodsEnum.Coin ? DBUserEnum.CASH : DBUserEnum.COINS,
                     rewards[1]);
             } else {
                 DBGoodsManager.Instance.AddOrUpdate(goodsVO.goodsid,rewards[1]);

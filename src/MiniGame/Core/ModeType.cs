@@ -7,6 +7,6 @@ namespace MiniGame.Core
     {
         //The run of a check-point level (LimitSceneView sets model 2): only after it do the free
         //packs LBFree0/LBFree1 chain the next push.
-        public const int ENDLESS = 2;
+        public const int CHECKPOINT = 2;
     }
 }

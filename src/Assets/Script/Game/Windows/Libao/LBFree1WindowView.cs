@@ -83,7 +83,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         protected void ChecLiBao()
         {
-            if (ResultManager.Instance.model != ModeType.ENDLESS)
+            if (ResultManager.Instance.model != ModeType.CHECKPOINT)
             {
                 return;
             }

@@ -357,7 +357,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             DBUserManager.Instance.AddData(DBUserEnum.TEXTENT, (int)ResultManager.Instance.extent);
             // Level-specific score tasks and the star target task are only counted when the result
             // model is 2.
-            if ((int) ResultManager.Instance.model == 2)
+            if (ResultManager.Instance.model == ModeType.CHECKPOINT)
             {
                 TaskVo taskVo = ComUtils.GetScoreTask();
                 if (taskVo != null)

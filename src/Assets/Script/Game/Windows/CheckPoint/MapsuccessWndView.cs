@@ -559,17 +559,17 @@ namespace Assets.Script.Game.Windows.CheckPoint
                 {
                     case 2:
                         ComUtils.IsPushRoleBuy = true;
-                        if (DBRoleManager.Instance.GetDBRoleVOById(2) == null)
+                        if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.艾尔瓦) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 2);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.艾尔瓦);
                         }
-                        else if (DBRoleManager.Instance.GetDBRoleVOById(3) == null)
+                        else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.赫恩妮特) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 3);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.赫恩妮特);
                         }
-                        else if (DBRoleManager.Instance.GetDBRoleVOById(5) == null)
+                        else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.玛佛亚) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 5);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.玛佛亚);
                         }
                         break;
                     case 3:

@@ -315,19 +315,19 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			if (DBUserManager.Instance.dbUserVO.guide > 1) {
 				// The energy field is "count,lastTime,buysToday"; index 0 is the current energy
 				// count.
-				var scoreStrings = DBUserManager.Instance.dbUserVO.energy.Split (',');
-				if (int.Parse (scoreStrings [0]) <= 0) {
+				var energys = DBUserManager.Instance.dbUserVO.energy.Split (',');
+				if (int.Parse (energys [0]) <= 0) {
 					ComUtils.Tips (panel, "体力不足！");
 					FrameRefreshManager.Instance.StartCoroutine (WaitEneryAnim ());
 					return;
 				}
 				// At a count of exactly 5 the timestamp is reset before spending, so timing starts
 				// from the moment the count drops below 5; example: "5,..." becomes "4,<now>,...".
-				if (int.Parse (scoreStrings [0]) == 5) {
-					scoreStrings [1] = DateTime.Now.ToString (CultureInfo.InvariantCulture);
+				if (int.Parse (energys [0]) == 5) {
+					energys [1] = DateTime.Now.ToString (CultureInfo.InvariantCulture);
 				}
-				scoreStrings [0] = (int.Parse (scoreStrings [0]) - 1).ToString ();
-				DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join (",", scoreStrings));
+				energys [0] = (int.Parse (energys [0]) - 1).ToString ();
+				DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join (",", energys));
 			}
 			_isClick = true;
 			FrameRefreshManager.Instance.StartCoroutine (WaitPanelAnim (true));

@@ -137,8 +137,8 @@ namespace Assets.Script.Game.Windows.Energy
 				return;
 			//Today
 			if (!string.IsNullOrEmpty (_energys [1])) {
-				var lastLoginTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
-				if (lastLoginTime.Date < DateTime.Now.Date) {
+				var lastTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
+				if (lastTime.Date < DateTime.Now.Date) {
 					// A new day resets today's purchase count, so pricing starts again from the
 					// first tier.
 					_energys [2] = "0";

@@ -81,7 +81,7 @@ namespace Assets.Script.Game.Windows.Energy
 			_energys = _dbUserVo.energy.Split (',');
 			SetInfoData ();
 			base.Show ();
-			PlayerAnim (true);
+			PlayAnim (true);
 		}
 
 		public override void Dispose()
@@ -152,7 +152,7 @@ namespace Assets.Script.Game.Windows.Energy
 			Texts [TransformNameStrings [1]].text = string.Format("使用{0}{1}增加{2}点体力",_energyVo.price,_energyVo.type == 1 ? "钻石" : "金币",_energyVo.num);
 		}
 
-		private void PlayerAnim(bool isForward)
+		private void PlayAnim(bool isForward)
 		{
 			if (isForward) {
 				Tweeners [viewName].PlayForward ();
@@ -162,7 +162,7 @@ namespace Assets.Script.Game.Windows.Energy
 		}
 		private IEnumerator WaitAnim()
 		{
-			PlayerAnim (false);
+			PlayAnim (false);
 			yield return new WaitForSeconds (0.3f);
 			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
 			if(_wndType == -1)
@@ -171,7 +171,7 @@ namespace Assets.Script.Game.Windows.Energy
 		}
 		private IEnumerator WaitEnery(int type)
 		{
-			PlayerAnim (false);
+			PlayAnim (false);
 			yield return new WaitForSeconds (0.3f);
 			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
 			WindowsManager.Instance.ShowWindow (type,WindowsType.ENERGY_WINDOW);

@@ -40,10 +40,10 @@ namespace Assets.Script.Game.Config
             if (_extentRewardVos == null || _extentRewardVos.Any() == false) return null;
 
             var valueCollection = _extentRewardVos.Values;
-            var aa = valueCollection.Where(x => x.extent >= extent).ToArray();
-            if (aa.Any())
+            var atOrAbove = valueCollection.Where(x => x.extent >= extent).ToArray();
+            if (atOrAbove.Any())
             {
-                return aa.OrderBy(o => o.extent).First();
+                return atOrAbove.OrderBy(o => o.extent).First();
             }
             return valueCollection.ToArray().OrderByDescending(x => x.extent).First();
         }

@@ -331,14 +331,14 @@ namespace Assets.Script.Game.Windows.Libao {
                 string[] sign = _dbUserVo.DailySignRewards.Split(',');
                 DateTime dateTime = DateTime.Parse(sign[0]);
                 // Continuing streak adds 1; a gap of more than a day restarts at 1.
-                int temp = Math.Min(int.Parse(sign[1])+1, 7);
+                int nextStreak = Math.Min(int.Parse(sign[1])+1, 7);
                 // Guards against a second claim on the same day even when the handler was left
                 // attached.
                 if (DateTime.Now.Date<=dateTime.Date) {
                     ComUtils.Tips(panel,"已经签到过来");
                     return;
                 }
-                value = (DateTime.Now.Date - dateTime.Date).Days <= 1 ? temp : 1;
+                value = (DateTime.Now.Date - dateTime.Date).Days <= 1 ? nextStreak : 1;
             }
             if (_dailySignVos==null||!_dailySignVos.Any()) {
                 return;

@@ -59,13 +59,13 @@ namespace Assets.Script.Game.Windows.Exit
         {
             // Unhook click handlers and kill tweens here, because auto-kill is disabled and they
             // would otherwise outlive the window.
-            foreach (GameObject a in OnGameObjects.Values)
+            foreach (GameObject go in OnGameObjects.Values)
             {
-                EventTriggerListener.Get(a).onClick = null;
+                EventTriggerListener.Get(go).onClick = null;
             }
-            foreach (Tweener a in Tweeners.Values)
+            foreach (Tweener tweener in Tweeners.Values)
             {
-                a.Kill();
+                tweener.Kill();
             }
             OnGameObjects.Clear();
             Tweeners.Clear();

@@ -52,11 +52,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
 						ViewTransform.localPosition = Vector3.zero;
                         WindowsManager.Instance.HideWindow(WindowsType.PASS_CHECKPOINT_WINDOW);
 						AnalysisManager.Instance.Event("showshop");
-						var type = CheckPointManager.Instance.Level;
 						// Level 1 uses IsDropGiftA; other levels use IsDropGift, and level 4 shows
 						// window 10019 instead of 10031. Either way 10028 follows, and without a
 						// gift only 10028 opens.
-						switch (type) {
+						switch (CheckPointManager.Instance.Level) {
 						case 1:
 							if(GiftManager.Instance.IsDropGiftA())
 								WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE0_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
@@ -66,8 +65,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 						default:
 							if(GiftManager.Instance.IsDropGift())
 							{
-								var level = CheckPointManager.Instance.Level;
-								switch (level)
+								switch (CheckPointManager.Instance.Level)
 								{
 								case 4:
 									WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);

@@ -44,8 +44,7 @@ namespace Assets.Script.Game.Windows.Exit
             base.Init();
             ComUtils.GetTransformInChild(panel, TransformStrings, Transforms);
             Inittransform();
-            var background = panel.FindChild("background").GetComponent<RectTransform>();
-            FullRect(background);
+            FullRect(panel.FindChild("background").GetComponent<RectTransform>());
         }
         public override void Show()
         {

@@ -29,8 +29,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         protected override void CheckScode()
         {
-            var text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
-            Texts[NameStrings[1]].text = text;
+            Texts[NameStrings[1]].text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
             _goGameObjects[NameStrings[4]].SetActive(true);
         }
 

@@ -39,8 +39,7 @@ namespace Assets.Script.Game.Windows.Load
         {
             base.Init();
 
-            var tran = panel.FindChild("background").GetComponent<RectTransform>();
-            this.FullRect(tran);
+            this.FullRect(panel.FindChild("background").GetComponent<RectTransform>());
 
             Slider.interactable = false;
             Slider.transition = Selectable.Transition.None;

@@ -53,7 +53,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             get
             {
-                return "Mapfail"; ;
+                return "Mapfail";
             }
         }
 

@@ -271,7 +271,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			ResultManager.Instance.ReStart ();
 			WindowsManager.Instance.HideWindow (WindowsType.LIMIT_WINDOW);
 			WindowsManager.Instance.HideWindow (WindowsType.HOME_WINDOW);
-			ScenesManager.Instance.ShowScene (10002);
+			ScenesManager.Instance.ShowScene (SceneID.LimitSceneID);
 			WindowsManager.Instance.ShowWindow (WindowsType.LOADDING_WINDOW,WindowsType.GAME_START_WINDOW);
 		}
 		/// <summary>

@@ -40,7 +40,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             get
             {
-                return 3;
+                return WindowsLayer.WindowLayer_3;
             }
         }
 

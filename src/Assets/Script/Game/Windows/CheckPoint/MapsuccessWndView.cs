@@ -96,7 +96,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         public override int layer
         {
             // Layer 3, drawn modal above the battle window.
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
         protected override bool ismodel
         {

@@ -52,7 +52,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		protected override bool ismodel

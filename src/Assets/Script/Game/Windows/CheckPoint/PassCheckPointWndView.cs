@@ -23,7 +23,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		public override string viewName

@@ -45,7 +45,7 @@ namespace Assets.Script.Game.Windows.Energy
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		protected override bool ismodel

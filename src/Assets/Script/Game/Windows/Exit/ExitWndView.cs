@@ -35,7 +35,7 @@ namespace Assets.Script.Game.Windows.Exit
             }
         }
 
-        public override Int32 layer { get { return 5; } }
+        public override Int32 layer { get { return WindowsLayer.WindowLayer_5; } }
 
         protected override bool ismodel { get { return true; } }
 

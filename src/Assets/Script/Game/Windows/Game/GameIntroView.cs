@@ -39,7 +39,7 @@ namespace Assets.Script.Game.Windows.Game
         {
             get
             {
-                return 3;
+                return WindowsLayer.WindowLayer_3;
             }
         }
 

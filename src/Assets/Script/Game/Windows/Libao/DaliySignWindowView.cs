@@ -83,7 +83,7 @@ namespace Assets.Script.Game.Windows.Libao {
         #endregion
 
         public override int layer {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName {

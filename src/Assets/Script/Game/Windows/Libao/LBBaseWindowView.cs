@@ -46,7 +46,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         public override int layer
         {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         protected override bool ismodel

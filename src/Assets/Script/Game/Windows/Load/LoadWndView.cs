@@ -22,7 +22,7 @@ namespace Assets.Script.Game.Windows.Load
 
         public override int layer
         {
-            get { return 4; }
+            get { return WindowsLayer.WindowLayer_4; }
         }
 
         public override string viewName

@@ -31,7 +31,7 @@ namespace Assets.Script.Game.Windows.RoleUpgrade
         #endregion
 
         #region Getter & Setter
-        public override int layer { get { return 3; } }
+        public override int layer { get { return WindowsLayer.WindowLayer_3; } }
 
         protected override bool ismodel { get { return true; } }
 

@@ -88,7 +88,7 @@ namespace Assets.Script.Game.Windows.Task
 
 
         public override int layer {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName {

@@ -230,8 +230,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
             // The energy field is "count,time"; only the count is parsed here, and a non-numeric
             // value makes int.Parse throw.
-            var strings = DataBase.DBUserManager.Instance.dbUserVO.energy.Split(',');
-            if (int.Parse(strings[0]) <= 0)
+            var energys = DataBase.DBUserManager.Instance.dbUserVO.energy.Split(',');
+            if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
                 FrameRefreshManager.Instance.StartCoroutine(WaitEnery());
@@ -239,14 +239,14 @@ namespace Assets.Script.Game.Windows.CheckPoint
             }
             // At a count of 5 the second field is restamped with the current time, so it records
             // the moment energy first drops below 5. For example, "5,old" becomes "4,now".
-            if (int.Parse(strings[0]) == 5)
+            if (int.Parse(energys[0]) == 5)
             {
-                strings[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+                energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             }
             // The decrement is saved before the coroutine starts, so the energy is spent even if
             // the restart never completes.
-            strings[0] = (int.Parse(strings[0]) - 1).ToString();
-            DataBase.DBUserManager.Instance.UpdateData(DataBase.DBUserEnum.Energy, string.Join(",", strings));
+            energys[0] = (int.Parse(energys[0]) - 1).ToString();
+            DataBase.DBUserManager.Instance.UpdateData(DataBase.DBUserEnum.Energy, string.Join(",", energys));
             FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim(false));
         }
 

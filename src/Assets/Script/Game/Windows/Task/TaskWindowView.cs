@@ -454,7 +454,7 @@ namespace Assets.Script.Game.Windows.Task
                         }
                         TextDictionary[TransNameStrings[1]][ScoreNameStrings[i]]["Intro"].text = intro;
                     }
-                    int next = 0,cost = 0;
+                    int doneCount = 0,cost = 0;
                     for (int i = 0, ii = taskTypes.Length; i < ii; i++)
                     {
                         // A sub-goal counts as done only when the saved type id matches the
@@ -464,21 +464,21 @@ namespace Assets.Script.Game.Windows.Task
                         if (taskTypes[i][0] == types[i][0]) {
                             if (taskTypes[i][1] >= types[i][1] || types[i][0] == 14 || types[i][0] == 15) {
                                 ToggleDictionary[TransNameStrings[1]][ScoreNameStrings[i]].isOn = true;
-                                next++;
+                                doneCount++;
                                 continue;
                             }
                         }
                         ToggleDictionary[TransNameStrings[1]][ScoreNameStrings[i]].isOn = false;
                         cost += types[i][2];
                     }
-                    // next is the number of done sub-goals. With 2 of 3 done the bar is about 0.67
+                    // doneCount is the number of done sub-goals. With 2 of 3 done the bar is about 0.67
                     // and the text reads "66%", because the cast truncates.
-                    Sliders[ScoreNameStrings[6]].value = (float)next / taskTypes.Length;
-                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[6]][ScoreNameStrings[6]].text = (int)((float)next / taskTypes.Length * 100) + "%";
+                    Sliders[ScoreNameStrings[6]].value = (float)doneCount / taskTypes.Length;
+                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[6]][ScoreNameStrings[6]].text = (int)((float)doneCount / taskTypes.Length * 100) + "%";
                     TextDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].text = cost.ToString();
                     // This assignment also refreshes _scoreTaskVo. The pay-all button is disabled
                     // only when every sub-goal is done and no further score task exists.
-                    SetScoreTaskGetAllClick(next >= taskTypes.Length && (_scoreTaskVo = ComUtils.GetScoreTask()) == null);
+                    SetScoreTaskGetAllClick(doneCount >= taskTypes.Length && (_scoreTaskVo = ComUtils.GetScoreTask()) == null);
                 }
             }
         }

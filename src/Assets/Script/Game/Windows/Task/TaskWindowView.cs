@@ -594,8 +594,8 @@ namespace Assets.Script.Game.Windows.Task
         /// true greys out and detaches the pay-all button, and false restores it. Every cached part
         /// of the button is changed together.
         /// </summary>
-        private void SetScoreTaskGetAllClick(bool isEnabled) {
-            if (isEnabled) {
+        private void SetScoreTaskGetAllClick(bool isDisabled) {
+            if (isDisabled) {
                 ButtonDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].enabled = false;
                 ImageDictionary[TransNameStrings[1]][ScoreNameStrings[3]]["ButtonImage"].color = Color.gray;
                 ImageDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].color = Color.gray;

@@ -22,7 +22,7 @@ namespace Assets.Script.Game.Windows.Libao {
         private DBUserVO _dbUserVo;
 
         /// <summary>
-        /// Names of direct children looked up under the panel; InitTrans and CacheReward index this
+        /// Names of direct children looked up under the panel; InitTrans and SetSlotStates index this
         /// array by position, so order matters.
         /// </summary>
         private readonly string[] TransNameStrings = {
@@ -107,7 +107,7 @@ namespace Assets.Script.Game.Windows.Libao {
         public override void Show() {
             _dbUserVo = DBUserManager.Instance.dbUserVO;
             SetItemInfo();
-            CacheReward();
+            SetSlotStates();
             base.Show();
             PlayAnim(true);
         }
@@ -126,7 +126,7 @@ namespace Assets.Script.Game.Windows.Libao {
 
             for (int i = 0, length = Transforms.Count; i < length; i++) {
                 // The claim button: its image and label are stored under keys "0" and "1", which
-                // CacheReward uses to grey them out.
+                // SetSlotStates uses to grey them out.
                 if (Transforms[i].name.Equals(TransNameStrings[0])) {
                     OnGameObjects[Transforms[i].name] = Transforms[i].gameObject;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
@@ -245,7 +245,7 @@ namespace Assets.Script.Game.Windows.Libao {
         /// Resets every slot to locked, then opens the one slot claimable today and marks days
         /// already signed.
         /// </summary>
-        private void CacheReward() {
+        private void SetSlotStates() {
             int i, length;
             for (i = 0, length = _dailySignVos.Length; i < length; i++) {
                 GoDictionary[ItemNameStrings[i]][ItemChildNameStrings[0]].SetActive(true);
@@ -360,12 +360,12 @@ namespace Assets.Script.Game.Windows.Libao {
             } else {
                 DBGoodsManager.Instance.AddOrUpdate(goodsVO.goodsid,rewards[1]);
             }
-            // Stores the current time with the new streak; CacheReward parses it back and compares
+            // Stores the current time with the new streak; SetSlotStates parses it back and compares
             // dates only.
             DBUserManager.Instance.UpdateData(DBUserEnum.Daily,DateTime.Now+","+value);
             // Rebuilds slot states from the record just saved, which disables claiming for the
             // rest of today.
-            CacheReward();
+            SetSlotStates();
             ImageDictionary[TransNameStrings[3]][TransNameStrings[3]].overrideSprite =
                 PoolManager.Instance.GetSprite("Icon/" + goodsVO.icon);
             TextDictionary[TransNameStrings[3]][TransNameStrings[3]].text = "x"+rewards[1];

@@ -40,7 +40,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             get
             {
-                return 3;
+                return WindowsLayer.WindowLayer_3;
             }
         }
 
@@ -53,7 +53,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             get
             {
-                return "Mapfail"; ;
+                return "Mapfail";
             }
         }
 
@@ -165,7 +165,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10027);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_FAIL);
             // Runs on both paths, before the scene and windows change.
             ResultManager.Instance.ReStart();
             if (isHome)
@@ -175,16 +175,16 @@ namespace Assets.Script.Game.Windows.CheckPoint
                     ComUtils.IsHideAllButton(true);
                 }
                 ScenesManager.Instance.ShowScene(SceneID.StartSceneID);
-                WindowsManager.Instance.HideWindow(10004);
-                WindowsManager.Instance.ShowWindow(10000, 0);
-                WindowsManager.Instance.ShowWindow(10024);
+                WindowsManager.Instance.HideWindow(WindowsType.GAME_START_WINDOW);
+                WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 0);
+                WindowsManager.Instance.ShowWindow(WindowsType.LIMIT_WINDOW);
             }
             else
             {
                 // Resets the per-attempt state before the restart.
                 ComUtils.IsResurgence = false;
                 ComUtils.UseSkillCount = 0;
-                WindowsManager.Instance.ShowWindow(10004);
+                WindowsManager.Instance.ShowWindow(WindowsType.GAME_START_WINDOW);
                 FightDelegate.Instance.RunReStart();
             }
         }
@@ -193,9 +193,9 @@ namespace Assets.Script.Game.Windows.CheckPoint
         {
             PlayPanelAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10027);
+            WindowsManager.Instance.HideWindow(WindowsType.CHECKPOINT_MAP_FAIL);
             // Opens the energy window after this popup has been hidden.
-            WindowsManager.Instance.ShowWindow(10018, 10027);
+            WindowsManager.Instance.ShowWindow(WindowsType.ENERGY_WINDOW, WindowsType.CHECKPOINT_MAP_FAIL);
         }
 
         #endregion
@@ -230,8 +230,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
             // The energy field is "count,time"; only the count is parsed here, and a non-numeric
             // value makes int.Parse throw.
-            var strings = DataBase.DBUserManager.Instance.dbUserVO.energy.Split(',');
-            if (int.Parse(strings[0]) <= 0)
+            var energys = DataBase.DBUserManager.Instance.dbUserVO.energy.Split(',');
+            if (int.Parse(energys[0]) <= 0)
             {
                 ComUtils.Tips(panel, "体力不足！");
                 FrameRefreshManager.Instance.StartCoroutine(WaitEnery());
@@ -239,14 +239,14 @@ namespace Assets.Script.Game.Windows.CheckPoint
             }
             // At a count of 5 the second field is restamped with the current time, so it records
             // the moment energy first drops below 5. For example, "5,old" becomes "4,now".
-            if (int.Parse(strings[0]) == 5)
+            if (int.Parse(energys[0]) == 5)
             {
-                strings[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+                energys[1] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
             }
             // The decrement is saved before the coroutine starts, so the energy is spent even if
             // the restart never completes.
-            strings[0] = (int.Parse(strings[0]) - 1).ToString();
-            DataBase.DBUserManager.Instance.UpdateData(DataBase.DBUserEnum.Energy, string.Join(",", strings));
+            energys[0] = (int.Parse(energys[0]) - 1).ToString();
+            DataBase.DBUserManager.Instance.UpdateData(DataBase.DBUserEnum.Energy, string.Join(",", energys));
             FrameRefreshManager.Instance.StartCoroutine(WaitPanelAnim(false));
         }
 

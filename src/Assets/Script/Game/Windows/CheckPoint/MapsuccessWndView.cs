@@ -96,7 +96,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
         public override int layer
         {
             // Layer 3, drawn modal above the battle window.
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
         protected override bool ismodel
         {
@@ -357,7 +357,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
             DBUserManager.Instance.AddData(DBUserEnum.TEXTENT, (int)ResultManager.Instance.extent);
             // Level-specific score tasks and the star target task are only counted when the result
             // model is 2.
-            if ((int) ResultManager.Instance.model == 2)
+            if (ResultManager.Instance.model == ModeType.CHECKPOINT)
             {
                 TaskVo taskVo = ComUtils.GetScoreTask();
                 if (taskVo != null)
@@ -559,17 +559,17 @@ namespace Assets.Script.Game.Windows.CheckPoint
                 {
                     case 2:
                         ComUtils.IsPushRoleBuy = true;
-                        if (DBRoleManager.Instance.GetDBRoleVOById(2) == null)
+                        if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.艾尔瓦) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 2);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.艾尔瓦);
                         }
-                        else if (DBRoleManager.Instance.GetDBRoleVOById(3) == null)
+                        else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.赫恩妮特) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 3);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.赫恩妮特);
                         }
-                        else if (DBRoleManager.Instance.GetDBRoleVOById(5) == null)
+                        else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.玛佛亚) == null)
                         {
-                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, 5);
+                            WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, (int)RoleEnum.玛佛亚);
                         }
                         break;
                     case 3:

@@ -52,7 +52,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		protected override bool ismodel
@@ -260,7 +260,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			// Waits the same 0.3 s the slide-out tween takes, so the window is hidden only after
 			// it has left the screen.
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10029);
+			WindowsManager.Instance.HideWindow (WindowsType.CHECKPOINT_MAP_TARGET);
 			if (!isStart)
 				yield break;
 			// Resurgence and skill counters are reset before ReStart so a new run does not inherit
@@ -269,10 +269,10 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			ComUtils.UseSkillCount = 0;
 			ResultManager.Instance.Resurgence = 0;
 			ResultManager.Instance.ReStart ();
-			WindowsManager.Instance.HideWindow (10024);
-			WindowsManager.Instance.HideWindow (10001);
-			ScenesManager.Instance.ShowScene (10002);
-			WindowsManager.Instance.ShowWindow (10000,10004);
+			WindowsManager.Instance.HideWindow (WindowsType.LIMIT_WINDOW);
+			WindowsManager.Instance.HideWindow (WindowsType.HOME_WINDOW);
+			ScenesManager.Instance.ShowScene (SceneID.LimitSceneID);
+			WindowsManager.Instance.ShowWindow (WindowsType.LOADDING_WINDOW,WindowsType.GAME_START_WINDOW);
 		}
 		/// <summary>
 		/// Out of energy: slide out, then open window 10018 with 10029 passed along, so the energy
@@ -282,8 +282,8 @@ namespace Assets.Script.Game.Windows.CheckPoint
 		{
 			PlayPanelAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10029);
-			WindowsManager.Instance.ShowWindow (10018,10029);
+			WindowsManager.Instance.HideWindow (WindowsType.CHECKPOINT_MAP_TARGET);
+			WindowsManager.Instance.ShowWindow (WindowsType.ENERGY_WINDOW,WindowsType.CHECKPOINT_MAP_TARGET);
 		}
 
 		private void OnCloseClick(GameObject go)
@@ -315,19 +315,19 @@ namespace Assets.Script.Game.Windows.CheckPoint
 			if (DBUserManager.Instance.dbUserVO.guide > 1) {
 				// The energy field is "count,lastTime,buysToday"; index 0 is the current energy
 				// count.
-				var scoreStrings = DBUserManager.Instance.dbUserVO.energy.Split (',');
-				if (int.Parse (scoreStrings [0]) <= 0) {
+				var energys = DBUserManager.Instance.dbUserVO.energy.Split (',');
+				if (int.Parse (energys [0]) <= 0) {
 					ComUtils.Tips (panel, "体力不足！");
 					FrameRefreshManager.Instance.StartCoroutine (WaitEneryAnim ());
 					return;
 				}
 				// At a count of exactly 5 the timestamp is reset before spending, so timing starts
 				// from the moment the count drops below 5; example: "5,..." becomes "4,<now>,...".
-				if (int.Parse (scoreStrings [0]) == 5) {
-					scoreStrings [1] = DateTime.Now.ToString (CultureInfo.InvariantCulture);
+				if (int.Parse (energys [0]) == 5) {
+					energys [1] = DateTime.Now.ToString (CultureInfo.InvariantCulture);
 				}
-				scoreStrings [0] = (int.Parse (scoreStrings [0]) - 1).ToString ();
-				DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join (",", scoreStrings));
+				energys [0] = (int.Parse (energys [0]) - 1).ToString ();
+				DBUserManager.Instance.UpdateData (DBUserEnum.Energy,String.Join (",", energys));
 			}
 			_isClick = true;
 			FrameRefreshManager.Instance.StartCoroutine (WaitPanelAnim (true));

@@ -23,7 +23,7 @@ namespace Assets.Script.Game.Windows.CheckPoint
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		public override string viewName
@@ -50,36 +50,34 @@ namespace Assets.Script.Game.Windows.CheckPoint
 						// Position is reset so the next show starts the slide-in from the layout
 						// position again.
 						ViewTransform.localPosition = Vector3.zero;
-                        WindowsManager.Instance.HideWindow(10035);
+                        WindowsManager.Instance.HideWindow(WindowsType.PASS_CHECKPOINT_WINDOW);
 						AnalysisManager.Instance.Event("showshop");
-						var type = CheckPointManager.Instance.Level;
 						// Level 1 uses IsDropGiftA; other levels use IsDropGift, and level 4 shows
 						// window 10019 instead of 10031. Either way 10028 follows, and without a
 						// gift only 10028 opens.
-						switch (type) {
+						switch (CheckPointManager.Instance.Level) {
 						case 1:
 							if(GiftManager.Instance.IsDropGiftA())
-								WindowsManager.Instance.ShowWindow(10031,10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE0_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 							else
-								WindowsManager.Instance.ShowWindow(10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
 							break;
 						default:
 							if(GiftManager.Instance.IsDropGift())
 							{
-								var level = CheckPointManager.Instance.Level;
-								switch (level)
+								switch (CheckPointManager.Instance.Level)
 								{
 								case 4:
-									WindowsManager.Instance.ShowWindow(10019,10028);
+									WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 									break;
 								default:
-									WindowsManager.Instance.ShowWindow(10031,10028);
+									WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE0_WINDOW,WindowsType.CHECKPOINT_MAP_SUCCESS);
 									break;
 								}
 							}
 							else
 							{
-								WindowsManager.Instance.ShowWindow(10028);
+								WindowsManager.Instance.ShowWindow(WindowsType.CHECKPOINT_MAP_SUCCESS);
 							}
 							break;
 						}

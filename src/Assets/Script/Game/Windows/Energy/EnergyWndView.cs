@@ -45,7 +45,7 @@ namespace Assets.Script.Game.Windows.Energy
 
 		public override int layer
 		{
-			get { return 3; }
+			get { return WindowsLayer.WindowLayer_3; }
 		}
 
 		protected override bool ismodel
@@ -81,7 +81,7 @@ namespace Assets.Script.Game.Windows.Energy
 			_energys = _dbUserVo.energy.Split (',');
 			SetInfoData ();
 			base.Show ();
-			PlayerAnim (true);
+			PlayAnim (true);
 		}
 
 		public override void Dispose()
@@ -137,8 +137,8 @@ namespace Assets.Script.Game.Windows.Energy
 				return;
 			//Today
 			if (!string.IsNullOrEmpty (_energys [1])) {
-				var lastLoginTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
-				if (lastLoginTime.Date < DateTime.Now.Date) {
+				var lastTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
+				if (lastTime.Date < DateTime.Now.Date) {
 					// A new day resets today's purchase count, so pricing starts again from the
 					// first tier.
 					_energys [2] = "0";
@@ -152,7 +152,7 @@ namespace Assets.Script.Game.Windows.Energy
 			Texts [TransformNameStrings [1]].text = string.Format("使用{0}{1}增加{2}点体力",_energyVo.price,_energyVo.type == 1 ? "钻石" : "金币",_energyVo.num);
 		}
 
-		private void PlayerAnim(bool isForward)
+		private void PlayAnim(bool isForward)
 		{
 			if (isForward) {
 				Tweeners [viewName].PlayForward ();
@@ -162,19 +162,19 @@ namespace Assets.Script.Game.Windows.Energy
 		}
 		private IEnumerator WaitAnim()
 		{
-			PlayerAnim (false);
+			PlayAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10018);
+			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
 			if(_wndType == -1)
 				yield break;
 			WindowsManager.Instance.ShowWindow (_wndType);
 		}
 		private IEnumerator WaitEnery(int type)
 		{
-			PlayerAnim (false);
+			PlayAnim (false);
 			yield return new WaitForSeconds (0.3f);
-			WindowsManager.Instance.HideWindow (10018);
-			WindowsManager.Instance.ShowWindow (type,10018);
+			WindowsManager.Instance.HideWindow (WindowsType.ENERGY_WINDOW);
+			WindowsManager.Instance.ShowWindow (type,WindowsType.ENERGY_WINDOW);
 		}
 		private void OnCloseClick(GameObject go)
 		{
@@ -191,13 +191,13 @@ namespace Assets.Script.Game.Windows.Energy
 				ComUtils.Tips(panel,"钻石不足！");
 				// Shortfall closes this dialog and opens the matching top-up window, passing 10018
 				// so it can come back here.
-				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(10034));
+				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(WindowsType.LB_ZUANSHI_WINDOW));
 				return;
 			}
 			//Coins are sufficient
 			if (_energyVo.type == 2 && _energyVo.price > _dbUserVo.coins) {
 				ComUtils.Tips(panel,"金币不足！");
-				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(10033));
+				FrameRefreshManager.Instance.StartCoroutine (WaitEnery(WindowsType.LB_JINBI_WINDOW));
 				return;
 			}
 			//Pay the price

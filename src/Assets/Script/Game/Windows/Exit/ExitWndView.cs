@@ -35,7 +35,7 @@ namespace Assets.Script.Game.Windows.Exit
             }
         }
 
-        public override Int32 layer { get { return 5; } }
+        public override Int32 layer { get { return WindowsLayer.WindowLayer_5; } }
 
         protected override bool ismodel { get { return true; } }
 
@@ -44,8 +44,7 @@ namespace Assets.Script.Game.Windows.Exit
             base.Init();
             ComUtils.GetTransformInChild(panel, TransformStrings, Transforms);
             Inittransform();
-            var background = panel.FindChild("background").GetComponent<RectTransform>();
-            FullRect(background);
+            FullRect(panel.FindChild("background").GetComponent<RectTransform>());
         }
         public override void Show()
         {
@@ -59,13 +58,13 @@ namespace Assets.Script.Game.Windows.Exit
         {
             // Unhook click handlers and kill tweens here, because auto-kill is disabled and they
             // would otherwise outlive the window.
-            foreach (GameObject a in OnGameObjects.Values)
+            foreach (GameObject go in OnGameObjects.Values)
             {
-                EventTriggerListener.Get(a).onClick = null;
+                EventTriggerListener.Get(go).onClick = null;
             }
-            foreach (Tweener a in Tweeners.Values)
+            foreach (Tweener tweener in Tweeners.Values)
             {
-                a.Kill();
+                tweener.Kill();
             }
             OnGameObjects.Clear();
             Tweeners.Clear();

@@ -22,7 +22,7 @@ namespace Assets.Script.Game.Windows.Libao {
         private DBUserVO _dbUserVo;
 
         /// <summary>
-        /// Names of direct children looked up under the panel; InitTrans and CacheReward index this
+        /// Names of direct children looked up under the panel; InitTrans and SetSlotStates index this
         /// array by position, so order matters.
         /// </summary>
         private readonly string[] TransNameStrings = {
@@ -83,7 +83,7 @@ namespace Assets.Script.Game.Windows.Libao {
         #endregion
 
         public override int layer {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName {
@@ -107,7 +107,7 @@ namespace Assets.Script.Game.Windows.Libao {
         public override void Show() {
             _dbUserVo = DBUserManager.Instance.dbUserVO;
             SetItemInfo();
-            CacheReward();
+            SetSlotStates();
             base.Show();
             PlayAnim(true);
         }
@@ -126,7 +126,7 @@ namespace Assets.Script.Game.Windows.Libao {
 
             for (int i = 0, length = Transforms.Count; i < length; i++) {
                 // The claim button: its image and label are stored under keys "0" and "1", which
-                // CacheReward uses to grey them out.
+                // SetSlotStates uses to grey them out.
                 if (Transforms[i].name.Equals(TransNameStrings[0])) {
                     OnGameObjects[Transforms[i].name] = Transforms[i].gameObject;
                     Buttons[Transforms[i].name] = Transforms[i].GetComponent<Button>();
@@ -245,7 +245,7 @@ namespace Assets.Script.Game.Windows.Libao {
         /// Resets every slot to locked, then opens the one slot claimable today and marks days
         /// already signed.
         /// </summary>
-        private void CacheReward() {
+        private void SetSlotStates() {
             int i, length;
             for (i = 0, length = _dailySignVos.Length; i < length; i++) {
                 GoDictionary[ItemNameStrings[i]][ItemChildNameStrings[0]].SetActive(true);
@@ -331,14 +331,14 @@ namespace Assets.Script.Game.Windows.Libao {
                 string[] sign = _dbUserVo.DailySignRewards.Split(',');
                 DateTime dateTime = DateTime.Parse(sign[0]);
                 // Continuing streak adds 1; a gap of more than a day restarts at 1.
-                int temp = Math.Min(int.Parse(sign[1])+1, 7);
+                int nextStreak = Math.Min(int.Parse(sign[1])+1, 7);
                 // Guards against a second claim on the same day even when the handler was left
                 // attached.
                 if (DateTime.Now.Date<=dateTime.Date) {
                     ComUtils.Tips(panel,"已经签到过来");
                     return;
                 }
-                value = (DateTime.Now.Date - dateTime.Date).Days <= 1 ? temp : 1;
+                value = (DateTime.Now.Date - dateTime.Date).Days <= 1 ? nextStreak : 1;
             }
             if (_dailySignVos==null||!_dailySignVos.Any()) {
                 return;
@@ -354,18 +354,18 @@ namespace Assets.Script.Game.Windows.Libao {
                 return;
             }
             // Subtype 5 is credited as coins and 9 as diamonds; other goods go to the inventory.
-            if (goodsVO.subtype == 5 || goodsVO.subtype == 9) {
-                DBUserManager.Instance.AddData(goodsVO.subtype != 5 ? DBUserEnum.CASH : DBUserEnum.COINS,
+            if (goodsVO.subtype == GoodsEnum.Coin || goodsVO.subtype == GoodsEnum.Diamond) {
+                DBUserManager.Instance.AddData(goodsVO.subtype != GoodsEnum.Coin ? DBUserEnum.CASH : DBUserEnum.COINS,
                     rewards[1]);
             } else {
                 DBGoodsManager.Instance.AddOrUpdate(goodsVO.goodsid,rewards[1]);
             }
-            // Stores the current time with the new streak; CacheReward parses it back and compares
+            // Stores the current time with the new streak; SetSlotStates parses it back and compares
             // dates only.
             DBUserManager.Instance.UpdateData(DBUserEnum.Daily,DateTime.Now+","+value);
             // Rebuilds slot states from the record just saved, which disables claiming for the
             // rest of today.
-            CacheReward();
+            SetSlotStates();
             ImageDictionary[TransNameStrings[3]][TransNameStrings[3]].overrideSprite =
                 PoolManager.Instance.GetSprite("Icon/" + goodsVO.icon);
             TextDictionary[TransNameStrings[3]][TransNameStrings[3]].text = "x"+rewards[1];
@@ -388,8 +388,8 @@ namespace Assets.Script.Game.Windows.Libao {
         /// </summary>
         private IEnumerator WaitAnim() {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10014);
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.DAILY_SIGN_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void PlayAnim(bool isForward) {

@@ -29,8 +29,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         protected override void CheckScode()
         {
-            var text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
-            Texts[NameStrings[1]].text = text;
+            Texts[NameStrings[1]].text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
             _goGameObjects[NameStrings[4]].SetActive(true);
         }
 
@@ -48,14 +47,14 @@ namespace Assets.Script.Game.Windows.Libao
                     continue;
                 }
 
-                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
-                if (tmp.subtype != GoodsEnum.Coin && tmp.subtype != GoodsEnum.Diamond)
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (goodsVo.subtype != GoodsEnum.Coin && goodsVo.subtype != GoodsEnum.Diamond)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 
@@ -74,9 +73,9 @@ namespace Assets.Script.Game.Windows.Libao
         {
             yield return new WaitForSeconds(0.3f);
 
-            WindowsManager.Instance.HideWindow(10031);
+            WindowsManager.Instance.HideWindow(WindowsType.LB_FREE0_WINDOW);
 
-            if (WndType == 10019 || WndType == 10022 || WndType == 10021)
+            if (WndType == WindowsType.LB_JS_WINDOW || WndType == WindowsType.LB_GGJP_WINDOW || WndType == WindowsType.LB_GGHH_WINDOW)
             {
                 WindowsManager.Instance.ShowWindow(WndType, 0);
             }
@@ -98,7 +97,7 @@ namespace Assets.Script.Game.Windows.Libao
                 case 1:
                     if (GiftManager.Instance.IsDropGiftA())
                     {
-                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE1_WINDOW, this.WndType);
                     }
                     else
                     {
@@ -109,7 +108,7 @@ namespace Assets.Script.Game.Windows.Libao
                 default:
                     if (GiftManager.Instance.IsDropGift())
                     {
-                        WindowsManager.Instance.ShowWindow(10032, this.WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_FREE1_WINDOW, this.WndType);
                     }
                     else
                     {

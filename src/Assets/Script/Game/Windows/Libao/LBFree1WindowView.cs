@@ -29,8 +29,7 @@ namespace Assets.Script.Game.Windows.Libao
 
         protected override void CheckScode()
         {
-            var text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
-            Texts[NameStrings[1]].text = text;
+            Texts[NameStrings[1]].text = LanguageConfig.Instance.GetValueByKey("LiJiLingQu");
             _goGameObjects[NameStrings[4]].SetActive(true);
         }
 
@@ -48,14 +47,14 @@ namespace Assets.Script.Game.Windows.Libao
                     continue;
                 }
 
-                var tmp = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
-                if (tmp.subtype != GoodsEnum.Coin && tmp.subtype != GoodsEnum.Diamond)
+                var goodsVo = GoodsConfig.Instance.GetGoodsVOById(RewardList[i][0]);
+                if (goodsVo.subtype != GoodsEnum.Coin && goodsVo.subtype != GoodsEnum.Diamond)
                 {
                     DBGoodsManager.Instance.AddOrUpdate(RewardList[i][0], RewardList[i][1]);
                 }
                 else
                 {
-                    DBUserManager.Instance.AddData(tmp.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
+                    DBUserManager.Instance.AddData(goodsVo.subtype == GoodsEnum.Coin ? DBUserEnum.COINS : DBUserEnum.CASH, RewardList[i][1]);
                 }
             }
 
@@ -74,7 +73,7 @@ namespace Assets.Script.Game.Windows.Libao
         {
             yield return new WaitForSeconds(0.3f);
 
-            WindowsManager.Instance.HideWindow(10032);
+            WindowsManager.Instance.HideWindow(WindowsType.LB_FREE1_WINDOW);
 
             ChecLiBao();
 
@@ -93,7 +92,7 @@ namespace Assets.Script.Game.Windows.Libao
                 case 1:
                     if (GiftManager.Instance.IsDropGiftA())
                     {
-                        WindowsManager.Instance.ShowWindow(10021, WndType);
+                        WindowsManager.Instance.ShowWindow(WindowsType.LB_GGHH_WINDOW, WndType);
                     }
                     else
                     {
@@ -111,23 +110,23 @@ namespace Assets.Script.Game.Windows.Libao
                                 break;
 
                             case 3:
-                                WindowsManager.Instance.ShowWindow(10019, WndType);
+                                WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW, WndType);
                                 break;
 
                             default:
                                 if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.艾尔瓦) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 6 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.艾尔瓦 + WndType);
                                 } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.赫恩妮特) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 7 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.赫恩妮特 + WndType);
                                 } else if (DBRoleManager.Instance.GetDBRoleVOById((int)RoleEnum.玛佛亚) == null)
                                 {
-                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, 8 + WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_ROLE_WINDOW, (int)LiBaoEnum.玛佛亚 + WndType);
                                 }
                                 else
                                 {
-                                    WindowsManager.Instance.ShowWindow(10019, WndType);
+                                    WindowsManager.Instance.ShowWindow(WindowsType.LB_JS_WINDOW, WndType);
                                 }
                                 break;
                         }

@@ -22,7 +22,7 @@ namespace Assets.Script.Game.Windows.Load
 
         public override int layer
         {
-            get { return 4; }
+            get { return WindowsLayer.WindowLayer_4; }
         }
 
         public override string viewName
@@ -39,8 +39,7 @@ namespace Assets.Script.Game.Windows.Load
         {
             base.Init();
 
-            var tran = panel.FindChild("background").GetComponent<RectTransform>();
-            this.FullRect(tran);
+            this.FullRect(panel.FindChild("background").GetComponent<RectTransform>());
 
             Slider.interactable = false;
             Slider.transition = Selectable.Transition.None;
@@ -86,8 +85,8 @@ namespace Assets.Script.Game.Windows.Load
             {
                 WindowsManager.Instance.HideWindow(WindowsType.LOADDING_WINDOW);
 
-                // _type names the window to open after loading; every path except FightWindow
-                // opens the shop.
+                // _type names the window to open after loading; every path except
+                // GAME_START_WINDOW opens the home window.
                 switch (_type)
                 {
                     case WindowsType.GAME_START_WINDOW:
@@ -103,10 +102,10 @@ namespace Assets.Script.Game.Windows.Load
                         {
                             WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW, WindowsType.HOME_WINDOW);
 
-                            if (_type == 10002)
+                            if (_type == WindowsType.ROLE_UPGRADE_WINDOW)
                             {
                                 WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
-                                WindowsManager.Instance.ShowWindow(10002);
+                                WindowsManager.Instance.ShowWindow(WindowsType.ROLE_UPGRADE_WINDOW);
                             }
                         }
                         break;

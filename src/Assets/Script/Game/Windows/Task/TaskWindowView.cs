@@ -88,7 +88,7 @@ namespace Assets.Script.Game.Windows.Task
 
 
         public override int layer {
-            get { return 3; }
+            get { return WindowsLayer.WindowLayer_3; }
         }
 
         public override string viewName {
@@ -385,7 +385,7 @@ namespace Assets.Script.Game.Windows.Task
             {
                 // A sub-goal whose type has no config entry is skipped. typeVos can then be
                 // shorter than types.
-                var item = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Score, types[i][0]);
+                var item = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Score, types[i][0]);
                 if (item == null) {
                     continue;
                 }
@@ -454,7 +454,7 @@ namespace Assets.Script.Game.Windows.Task
                         }
                         TextDictionary[TransNameStrings[1]][ScoreNameStrings[i]]["Intro"].text = intro;
                     }
-                    int next = 0,cost = 0;
+                    int doneCount = 0,cost = 0;
                     for (int i = 0, ii = taskTypes.Length; i < ii; i++)
                     {
                         // A sub-goal counts as done only when the saved type id matches the
@@ -464,21 +464,21 @@ namespace Assets.Script.Game.Windows.Task
                         if (taskTypes[i][0] == types[i][0]) {
                             if (taskTypes[i][1] >= types[i][1] || types[i][0] == 14 || types[i][0] == 15) {
                                 ToggleDictionary[TransNameStrings[1]][ScoreNameStrings[i]].isOn = true;
-                                next++;
+                                doneCount++;
                                 continue;
                             }
                         }
                         ToggleDictionary[TransNameStrings[1]][ScoreNameStrings[i]].isOn = false;
                         cost += types[i][2];
                     }
-                    // next is the number of done sub-goals. With 2 of 3 done the bar is about 0.67
+                    // doneCount is the number of done sub-goals. With 2 of 3 done the bar is about 0.67
                     // and the text reads "66%", because the cast truncates.
-                    Sliders[ScoreNameStrings[6]].value = (float)next / taskTypes.Length;
-                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[6]][ScoreNameStrings[6]].text = (int)((float)next / taskTypes.Length * 100) + "%";
+                    Sliders[ScoreNameStrings[6]].value = (float)doneCount / taskTypes.Length;
+                    TextDictionary[TransNameStrings[1]][ScoreNameStrings[6]][ScoreNameStrings[6]].text = (int)((float)doneCount / taskTypes.Length * 100) + "%";
                     TextDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].text = cost.ToString();
                     // This assignment also refreshes _scoreTaskVo. The pay-all button is disabled
                     // only when every sub-goal is done and no further score task exists.
-                    SetScoreTaskGetAllClick(next >= taskTypes.Length && (_scoreTaskVo = ComUtils.GetScoreTask()) == null);
+                    SetScoreTaskGetAllClick(doneCount >= taskTypes.Length && (_scoreTaskVo = ComUtils.GetScoreTask()) == null);
                 }
             }
         }
@@ -531,7 +531,7 @@ namespace Assets.Script.Game.Windows.Task
                     continue;
                 }
                 var types = targetVo.types.Split(',').Select(x => int.Parse(x)).ToArray();
-                var typeVo = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Target, types[0]);
+                var typeVo = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Target, types[0]);
                 TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[0]].text = typeVo.intro.Replace("x", types[1].ToString());
                 if (!string.IsNullOrEmpty(targetVo.rewards)) {
                     // rewards is "kind,id,amount". Kind 1 is goods shown with an icon and amount;
@@ -546,7 +546,7 @@ namespace Assets.Script.Game.Windows.Task
                     } else {
                         var roleSkillVo = RoleSkillConfig.Instance.GetRoleSkillById(targetVo.roleskillId);
                         int valueInt = roleSkillVo != null ? (int)(roleSkillVo.skill5 * 100) : 0;
-                        TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[2]].text = TaskTypeConfig.Instance.GetByIdTaskTypeVo((int)TaskEnum.Title, rewards[1]).intro.Replace("x", valueInt.ToString());
+                        TextDictionary[TransNameStrings[2]][item.Key.ToString()][TargetItemNameStrings[2]].text = TaskTypeConfig.Instance.GetByIdTaskTypeVo(TaskEnum.Title, rewards[1]).intro.Replace("x", valueInt.ToString());
                     }
                     // Exactly one of the goods and title reward blocks is visible, matching the
                     // kind.
@@ -594,8 +594,8 @@ namespace Assets.Script.Game.Windows.Task
         /// true greys out and detaches the pay-all button, and false restores it. Every cached part
         /// of the button is changed together.
         /// </summary>
-        private void SetScoreTaskGetAllClick(bool isEnabled) {
-            if (isEnabled) {
+        private void SetScoreTaskGetAllClick(bool isDisabled) {
+            if (isDisabled) {
                 ButtonDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].enabled = false;
                 ImageDictionary[TransNameStrings[1]][ScoreNameStrings[3]]["ButtonImage"].color = Color.gray;
                 ImageDictionary[TransNameStrings[1]][ScoreNameStrings[3]][ScoreNameStrings[3]].color = Color.gray;
@@ -831,7 +831,7 @@ namespace Assets.Script.Game.Windows.Task
             yield return new WaitForSeconds(0.2f);
             PlayAnim(false);
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.ShowWindow(isCash ? 10034 : 10033, 10016);
+            WindowsManager.Instance.ShowWindow(isCash ? WindowsType.LB_ZUANSHI_WINDOW : WindowsType.LB_JINBI_WINDOW, WindowsType.TASK_WINDOW);
         }
 
         private IEnumerator WaitGet() {
@@ -891,8 +891,8 @@ namespace Assets.Script.Game.Windows.Task
         /// </summary>
         private IEnumerator WaitAnim() {
             yield return new WaitForSeconds(0.3f);
-            WindowsManager.Instance.HideWindow(10016);
-            WindowsManager.Instance.ShowWindow(10001);
+            WindowsManager.Instance.HideWindow(WindowsType.TASK_WINDOW);
+            WindowsManager.Instance.ShowWindow(WindowsType.HOME_WINDOW);
         }
 
         private void PlayAnim(bool isForward) {

@@ -1454,7 +1454,7 @@ namespace MiniGame.Windows
             ComUtils.UseSkillCount = 0;
             ResultManager.Instance.Resurgence = 0;
             WindowsManager.Instance.HideWindow(WindowsType.HOME_WINDOW);
-            ScenesManager.Instance.ShowScene(10001);
+            ScenesManager.Instance.ShowScene(SceneID.UnLimitSceneID);
             WindowsManager.Instance.ShowWindow(WindowsType.LOADDING_WINDOW, WindowsType.GAME_START_WINDOW);
         }
 

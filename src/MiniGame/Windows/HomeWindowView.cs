@@ -977,7 +977,8 @@ namespace MiniGame.Windows
             }
             // If elapsed seconds cover (5 - _energyCount) restore periods, stamina is filled to 5.
             // For example, _energyCount 2 needs 5400 s.
-            var time = (DateTime.Now - DateTime.Parse(_energys[1], CultureInfo.InvariantCulture)).TotalSeconds;
+            var restoreTime = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture);
+            var time = (DateTime.Now - restoreTime).TotalSeconds;
             _energyCount = int.Parse(_energys[0]);
             if (time >= (5-_energyCount)*EnergyTimer)
             {
@@ -993,7 +994,7 @@ namespace MiniGame.Windows
             // 4000 s elapsed with 1800 s periods adds 2, moves the restore time 3600 s on and sets
             // _energyTime to 1800 - 400 = 1400.
             _energyTime = EnergyTimer - (float)(time % EnergyTimer);
-            _energys[1] = DateTime.Parse(_energys[1], CultureInfo.InvariantCulture).AddSeconds((int)(time / EnergyTimer) * EnergyTimer).ToString(CultureInfo.InvariantCulture);
+            _energys[1] = restoreTime.AddSeconds((int)(time / EnergyTimer) * EnergyTimer).ToString(CultureInfo.InvariantCulture);
             _energys[0] = (int.Parse(_energys[0]) + (int)(time / EnergyTimer)).ToString();
             SetEnergy();
         }

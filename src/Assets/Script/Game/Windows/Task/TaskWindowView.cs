@@ -645,6 +645,13 @@ namespace Assets.Script.Game.Windows.Task
         }
 
         /// <summary>
+        /// Whether the record holds saved progress of the task's shape: one entry per sub-goal.
+        /// </summary>
+        private static bool HasProgressOf(DBTaskVO taskVo, int[][] types) {
+            return taskVo != null && !string.IsNullOrEmpty(taskVo.progress) && taskVo.progress.Split('#').Length == types.Length;
+        }
+
+        /// <summary>
         /// 显示成就任务动画
         /// </summary>
         private void ShowScoreTaskAnim(DBTaskVO taskVo, string progress) {
@@ -654,7 +661,7 @@ namespace Assets.Script.Game.Windows.Task
             var taskCounts = new List<int>();
             int[][] types = _scoreTaskVo.types.Split('#').Select(x => x.Split(',').Select(o => int.Parse(o)).ToArray()).ToArray();
             var task = _dbTaskVos == null ? null : _dbTaskVos.FirstOrDefault(x => x.type == TaskEnum.Score && x.taskId == _scoreTaskVo.id);
-            if (task == null || string.IsNullOrEmpty(task.progress) || task.progress.Split('#').Length != types.Length) {
+            if (!HasProgressOf(task, types)) {
                 for (int i = 0, ii = types.Length; i < ii; i++)
                 {
                     togglesIndex.Add(i);
@@ -689,7 +696,7 @@ namespace Assets.Script.Game.Windows.Task
             var dbTaskVo = DBTaskManager.Instance.GetByIdDbTaskVo(TaskEnum.Score, _scoreTaskVo.id);
             int cost = 0;
             string newProgress = string.Empty;
-            if (dbTaskVo != null && !string.IsNullOrEmpty(dbTaskVo.progress) && dbTaskVo.progress.Split('#').Length == types.Length) {
+            if (HasProgressOf(dbTaskVo, types)) {
                 var taskTypes = dbTaskVo.progress.Split('#').Select(x => x.Split(',').Select(o => int.Parse(o)).ToArray()).ToArray();
                 // As SetScoreInfo shows them: a sub-goal of another type id is undone, one of type id
                 // 14 or 15 done.
